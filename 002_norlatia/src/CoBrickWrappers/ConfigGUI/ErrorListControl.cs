@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using norlatia.CoBrickWrappers.Misc;
+
+namespace norlatia.CoBrickWrappers.ConfigGUI
+{
+    public partial class ErrorListControl : UserControl
+    {
+        private List<IErrorItem> m_lstErrors;
+
+		public ErrorListControl()
+        {
+			InitializeComponent();
+		}
+
+        public void Clear()
+        {
+            m_Errors.Rows.Clear();
+        }
+
+        public void BindingSourceClear()
+        {
+            this.bndErrors.Clear();
+        }
+
+        public void SuspendBinding()
+        {
+            this.bndErrors.SuspendBinding();
+        }
+        public void ResetBinding()
+        {
+            this.bndErrors.ResetBindings(false);
+        }
+
+        /// <summary>
+        /// The first list becomes the data source; a later, different list replaces its contents,
+        /// so that first instance is kept and changed. The same list again does nothing.
+        /// </summary>
+        public void SetErrorInformation(List<IErrorItem> lstErrors)
+        {
+			if (m_lstErrors == null) {
+				m_lstErrors = lstErrors;
+				bndErrors.DataSource = m_lstErrors;
+			} else if (m_lstErrors != lstErrors) {
+				// BindingSource.Clear empties m_lstErrors itself, since it is the data source.
+				bndErrors.Clear();
+				m_lstErrors.AddRange(lstErrors);
+				bndErrors.ResetBindings(false);
+			}
+        }
+
+	}
+}

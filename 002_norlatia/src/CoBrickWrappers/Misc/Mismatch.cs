@@ -1,0 +1,8 @@
+namespace norlatia.CoBrickWrappers.Misc
+{
+    using norlatia.Misc;
+    using norlatia.CoBrickWrappers.CoBrickNode;
+    using norlatia.Exceptions;
+    using norlatia.IOWindowItems;
+    using norlatia.CanOpen;
+}

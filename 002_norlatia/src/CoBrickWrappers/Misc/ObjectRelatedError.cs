@@ -1,0 +1,170 @@
+using System;
+
+using Misc = norlatia.Misc;
+using norlatia.Misc;
+using norlatia.EdsGeneratorLib;
+using Belrilor.BrickInterop.CanOpen;
+using norlatia.CatalogManager;
+
+using ComSystem.IODriver.CanOpenLib.AccessAttributes;
+using Belrilor.Erm.Interop;
+
+
+namespace norlatia.CoBrickWrappers.Misc
+{
+	/// <summary>
+	/// Base for errors tied to an object index; subclasses fill code, message and correctability
+	/// through TranslateErrorCode.
+	/// </summary>
+	public class ObjectRelatedError : ErrorInfoCoBrick
+	{
+		protected UInt16 m_usMainIdx;
+		protected UInt16 m_usErrorCode;
+		protected String m_strMessage;
+		protected CANObjectWrapper.ObjectConsistency m_eConsistency;
+		/// <summary>
+		/// Starts false; set from TranslateErrorCode and again to true inside EDSClean of
+		/// subclasses.
+		/// </summary>
+		protected bool	m_bCorrectable;
+
+		public CANObjectWrapper.ObjectConsistency _eConsistency
+		{
+			get
+			{
+				return m_eConsistency;
+			}
+		}
+
+
+		//############ IErrorItem Interface ##########################
+		public override UInt16 _usNodeID
+		{
+			get
+			{
+				return 0;
+			}
+		}
+
+		public override UInt16 _usErrorCode
+		{
+			get
+			{
+				return m_usErrorCode;
+			}
+		}
+		
+		public override String _strMessage
+		{
+			get
+			{
+				return m_strMessage;
+			}
+		}
+
+		public override bool _bCorrectable
+		{
+			get
+			{
+				return m_bCorrectable;
+			}
+		}
+
+		/// <summary>
+		/// Always an error regardless of the error number bits.
+		/// </summary>
+		public override ErrorSeverity _eSeverity
+		{
+			get
+			{
+				return ErrorSeverity.eError;
+			}
+		}
+
+		public override String _strSeverityText
+		{
+			get
+			{
+				return GetSeverityText( _eSeverity );
+			}
+		}
+		//############ -IErrorItem Interface ##########################
+
+		public ObjectRelatedError( UInt16 usMainIdx, CANObjectWrapper.ObjectConsistency eConsistency )
+		{
+			m_usMainIdx		= usMainIdx;
+			m_eConsistency	= eConsistency;
+		}
+
+		/// <summary>
+		/// Maps a consistency kind to its message, code and whether EDSClean can fix it. Only
+		/// range, default value and COB-ID problems are correctable.
+		/// </summary>
+		static protected void TranslateErrorCode( CANObjectWrapper.ObjectConsistency eConsistency,
+			out string m_strMessage, out ushort m_usErrorCode, out bool bAutoCorrectable )
+		{
+			bAutoCorrectable = false;
+
+			switch( eConsistency )
+			{
+				case CANObjectWrapper.ObjectConsistency.UnknownObjectType:
+                    m_strMessage = Messages.IMP_INVALID_OBJECTTYPE;
+                    m_usErrorCode = 1061;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.UnknownDataType:
+                    m_strMessage = Messages.IMP_INVALID_DATA_TYPE;
+                    m_usErrorCode = 1064;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.UnknownAccessType:
+                    m_strMessage = Messages.IMP_INVALID_ACC_TYPE;
+                    m_usErrorCode = 1063;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.UnclearAccessTypeMapObject:
+                    m_strMessage = Messages.IMP_INVALID_PDO_ACC_TYPE;
+                    m_usErrorCode = 1065;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.IllegalRange:
+					m_strMessage = Messages.IMP_INVALID_RANGE;
+					m_usErrorCode = 1660;
+					bAutoCorrectable = true;
+					break;
+
+				// RemotE 1.6.6 compatibility
+				case CANObjectWrapper.ObjectConsistency.IllegalDefaultValue:
+                    m_strMessage = Messages.IMP_INVALID_DEF_VALUE;
+                    m_usErrorCode = 1062;
+					bAutoCorrectable = true;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.NullObject:
+					m_strMessage = Messages.IMP_NULL_OBJECT;
+                    m_usErrorCode = 1066;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.MissingDefinition:
+					m_strMessage = Messages.IMP_MISSING_DEF;
+                    m_usErrorCode = 1067;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.IllegalCOBID:
+					bAutoCorrectable = true;
+					m_strMessage = Messages.IMP_INVALID_COB_DEFAULT;
+                    m_usErrorCode = 1068;
+					break;
+
+				case CANObjectWrapper.ObjectConsistency.DuplicateFixed:
+					m_strMessage = Messages.IMP_DUP_FIXEDOBJECT;
+					m_usErrorCode = 1080;
+					break;	
+
+				// Unlisted kinds throw, so the constructor of a subclass fails for them.
+				default:
+					throw new ArgumentException();
+			}
+		}
+	}
+}
