@@ -1,0 +1,22 @@
+// Stand-in for the native CoBrick CANopen engine, which cannot be had here. API surface only: the
+// members that the plug-in calls; the behaviour is filled in by the stand-in proper.
+namespace Belrilor.BrickInterop.CanOpen
+{
+    /// <summary>CANopen object codes as the engine reports them in ObjectInfoEDS.dwObjectType.</summary>
+    public enum ObjectType : uint
+    {
+        eObjectTypeNull = 0,
+        eObjectTypeDomain = 2,
+        eObjectTypeDefType = 5,
+        eObjectTypeDefStruct = 6,
+        eObjectTypeVar = 7,
+        eObjectTypeArray = 8,
+        eObjectTypeRecord = 9
+    }
+
+    /// <summary>CANopen data type indices as the engine reports them in ObjectInfoEDS.dwDataType.</summary>
+    public enum DataType : uint
+    {
+        eDataTypeVoid = 0
+    }
+}
