@@ -1,7 +1,10 @@
 // Stand-in for the host tool's IO-driver SDK (ComSystem.IODriver.Library), which cannot be had here.
 namespace ComSystem.IODriver.Library
 {
-	/// <summary>Type of a PLC variable; each value carries both spellings that drivers use.</summary>
+	/// <summary>
+	/// Type of a PLC variable; each value carries both spellings that drivers use. A variable of
+	/// one or more bytes (byte, word, dword) is one type, so eVARTYPE_DWORD is eIoVarTypeByte.
+	/// </summary>
 	public enum eIoVarType
 	{
 		eIoVarTypeInvalid = 0,
@@ -9,9 +12,7 @@ namespace ComSystem.IODriver.Library
 		eIoVarTypeBit = 1,
 		eVARTYPE_BOOLEAN = eIoVarTypeBit,
 		eIoVarTypeByte = 2,
-		eIoVarTypeWord = 3,
-		eIoVarTypeDWord = 4,
-		eVARTYPE_DWORD = eIoVarTypeDWord
+		eVARTYPE_DWORD = eIoVarTypeByte
 	}
 
 	/// <summary>Direction of a PLC variable; each value carries both spellings that drivers use.</summary>

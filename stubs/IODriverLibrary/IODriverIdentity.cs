@@ -1,33 +1,38 @@
 // Stand-in for the host tool's IO-driver SDK (ComSystem.IODriver.Library), which cannot be had here.
 namespace ComSystem.IODriver.Library
 {
+	/// <summary>What a driver tells the host about itself (IodManagerBase.GetDriverIdentity).</summary>
 	public class IODriverIdentity
 	{
+		private readonly int m_iDriverType;
+		private readonly string m_strMakerName;
+		private readonly bool m_bIsExternal;
+		private readonly string m_strMakerCode;
+		private readonly long m_lSupportType;
+
 		public IODriverIdentity(int driverType, string makerName, bool isExternal, string makerCode, long supportType)
 		{
-			DriverType = driverType;
-			MakerName = makerName;
-			IsExternal = isExternal;
-			MakerCode = makerCode;
-			SupportType = supportType;
+			m_iDriverType = driverType;
+			m_strMakerName = makerName;
+			m_bIsExternal = isExternal;
+			m_strMakerCode = makerCode;
+			m_lSupportType = supportType;
 		}
-
-		public int DriverType { get; private set; }
-		public string MakerName { get; private set; }
-		public bool IsExternal { get; private set; }
-		public string MakerCode { get; private set; }
-		public long SupportType { get; private set; }
 	}
 
+	/// <summary>One ladder instruction that a driver publishes to the host.</summary>
 	public class IODriverInstructionInfo
 	{
-		public IODriverInstructionInfo(string mnemonic, string text, int a, int b, int c, int d, int e)
-		{
-			Mnemonic = mnemonic;
-			Text = text;
-		}
+		private readonly string m_strMnemonic;
+		private readonly string m_strText;
+		private readonly int[] m_aryValues;
 
-		public string Mnemonic { get; private set; }
-		public string Text { get; private set; }
+		/// <summary>The five numbers are kept as the driver gives them.</summary>
+		public IODriverInstructionInfo(string mnemonic, string text, int value1, int value2, int value3, int value4, int value5)
+		{
+			m_strMnemonic = mnemonic;
+			m_strText = text;
+			m_aryValues = new int[] { value1, value2, value3, value4, value5 };
+		}
 	}
 }

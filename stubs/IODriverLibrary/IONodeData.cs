@@ -7,13 +7,15 @@ namespace ComSystem.IODriver.Library
 	[Serializable]
 	public abstract class IONodeData
 	{
-		public int index;
+		/// <summary>Position of the node among its siblings.</summary>
+		protected int index;
 
 		protected IONodeData(int index)
 		{
 			this.index = index;
 		}
 
+		/// <summary>Restores the data from the bytes that GetBytes gave when the tree was saved.</summary>
 		protected IONodeData(int index, byte[] bytes)
 		{
 			this.index = index;

@@ -6,6 +6,7 @@ namespace ComSystem.IODriver.Library.Interop
 		/// <summary>The levels of the IO window items.</summary>
 		public static class eIOANWindowItem
 		{
+			/// <summary>Level of a PDO mapping item: below the project (0) and the node (1).</summary>
 			public const int iIOANWindowItemPdoMapping = 2;
 		}
 	}
