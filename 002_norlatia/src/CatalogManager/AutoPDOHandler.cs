@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using norlatia.CoBrickWrappers.CoBrickNode;
-using ModularDevice;
+using static norlatia.CatalogManager.ModularDevice;
 
 namespace norlatia.CatalogManager
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Brick.CanOpen.Interop;
 using norlatia.CoBrickWrappers.ThreadGuarding;
 using norlatia.CoBrickWrappers.Misc;
 using System.Windows.Forms;

@@ -8,9 +8,6 @@ namespace norlatia.CatalogManager
     using System.Runtime.InteropServices;
     //Third-Party
     using Belrilor.BrickInterop.CanOpen;
-    using AutomationInterface;
-    using Belrilor.BrickInterop.CatalogManager;
-    using norlatia.Menu;
     using norlatia.CoBrickWrappers.Misc;
 
 

@@ -3,15 +3,12 @@ namespace norlatia.CatalogManager
     using System;
     using System.Collections.Generic;
 
-    using Brick.CanOpen.Wrapper;
 
     using norlatia.Exceptions;
 
     using norlatia.CoBrickWrappers.Misc;
-    using CanOpen = norlatia.CanOpen.Master;
     using norlatia.Misc;
     using norlatia.CoBrickWrappers.CoBrickNode;
-    using norlatia.CoBrickWrappers.ConfigGUI.DeviceLevel;
 
     /// <summary>
     /// Orders I/O points by a key built from the main index and the subindex.

@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using norlatia.CoBrickWrappers.Misc;
-using norlatia.CoBrickWrappers.ConfigGUI.Resources.CatalogTable;
+using static norlatia.CoBrickWrappers.ConfigGUI.Resources.CatalogTable;
 using norlatia.Misc;
 
 namespace norlatia.CatalogManager

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using ComSystem.Device.IODriver;
 using System.IO.Ports;
 using System.Diagnostics;
 

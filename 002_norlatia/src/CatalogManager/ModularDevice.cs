@@ -712,7 +712,7 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
             return LORMENEX_Configuration.InsertModuleCode.OK;
         }
 
-        protected override Belrilor.BrickInterop.CanOpen.IImportedDeviceEx GetCoBrickInterface()
+        protected override norlatia.CatalogManager.IImportedDeviceEx GetCoBrickInterface()
         {
             return m_pOwnerNode.GetCoBrickInterface();
         }
@@ -749,7 +749,7 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
         public void RecoverPreviousStructure(List<ushort> lstCurrentModuleIDs)
         {
             // when a faulty configuration was read, adjust the number of modules:
-            using (Belrilor.BrickInterop.CanOpen.IImportedDeviceEx pImportedDevice = GetCoBrickInterface())
+            using (norlatia.CatalogManager.IImportedDeviceEx pImportedDevice = GetCoBrickInterface())
             {
                 ErrorList lstErrors;
                 int i = 0;

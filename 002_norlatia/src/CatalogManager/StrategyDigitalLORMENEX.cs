@@ -5,6 +5,7 @@ using Belrilor.BrickInterop.CanOpen;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.LORMENEX_Configuration;
+using norlatia.GenericIO;
 
 namespace norlatia.CatalogManager
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Belrilor.BrickInterop.CanDriver;//for e.g. BitRate
 using norlatia.CoBrickWrappers.Misc;//for CANObjectWrapper
 
 using norlatia.CoBrickWrappers.CoBrickNode;

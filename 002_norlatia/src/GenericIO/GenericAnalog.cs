@@ -7,7 +7,7 @@ namespace norlatia.GenericIO
     /// Analog channel handler for generic I/O modules; picks the integer or float variant of each
     /// config item from the channel's size mode.
     /// </summary>
-    abstract class GenericAnalog : norlatia.UniversalAnalog
+    abstract class GenericAnalog : norlatia.GenericIO.UniversalAnalog
     {
         #region メンバ変数
         private Channel_Mode_Selector_Generic m_ctrlChannelSelector;

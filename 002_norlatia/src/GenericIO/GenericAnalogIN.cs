@@ -1,6 +1,5 @@
 namespace norlatia.GenericIO
 {
-    using Brick.CanOpen.Interop;
     using norlatia;
     using norlatia.CatalogManager;
     using norlatia.ModularConfigHandler;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using norlatia.CatalogManager;
 
-using norlatia.CatalogManager.Profile_401;
-using norlatia.CatalogManager.Profile_402;
 
 namespace norlatia.GenericIO
 {

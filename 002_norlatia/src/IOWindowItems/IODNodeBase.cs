@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using ComSystem.IODriver.Library;
 using Belrilor.BrickInterop.CanOpen;
 using norlatia.CoBrickWrappers.CoBrickNode;
-using norlatia.PResultManager;
 using norlatia.Misc;
 using ArrayList = System.Collections.ArrayList;
 using norlatia.CoBrickWrappers.Misc;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using ComSystem.IODriver.Library;
-using ConfigTool.NodeItems;
 using ComSystem.IODriver.Library.Interop;
 
 namespace norlatia.IOWindowItems

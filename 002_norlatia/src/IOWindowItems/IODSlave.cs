@@ -4,20 +4,16 @@ using System.Collections;
 using System.Runtime.Serialization;
 
 
-using Brick.CanOpen;
 
 //! Ref. CommonLibrary
-using	norlatia.CoBrickWrappers.CatalogManager;
 using	norlatia.CoBrickWrappers.CoBrickNode;
 using	norlatia.Misc;
 using norlatia.CoBrickWrappers.ConfigGUI;
-using norlatia.CoBrickWrappers.ConfigGUI.PreferencesDialog;
 using norlatia.CoBrickWrappers;
 using norlatia.CatalogManager;
 
 using ComSystem.IODriver.Library;
 
-using norlatia.CoBrickWrappers.CatalogManager.Exceptions;
 
 namespace	norlatia.IOWindowItems
 {

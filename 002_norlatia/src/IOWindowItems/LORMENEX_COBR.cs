@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Brick.Types;
 
 using norlatia.Misc;
 using System.Xml;

@@ -8,8 +8,9 @@ using System.Globalization;
 using System.Xml.Serialization;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.ConfigGUI.NodeLevel;
+using NodeSettingGUI = norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI;
+using MasterSettingGUI = norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI;
 using norlatia.Misc;
-using norlatia.IOWindowRoutines;
 
 namespace norlatia.IOWindowItems
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Brick.Misc;
 using norlatia.ModularConfigHandler;
 using norlatia.Misc;
 using norlatia.CatalogManager;

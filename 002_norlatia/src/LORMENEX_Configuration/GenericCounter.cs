@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using norlatia.ModularConfigHandler;
 using norlatia.Misc;
 using norlatia.CatalogManager;
-using Brick.Misc;
 
 namespace norlatia.LORMENEX_Configuration
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ComSystem.IODriver.Library;
-using Brick.CanOpen.Interop.NmtManager;
 using norlatia;
 using norlatia.ModularConfigHandler;
 using norlatia.CatalogManager;

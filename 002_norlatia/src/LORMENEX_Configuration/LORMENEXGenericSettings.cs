@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using norlatia.ChannelSectionInformation;
 using norlatia.CatalogManager;
 
-using Can100CPLib;
 using norlatia.ModularConfigHandler;
 using IO_TYPE = norlatia.CatalogManager.Profile_401.IO_TYPE;
 

@@ -208,7 +208,7 @@ namespace norlatia.Misc
             else
             {
                 //manual.xmlを読み込む事が出来なかった
-                norlatia.Utility.ShowErrorMessage(this, norlatia.Messages.ERMSG_MANUAL_XML);
+                norlatia.Misc.Utility.ShowErrorMessage(this, norlatia.Misc.Messages.ERMSG_MANUAL_XML);
                 hlpevent.Handled = true;
             }
         }
@@ -388,7 +388,7 @@ namespace norlatia.Misc
                 if (Form.ActiveForm == m_ctrlRoot)
                 {
                     //トピックが見つからなかった
-                    norlatia.Utility.ShowErrorMessage(this, norlatia.Messages.ERMSG_HELP_TOPICMISSING);
+                    norlatia.Misc.Utility.ShowErrorMessage(this, norlatia.Misc.Messages.ERMSG_HELP_TOPICMISSING);
                 }
             }
             catch
@@ -418,7 +418,7 @@ namespace norlatia.Misc
                 else
                 {
                     //manual.xmlを読み込む事が出来なかった
-                    norlatia.Utility.ShowErrorMessage(this, norlatia.Messages.ERMSG_MANUAL_XML);
+                    norlatia.Misc.Utility.ShowErrorMessage(this, norlatia.Misc.Messages.ERMSG_MANUAL_XML);
                 }
             }
         }

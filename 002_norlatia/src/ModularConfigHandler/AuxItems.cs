@@ -4,7 +4,6 @@ using norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.ModularConfigHandler;
-using Profile_401;
 
 namespace norlatia.ModularConfigHandler
 {

@@ -1,7 +1,5 @@
 using norlatia.GenericIO;
 using norlatia.CatalogManager;
-using norlatia.CatalogManager.IODCollection;
-using norlatia.CatalogManager.IODCollection.Modular;
 using norlatia.LORMENEX_Configuration;
 
 namespace norlatia.ModularConfigHandler

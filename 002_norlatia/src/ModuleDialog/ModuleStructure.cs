@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 
 using Microsoft.VisualBasic;
 
-using Brick.CanOpen.Interop;
 using norlatia.CatalogManager;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.Misc;

@@ -1,6 +1,4 @@
 using System;
-using norlatia.CoBrickWrappers.CanNode;
-using ComSystem.IODriver.Library.CanBus.CanNode.IOD;
 using norlatia.IOWindowItems;
 using norlatia.Misc;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using Belrilor.BrickInterop.LogicServices;
 using ComSystem.IODriver.Library;
 
 using norlatia.Misc;

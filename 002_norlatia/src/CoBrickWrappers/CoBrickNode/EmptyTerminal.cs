@@ -1,5 +1,4 @@
 using System;
-using ComSystem.IODriver.Library.CanBus.CoBrick.IOD;
 using norlatia.Misc;
 using norlatia.IOWindowItems;
 

@@ -6,6 +6,11 @@ namespace norlatia.CoBrickWrappers.CoBrickNode {
   [Serializable]
   public class Identity {
     /// <summary>
+    /// Indices of the identity arrays below; eNUM_IDENTITIES is their length.
+    /// </summary>
+    public enum Type { eDEV_TYPE, eVENDOR_ID, ePRODUCT_CODE, eREVISION_NUMBER, eNUM_IDENTITIES }
+
+    /// <summary>
     /// Index 0 holds the device type from 0x1000; indices 1 to 3 hold sub-indices 1 to 3 of 0x1018.
     /// </summary>
     public bool[] m_aryCheckIdentity = new bool[4]; 

@@ -12,7 +12,6 @@ using System.Drawing;
 using Belrilor.BrickInterop.CanOpen;
 
 using norlatia.CatalogManager;
-using norlatia.CoBrickWrappers.CoBrickTreeDlg;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.Exceptions;
 using norlatia.Misc;
@@ -804,7 +803,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				stNumOfHBEntryIndex.dwSubIndex = 0;
 				if (m_pNodeDevice.CheckObjectExistense(stNumOfHBEntryIndex))
 				{
-                    m_iNumOfHBEntry = (int)m_pNodeDevice._pDeviceInformation._dicAllObjects[new norlatia.CoBrickWrappers.ObjectIndexEx(stNumOfHBEntryIndex)]._ulObjValui;
+                    m_iNumOfHBEntry = (int)m_pNodeDevice._pDeviceInformation._dicAllObjects[new norlatia.CoBrickWrappers.CoBrickNode.ObjectIndexEx(stNumOfHBEntryIndex)]._ulObjValui;
 				}
 				else
 				{

@@ -7,7 +7,6 @@ using norlatia.CatalogManager;
 using norlatia.Exceptions;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.Misc;
-using norlatia.Interfaces;
 
 using Belrilor.BrickInterop.CanOpen;
 

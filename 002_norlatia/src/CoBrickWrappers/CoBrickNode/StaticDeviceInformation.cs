@@ -184,7 +184,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				{
 					bError = true;
 					// _bNoArray is negated because ObjectError expects an "is array" flag.
-					pErrorCoBrick.Add(new ObjectError(stEach.Key._usMain, (byte)stEach.Key._ucSub, !stEach.Value._bNoArray, eCheckRes));
+					pErrorCoBrick.Add(new norlatia.CoBrickWrappers.Misc.ObjectError(stEach.Key._usMain, (byte)stEach.Key._ucSub, !stEach.Value._bNoArray, eCheckRes));
 				}
 			}
 			return bError;

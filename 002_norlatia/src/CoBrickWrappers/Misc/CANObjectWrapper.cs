@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 using Belrilor.BrickInterop.CanOpen;
 using norlatia.CoBrickWrappers.CoBrickNode;
-using Constraint = norlatia.CatalogManager.Constraint;
+using Constraint = norlatia.CoBrickWrappers.Misc.Constraint;
 
 namespace norlatia.CoBrickWrappers.Misc
 {

@@ -2,12 +2,9 @@ using System;
 
 using Misc = norlatia.Misc;
 using norlatia.Misc;
-using norlatia.EdsGeneratorLib;
 using Belrilor.BrickInterop.CanOpen;
 using norlatia.CatalogManager;
 
-using ComSystem.IODriver.CanOpenLib.AccessAttributes;
-using Belrilor.Erm.Interop;
 
 
 namespace norlatia.CoBrickWrappers.Misc

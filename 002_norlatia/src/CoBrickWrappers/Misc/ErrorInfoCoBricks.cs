@@ -26,7 +26,7 @@ namespace norlatia.CoBrickWrappers.Misc
 			m_strCatalogKey = strCatalogKey;
 		}
 
-		public ErrorInfoCoBricks(ErrorList aryErrors, string strCatalogKey)
+		public ErrorInfoCoBricks(ErrorList aryErrors, string strCatalogKey = null)
 		{
 			m_lstErrors = new List<ErrorInfoCoBrick>();
 			m_lstMissingSlaveIDs = new List<byte>();

@@ -7,7 +7,6 @@ namespace norlatia.CoBrickWrappers.Misc
     using norlatia.CoBrickWrappers.CoBrickNode;
     using norlatia.Exceptions;
     using norlatia.IOWindowItems;
-    using norlatia.CanOpen;
 
     /// <summary>
     /// Holds the upload errors and the mismatches in one list, in the order they were added.

@@ -6,7 +6,7 @@ namespace norlatia.CoBrickWrappers.Misc
 	/// 無効なオブジェクトの表現。
 	/// </summary>
 	[Serializable()]
-	public class InvalidObject : norlatia.CoBrickWrappers.CANObjectWrapper
+	public class InvalidObject : norlatia.CoBrickWrappers.Misc.CANObjectWrapper
 	{
 		/// <summary>
 		/// 主インデックス。

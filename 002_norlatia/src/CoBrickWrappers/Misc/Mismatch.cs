@@ -4,5 +4,4 @@ namespace norlatia.CoBrickWrappers.Misc
     using norlatia.CoBrickWrappers.CoBrickNode;
     using norlatia.Exceptions;
     using norlatia.IOWindowItems;
-    using norlatia.CanOpen;
 }

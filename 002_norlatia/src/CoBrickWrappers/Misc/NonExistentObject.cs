@@ -6,7 +6,7 @@ namespace norlatia.CoBrickWrappers.Misc
 	/// 存在しないオブジェクトの表現。
 	/// </summary>
 	[Serializable()]
-	public class NonExistentObject : norlatia.CoBrickWrappers.CANObjectWrapper
+	public class NonExistentObject : norlatia.CoBrickWrappers.Misc.CANObjectWrapper
 	{
 		/// <summary>
 		/// 主インデックス。

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 //!Ref.CobrickWrappers
 using norlatia.CoBrickWrappers.CoBrickNode;
-using norlatia.CoBrickWrappers.CatalogManager;
 
 using norlatia.CoBrickWrappers;
 using norlatia.Misc;

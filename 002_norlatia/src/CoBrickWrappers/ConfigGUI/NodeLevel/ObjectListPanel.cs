@@ -16,6 +16,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
   using Belrilor.BrickInterop.CanOpen;
   using ObjectConfigTableRow = norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI.MappableObjects.ObjectConfigTableRow;
   using ObjectConfigTableDataTable = norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI.MappableObjects.ObjectConfigTableDataTable;
+  using Constraint = norlatia.CoBrickWrappers.Misc.Constraint;
+  using ErrorTranslator = norlatia.CoBrickWrappers.Misc.ErrorTranslator;
 
   public class ObjectListPanel : UserControl, INodeConfigPanel
   {

@@ -15,7 +15,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
     {
         protected System.Windows.Forms.GroupBox groupBox5;
         private System.Windows.Forms.Label label3;
-        private norlatia.NumericEx m_GHeartBeat;
+        private norlatia.CoBrickWrappers.ConfigGUI.NumericEx m_GHeartBeat;
 
         private norlatia.CoBrickWrappers.CoBrickNode.NodeWrapper m_Node;
         protected norlatia.CoBrickWrappers.CoBrickNode.ProjectWrapper m_Project;
@@ -34,10 +34,10 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
         private System.Windows.Forms.RadioButton m_TreatIndividual;
         private System.Windows.Forms.RadioButton m_ResetAllNodes;
         private System.Windows.Forms.RadioButton m_StopAllNodes;
-        private norlatia.NumericEx m_NMTInhibitTime;
+        private norlatia.CoBrickWrappers.ConfigGUI.NumericEx m_NMTInhibitTime;
         protected System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.Button m_GlobalSYNCChange;
-        private norlatia.NumericEx m_SYNCPeriod;
+        private norlatia.CoBrickWrappers.ConfigGUI.NumericEx m_SYNCPeriod;
         protected System.Windows.Forms.ComboBox m_Baudrate;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.Button m_SetHeartBeat;
@@ -184,13 +184,13 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NMTSettingPanel));
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.m_GlobalSYNCChange = new System.Windows.Forms.Button();
-            this.m_SYNCPeriod = new norlatia.NumericEx();
+            this.m_SYNCPeriod = new norlatia.CoBrickWrappers.ConfigGUI.NumericEx();
             this.groupBox5 = new System.Windows.Forms.GroupBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.m_SetHeartBeat = new System.Windows.Forms.Button();
-            this.m_GHeartBeat = new norlatia.NumericEx();
+            this.m_GHeartBeat = new norlatia.CoBrickWrappers.ConfigGUI.NumericEx();
             this.label3 = new System.Windows.Forms.Label();
-            this.m_NMTInhibitTime = new norlatia.NumericEx();
+            this.m_NMTInhibitTime = new norlatia.CoBrickWrappers.ConfigGUI.NumericEx();
             this.m_Baudrate = new System.Windows.Forms.ComboBox();
             System.Windows.Forms.Label label4 = new System.Windows.Forms.Label();
             this.m_TreatIndividual = new System.Windows.Forms.RadioButton();

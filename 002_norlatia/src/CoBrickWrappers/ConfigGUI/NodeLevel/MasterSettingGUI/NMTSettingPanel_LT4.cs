@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using ComSystem.IODriver.Library;
 using System.Runtime.InteropServices;
 using norlatia.CoBrickWrappers.CoBrickNode;
-using norlatia.CoBrickWrappers.ConfigGUI.MasterSettingsGUI;
 using norlatia.Misc;
 using norlatia.CoBrickWrappers.ConfigGUI;
 using norlatia.CoBrickWrappers.Misc;
@@ -14,7 +13,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
     /// Master panel for the LT4 family. It narrows the baud rate choices and turns the global SYNC
     /// on or off with a fixed period.
     /// </summary>
-    public class NMTSettingPanel_LT4 : NMTSettingPanel, ConfigGUI.NodeLevel.MasterSettingGUI.INodeConfigPanel
+    public class NMTSettingPanel_LT4 : NMTSettingPanel, ConfigGUI.NodeLevel.INodeConfigPanel
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.GroupBox m_grpSyncTransmission;

@@ -70,7 +70,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
             this.m_ObjectConfig = new System.Windows.Forms.TabPage();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.btnReset = new System.Windows.Forms.Button();
-            this.m_ObListPanel = new norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI.ObjectListPanel();
+            this.m_ObListPanel = new norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.ObjectListPanel();
             this.btnHelp = new norlatia.Misc.HelpButton();
             groupBox1.SuspendLayout();
             groupBox2.SuspendLayout();

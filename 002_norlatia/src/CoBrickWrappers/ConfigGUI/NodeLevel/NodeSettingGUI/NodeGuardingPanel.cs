@@ -1,13 +1,10 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ctrlBrick;
 using norlatia.Misc;
 using norlatia.CoBrickWrappers.Misc;
 using Belrilor.BrickInterop.CanOpen;
-using norlatia.CoBrickWrappers.ConfigGUI.Common;
 using System.Runtime.InteropServices;
-using norlatia.GUIControls;
 
 namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 {
@@ -219,9 +216,9 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 			System.Windows.Forms.GroupBox groupBox1;
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NodeGuardingPanel));
 			this.lblLifeTime = new System.Windows.Forms.Label();
-			this.m_LifeTimeFactor = new norlatia.GUIControls.NumericEx();
+			this.m_LifeTimeFactor = new norlatia.CoBrickWrappers.ConfigGUI.NumericEx();
 			this.lblGuardTime = new System.Windows.Forms.Label();
-			this.m_GuardTime = new norlatia.GUIControls.NumericEx();
+			this.m_GuardTime = new norlatia.CoBrickWrappers.ConfigGUI.NumericEx();
 			groupBox1 = new System.Windows.Forms.GroupBox();
 			groupBox1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.m_LifeTimeFactor)).BeginInit();

@@ -3,11 +3,9 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using norlatia.CoBrickWrappers;
-using norlatia.SaveProject;
 using System.Collections.Generic;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.CoBrickWrappers.CoBrickNode;
-using Belrilor.BrickInterop.ComSystem.IODriver.Types;
 
 namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 {

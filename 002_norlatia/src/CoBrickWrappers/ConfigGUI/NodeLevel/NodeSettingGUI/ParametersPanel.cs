@@ -8,7 +8,6 @@ using norlatia.CoBrickWrappers.Misc;
 using norlatia.Misc;
 using norlatia.CatalogManager;
 
-using Brick.CanOpen.Interop;
 
 
 namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
@@ -240,7 +239,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
       if ( stPDO._stPDOInfo.bHasStaticMapping )
         return;
 
-      EDSOBJECT objEDS = m_pCANobject._pEDSObject._stOBJEDS;
+      Belrilor.BrickInterop.CanOpen.ObjectInfoEDS objEDS = m_pCANobject._pEDSObject._stOBJEDS;
       MappedObjectWrapper anObject =
           new MappedObjectWrapper ( m_pCANobject, stPDO );
 

@@ -70,11 +70,11 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
 			System.Windows.Forms.GroupBox m_GrpBox;
 			System.Windows.Forms.Label label2;
 			System.Windows.Forms.Label label1;
-			this.m_SyncCycle = new norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI.NumericEx();
+			this.m_SyncCycle = new norlatia.CoBrickWrappers.ConfigGUI.NumericEx();
 			this.label3 = new System.Windows.Forms.Label();
 			this.label6 = new System.Windows.Forms.Label();
 			this.label5 = new System.Windows.Forms.Label();
-			this.m_EventTimer = new norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI.NumericEx();
+			this.m_EventTimer = new norlatia.CoBrickWrappers.ConfigGUI.NumericEx();
 			this.m_TTResult = new System.Windows.Forms.Label();
 			this.m_TT255 = new System.Windows.Forms.RadioButton();
 			this.m_TT254 = new System.Windows.Forms.RadioButton();
