@@ -39,8 +39,8 @@ namespace norlatia.Misc
                 {
                     Marshal.StructureToPtr(aryObjectsToBeConverted.GetValue(iPos), hPStorage, false);
                     // The pointer moves on by this element's marshalled size; going through
-                    // ToInt32 limits addresses to 32 bits.
-                    hPStorage = new IntPtr(hPStorage.ToInt32() + Marshal.SizeOf(aryObjectsToBeConverted.GetValue(iPos)));
+                    // ToInt64 keeps the whole address on 64-bit.
+                    hPStorage = new IntPtr(hPStorage.ToInt64() + Marshal.SizeOf(aryObjectsToBeConverted.GetValue(iPos)));
                 }
                 // Free happens only after the loop completes; an exception from StructureToPtr
                 // leaves the handle allocated.
@@ -71,7 +71,7 @@ namespace norlatia.Misc
                         lstTypes[iPos] = Marshal.PtrToStructure(hPStorage,lstTypes[iPos].GetType());
                         // The offset moves on by the size of the value just read, so the list's
                         // types must match the layout ConvertToBYTEs produced.
-                        hPStorage = new IntPtr(hPStorage.ToInt32() + Marshal.SizeOf(lstTypes[iPos]));
+                        hPStorage = new IntPtr(hPStorage.ToInt64() + Marshal.SizeOf(lstTypes[iPos]));
                     }
                 }
                 finally
