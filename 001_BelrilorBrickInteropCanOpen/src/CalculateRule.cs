@@ -16,6 +16,12 @@ namespace Belrilor.BrickInterop.CanOpen
         crAll = (~0xFFFF),
 
         /// <summary>
+        /// Write the calculation log beside the project file, named after the project with the
+        /// extension fbr.
+        /// </summary>
+        crLogFile = (int) (0x400000),
+
+        /// <summary>
         /// Fill write-only object <i>Synchronization Time Factor (1006<sub>h:01</sub>)</i>
         /// with value 128. This corresponds to setting the bit6 of device profile entity
         /// <see cref="ModuleObject"/>.
@@ -73,6 +79,10 @@ namespace Belrilor.BrickInterop.CanOpen
         /// <strong>In the automatic mode</strong>, the number of mapped objects is
         /// overwritten.
         /// </remarks>
-        crAutomatic = 1
+        crAutomatic = 1,
+        /// <summary>
+        /// No rule: none of the flags above is applied.
+        /// </summary>
+        crNone = 0
     }
 }

@@ -10,6 +10,10 @@ namespace Belrilor.BrickInterop.CanOpen
         /// </summary>
         ecEmpty = 0,
         /// <summary>
+        /// The context kind is not valid; none of the detail fields of ErrorContext applies.
+        /// </summary>
+        ecInvalid = -1,
+        /// <summary>
         /// The kinds are numbered 1 to 11, one per detail field of ErrorContext.
         /// </summary>
         ecObjectLink = 11,

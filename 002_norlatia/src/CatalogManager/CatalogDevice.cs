@@ -329,7 +329,7 @@ namespace norlatia.CatalogManager
 
 			try
 			{
-				pImpDevice.GetModuleInfo(ModuleInfoKind.mikEDS, usModuleID, out pResult);
+				pImpDevice.GetModuleInfo(ModuleInfoKind.miEDS, usModuleID, out pResult);
 				pModuleInfoEDS = (ModuleInfoEDS)pResult;
 				//!Für den Fall dass das OBJEKT_MODULE.xdc ohne Module importiert wurde. In solchem Fall
 				//!müssen alle Module ignoriert werden.
@@ -345,7 +345,7 @@ namespace norlatia.CatalogManager
 
 			try
 			{
-				pImpDevice.GetModuleInfo(ModuleInfoKind.mikEDScomments, usModuleID, out pResult);
+				pImpDevice.GetModuleInfo(ModuleInfoKind.miEDScomments, usModuleID, out pResult);
 				pModuleInfoComments = (ModuleInfoEDScomments)pResult;
 			}
 			catch (System.Runtime.InteropServices.COMException)
@@ -363,7 +363,7 @@ namespace norlatia.CatalogManager
 
 			try
 			{
-				pImpDevice.GetModuleInfo(ModuleInfoKind.mikOBJECTS_Fixed, usModuleID, out pResult);
+				pImpDevice.GetModuleInfo(ModuleInfoKind.miEDSFixedObjects, usModuleID, out pResult);
 				pModInfoFixObjects = (ModuleInfoObjects)pResult;
 			}
 			catch (System.Runtime.InteropServices.COMException)
@@ -377,7 +377,7 @@ namespace norlatia.CatalogManager
 
 			try
 			{
-				pImpDevice.GetModuleInfo(ModuleInfoKind.mikOBJECTS_Mappable, usModuleID, out pResult);
+				pImpDevice.GetModuleInfo(ModuleInfoKind.miEDSSubExtends, usModuleID, out pResult);
 				pModInfoMapObjects = (ModuleInfoObjects)pResult;
 			}
 			catch (System.Runtime.InteropServices.COMException)
@@ -397,7 +397,7 @@ namespace norlatia.CatalogManager
 
 				try
 				{
-					pImpDevice.GetObjectInfo(stObjectIndex, ObjectInfoKind.oikEDSObjectInfo, out pResult);
+					pImpDevice.GetObjectInfo(stObjectIndex, ObjectInfoKind.oiEDS, out pResult);
 				}
 				catch (System.Runtime.InteropServices.COMException)
 				{
@@ -433,7 +433,7 @@ namespace norlatia.CatalogManager
 
 				try
 				{
-					pImpDevice.GetObjectInfo(stObjectIndex, ObjectInfoKind.oikEDSObjectInfo, out pResult);
+					pImpDevice.GetObjectInfo(stObjectIndex, ObjectInfoKind.oiEDS, out pResult);
 				}
 				catch (System.Runtime.InteropServices.COMException)
 				{
@@ -498,14 +498,14 @@ namespace norlatia.CatalogManager
 			#region loading static section and module information
 
 			//now loading device information to the given structure
-			pImpDevice.GetDeviceInfo(DeviceInfoKind.dikEDS, out pResult);
+			pImpDevice.GetDeviceInfo(DeviceInfoKind.diEDS, out pResult);
 			m_stDeviceInfoEDS = (DeviceInfoEDS)pResult;
 
 			//as said before, comments may not exist. there sometimes come errors or exceptions up
 			//due to the lack of the comment information
 			try
 			{
-				pImpDevice.GetDeviceInfo(DeviceInfoKind.dikEDScomments, out pResult);
+				pImpDevice.GetDeviceInfo(DeviceInfoKind.diEDScomments, out pResult);
 				m_stEDScomments = (DeviceInfoEDScomments)pResult;
 			}
 			catch
@@ -513,13 +513,13 @@ namespace norlatia.CatalogManager
 			}
 
 			//get all supported module ids
-			pImpDevice.GetModuleList(ModuleListKind.mlkSupported, out pResult);
+			pImpDevice.GetModuleList(ModuleListKind.mlSupported, out pResult);
 			//DoAnsw4000002: Damit man nicht Byte-Konfusion hat, array von Array abgeleitet und
 			//nicht von Byte type
 			Array arrSupportModules = pResult as Array;
 
 			//now load the file info
-			pImpDevice.GetFileInfo(FileInfoKind.Ficdx_EDS, out pResult);
+			pImpDevice.GetFileInfo(FileInfoKind.fiEDS, out pResult);
 			m_stFileInfoEDS = (FileInfoEDS)pResult;
 
 			//loading all module EDS-information....
@@ -598,7 +598,7 @@ namespace norlatia.CatalogManager
 
 			//now get all modules that have been used for this configuration
 			//---------------------------------------------------------------------
-			pImpDevice.GetModuleList(ModuleListKind.mlkUsed, out pResult);
+			pImpDevice.GetModuleList(ModuleListKind.mlConnected, out pResult);
 			
 			//2009-06-20: the current status: slaves exist without having modules connected lying around...
 			m_lstConnectedModuleIDs.Clear();
@@ -612,7 +612,7 @@ namespace norlatia.CatalogManager
 			//müssen wir aus den objekten eine modulliste erstellen
 			if ((0 == m_lstConnectedModuleIDs.Count) && (0 != m_dicSupportedModules.Count))
 			{
-				pImpDevice.GetObjectList(ObjectKind.okUsed|ObjectKind.okDefined, AttributeKind.atMainIndexOnly|AttributeKind.atConnected, out pResult);
+				pImpDevice.GetObjectList(ObjectKind.okAll, AttributeKind.akAll, out pResult);
 
 				SortedDictionary<ushort, byte> dicObjectIndex = new SortedDictionary<ushort, byte>();
 

@@ -222,13 +222,13 @@ namespace norlatia.CatalogManager
                 {
                     if (!bCoreCatalogEdit)
                     {
-                        // When core editing is off, the core catalog is opened as Mandatory as
+                        // When core editing is off, the core catalog is opened read-only as
                         // well as Core.
-                        m_pCoreCatalog.Open(strCatalogCore, CatalogKind.Core | CatalogKind.Mandatory, out lstErrors);
+                        m_pCoreCatalog.Open(strCatalogCore, CatalogKind.ckCore | CatalogKind.ckReadOnly, out lstErrors);
                     }
                     else
                     {
-                        m_pCoreCatalog.Open(strCatalogCore, CatalogKind.Core, out lstErrors);
+                        m_pCoreCatalog.Open(strCatalogCore, CatalogKind.ckCore, out lstErrors);
                     }
                 }
 
@@ -238,7 +238,7 @@ namespace norlatia.CatalogManager
                 {
                     // lstErrors is overwritten here, so when both catalogs are opened only the
                     // errors from the user catalog are kept.
-                    m_pUserCatalog.Open(strCatalogUser, CatalogKind.User, out lstErrors);
+                    m_pUserCatalog.Open(strCatalogUser, CatalogKind.ckUser, out lstErrors);
                 }
 
                 if (lstErrors == null)

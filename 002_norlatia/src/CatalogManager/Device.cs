@@ -11,11 +11,11 @@ namespace norlatia.CatalogManager
 	public abstract class Device
 	{
 		/// <summary>
-		/// These filters combine flag values, so one test accepts variables, arrays and records of
-		/// any of the three attribute kinds.
+		/// These filters take every object area and every attribute, so one test accepts variables,
+		/// arrays and records of any attribute.
 		/// </summary>
-		public const ObjectKind OBJKINDFILTER = ObjectKind.Var | ObjectKind.Array | ObjectKind.Record;
-		public const AttributeKind ATTRIBFILTER = AttributeKind.Optional | AttributeKind.Mandatory | AttributeKind.Conditional;
+		public const ObjectKind OBJKINDFILTER = ObjectKind.okAll;
+		public const AttributeKind ATTRIBFILTER = AttributeKind.akAll;
 
 		protected CatalogDevice m_pCatalogDevice { get { return this.m_pOwnerNode._pCatalogDevice; } }
 

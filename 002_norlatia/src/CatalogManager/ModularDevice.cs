@@ -388,7 +388,7 @@ namespace norlatia.CatalogManager
             {
                 using (norlatia.CoBrickWrappers.ThreadGuarding.IEditDevice pCoBrick = m_pOwnerNode.GetCoBrickInterface())
                 {
-                    pCoBrick.GetModuleList(ModuleListKind.ModuleListActual, out varResult);
+                    pCoBrick.GetModuleList(ModuleListKind.mlConnected, out varResult);
                     m_lstConnectedModuleIDs.AddRange((ushort[])varResult);
                 }
             }
@@ -401,7 +401,7 @@ namespace norlatia.CatalogManager
             if (!m_pDeviceInformation._bHasBareObjects)
             {
                 OffsetCalculator pOffsetCalc = new OffsetCalculator();
-                m_pOwnerNode.GetObjectList(ObjectKind.ObjectAll, AttributeKind.AttributeAll, out varResult);
+                m_pOwnerNode.GetObjectList(ObjectKind.okAll, AttributeKind.akAll, out varResult);
                 pOffsetCalc.CalculateBareObjects(
                     m_lstConnectedModuleIDs, m_dicSupportedModules, (Array)varResult);
 

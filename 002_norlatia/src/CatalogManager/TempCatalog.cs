@@ -73,7 +73,7 @@ namespace norlatia.CatalogManager
         /// </summary>
         private void ExtractDevicesIntoTempCatalog(out List<CatalogMinorErrorInfo> lstErrors)
         {
-            m_eCataKind = CatalogKind.eCK_User;
+            m_eCataKind = CatalogKind.ckUser;
             string strCatalogPath = Path.GetDirectoryName(m_strCatalogPath);
 
             string strTempFieldBus = GetTempDir(strCatalogPath, TEMPCATALOG);
@@ -96,7 +96,7 @@ namespace norlatia.CatalogManager
                     using (CoBrickCatalogServer server = new CoBrickCatalogServer(m_eCataKind, m_strCatalogPath))
                     {
                         // Remember the current base folder so the finally block can put it back.
-                        server.Instance.GetCatalogBasefolder(CatalogKind.eCK_User, out m_strOriginalLocation);
+                        server.Instance.GetCatalogBasefolder(CatalogKind.ckUser, out m_strOriginalLocation);
                         server.Instance.SetCatalogBasefolder(m_eCataKind, m_strCatalogPath);
                         server.Instance.ImportUserReference(string.Empty, strCatalogPath, strTempFieldBusName);
                     }

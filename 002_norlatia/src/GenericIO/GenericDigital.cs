@@ -111,7 +111,7 @@ namespace norlatia.GenericIO
             dicSizeModes.Add(SizeModes._16bit, 0);
             dicSizeModes.Add(SizeModes._8bit, 0);
             // Any type other than DigitalInput gets the output items.
-            if (m_eIOType == Profile_401.IO_TYPE.DigitalInput)
+            if (m_eIOType == Profile_401.IO_TYPE.DIN)
             {
                 dicSizeModes[SizeModes._8bit] = 0x6002;
                 dicSizeModes[SizeModes._16bit] = 0x6102;
@@ -251,7 +251,7 @@ namespace norlatia.GenericIO
         {
             // Must be set before InitConfigurationItems, because that method chooses the item set
             // from the I/O type.
-            m_eIOType = bIsInput ? Profile_401.IO_TYPE.DigitalInput : Profile_401.IO_TYPE.DigitalOutput;
+            m_eIOType = bIsInput ? Profile_401.IO_TYPE.DIN : Profile_401.IO_TYPE.DOUT;
             m_pObjectDictionary = pObjects;
             InitConfigurationItems();
         }

@@ -58,7 +58,7 @@ namespace norlatia.GenericIO
                 
                 // The starting width comes from the strategy's main index. GetSizeModeFromIndex
                 // throws if that index is not one of the known values.
-                m_aryCurrentSizeModes[channel] = GetSizeModeFromIndex(m_pObjectDictionary._pUnit._pStrategy.GetMainIdxForIOtype(m_bIsInNotOut ? Profile_401.IO_TYPE.IO_IN : Profile_401.IO_TYPE.IO_OUT));
+                m_aryCurrentSizeModes[channel] = GetSizeModeFromIndex(m_pObjectDictionary._pUnit._pStrategy.GetMainIdxForIOtype(m_bIsInNotOut ? Profile_401.IO_TYPE.AIN : Profile_401.IO_TYPE.AOUT));
             }
         }
 
@@ -111,7 +111,7 @@ namespace norlatia.GenericIO
         {
             Dictionary<ushort, List<IOPoint>> dicIO = m_pObjectDictionary._pUnit._dicIO_Points;
 
-            ushort mainIndex = m_pObjectDictionary._pUnit._pStrategy.GetMainIdxForIOtype(m_bIsInNotOut ? Profile_401.IO_TYPE.IO_IN : Profile_401.IO_TYPE.IO_OUT);
+            ushort mainIndex = m_pObjectDictionary._pUnit._pStrategy.GetMainIdxForIOtype(m_bIsInNotOut ? Profile_401.IO_TYPE.AIN : Profile_401.IO_TYPE.AOUT);
             
             for (byte i = 0; i < m_iNumChannels; ++i)
             {
@@ -169,7 +169,7 @@ namespace norlatia.GenericIO
         #endregion
         protected override List<IOPoint> GetIOPointsOfChannel()
         {
-            ushort usIndex = m_pObjectDictionary._pUnit._pStrategy.GetMainIdxForIOtype(m_bIsInNotOut ? Profile_401.IO_TYPE.IO_IN : Profile_401.IO_TYPE.IO_OUT);
+            ushort usIndex = m_pObjectDictionary._pUnit._pStrategy.GetMainIdxForIOtype(m_bIsInNotOut ? Profile_401.IO_TYPE.AIN : Profile_401.IO_TYPE.AOUT);
             List<IOPoint> dicIO = m_pObjectDictionary._pUnit._dicIO_Points[usIndex];
             // Returns only the selected channel's point at the main index, not the points for
             // other widths.
@@ -260,7 +260,7 @@ namespace norlatia.GenericIO
             m_bIsInNotOut = bIsInOrNot;
             // The channel count is set only after the base constructor, so InitConfigurationItems
             // cannot use it. Load must run after construction.
-            m_iNumChannels = m_pObjectDictionary._pUnit._pStrategy.GetChannelNumbersOfIOType(m_bIsInNotOut ? Profile_401.IO_TYPE.IO_IN : Profile_401.IO_TYPE.IO_OUT);
+            m_iNumChannels = m_pObjectDictionary._pUnit._pStrategy.GetChannelNumbersOfIOType(m_bIsInNotOut ? Profile_401.IO_TYPE.AIN : Profile_401.IO_TYPE.AOUT);
         }
         #endregion
     }

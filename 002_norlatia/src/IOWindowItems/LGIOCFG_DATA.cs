@@ -124,11 +124,11 @@ namespace norlatia.IOWindowItems
         public void Upload(string strFullPath, CatalogKeyToNodeId[] aryDevKeyAndIDsToLoad, norlatia.CoBrickWrappers.ThreadGuarding.GuardedProject pProject, out ErrorList pError)
         {
             WriteToFile(strFullPath);
-            pProject.Upload(aryDevKeyAndIDsToLoad, strFullPath, (UploadRule.Device | UploadRule.Network), out pError);
+            pProject.Upload(aryDevKeyAndIDsToLoad, strFullPath, (UploadRule.urIncludeAll | UploadRule.urTolerateMissingSlaves | UploadRule.urTolerateAdditionalSlaves), out pError);
             if (m_bLegacyLORMENEX)
             {
                 // A second upload with the LORMENEX rule runs only after SetDummyCobrXML.
-                pProject.Upload(aryDevKeyAndIDsToLoad, strFullPath, (UploadRule.Device | UploadRule.LORMENEX), out pError);
+                pProject.Upload(aryDevKeyAndIDsToLoad, strFullPath, (UploadRule.urIncludeAll | UploadRule.urIgnoreAllWriteErrors), out pError);
             }
         }
 

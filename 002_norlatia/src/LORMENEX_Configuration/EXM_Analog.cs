@@ -46,9 +46,9 @@ namespace norlatia.LORMENEX_Configuration
             // whatever state they were in.
             if (m_ctrlModeSelector._cmbUnit.SelectedValue != null)
             {
-                // Every unit except Scaled passes true to ToggleMinMax and Scaled passes false, so
+                // Every unit except Custom passes true to ToggleMinMax and Custom passes false, so
                 // the selector decides from this flag whether the maximum and minimum boxes apply.
-                if (((LORMENEXType.Units)m_ctrlModeSelector._cmbUnit.SelectedValue) != LORMENEXType.Units.Scaled)
+                if (((LORMENEXType.Units)m_ctrlModeSelector._cmbUnit.SelectedValue) != LORMENEXType.Units.Custom)
                 {
                     m_ctrlModeSelector.ToggleMinMax(true);
                 }

@@ -1035,10 +1035,10 @@ namespace ModuleDialog
             {
                 ModularDevice.ErrorInformation pErrorInfo = new ModularDevice.ErrorInformation();
 
-                // Checked means Sequential, and the objects are remapped immediately. Unchecked
+                // Checked means InNode, and the objects are remapped immediately. Unchecked
                 // only stores InPDO, with no remap.
                 m_pModularDevice._eObjectSortMethod = chkSortObjects.Checked ?
-                    ObjectSortMethod.Sequential : ObjectSortMethod.InPDO;
+                    ObjectSortMethod.InNode : ObjectSortMethod.InPDO;
 
                 if (chkSortObjects.Checked)
                 {

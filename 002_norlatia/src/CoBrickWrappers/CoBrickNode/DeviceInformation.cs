@@ -205,14 +205,14 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 		public void GetUserObjectList()
 		{
 
-			// Every object returned for UPDATEXDC must already be in m_dicAllObjects, or the
+			// Every object returned for gsEpilogue must already be in m_dicAllObjects, or the
 			// indexer throws KeyNotFoundException.
 			using (IEditDevice pCoBrickDevice = m_pOwner.GetCoBrickInterface())
 			{
 				object pList;
 				object pListValues;
 
-				pCoBrickDevice.GetGenerateObjectList(GenerateObjectListKind.GENOBJ_KIND_UPDATEXDC, out pList, out pListValues);
+				pCoBrickDevice.GetGenerateObjectList(GenerateObjectListKind.gsEpilogue, out pList, out pListValues);
 
 				ValueType[] lsObjetct = (ValueType[])pList;
 				string[] lsValues = (string[])pListValues;
@@ -237,7 +237,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			List<CANObjectWrapper> lstUnMapped = new List<CANObjectWrapper>();
 			List<CANObjectWrapper> lstMapped = new List<CANObjectWrapper>();
 			// Objects in Default mode are left out of both lists, and lstUnMapped stays empty, so
-			// DUMPXDC is always sent an empty list.
+			// gsPrologue is always sent an empty list.
 			foreach (CANObjectWrapper oWrapper in m_dicAllObjects.Values)
 			{
 				switch (oWrapper._eIncludeMode)
@@ -269,9 +269,9 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			using (IEditDevice pCoBrickDevice = m_pOwner.GetCoBrickInterface())
 			{
 				ErrorList pUnused;
-				// DUMPXDC is sent before UPDATEXDC.
-				pCoBrickDevice.SetGenerateObjectList(GenerateObjectListKind.GENOBJ_KIND_DUMPXDC, lstIdx, lstValueUnMapped, out pUnused);
-				pCoBrickDevice.SetGenerateObjectList(GenerateObjectListKind.GENOBJ_KIND_UPDATEXDC, rgIndices, rgValues, out pUnused);
+				// gsPrologue is sent before gsEpilogue.
+				pCoBrickDevice.SetGenerateObjectList(GenerateObjectListKind.gsPrologue, lstIdx, lstValueUnMapped, out pUnused);
+				pCoBrickDevice.SetGenerateObjectList(GenerateObjectListKind.gsEpilogue, rgIndices, rgValues, out pUnused);
 			}
 		}
 
@@ -343,7 +343,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				// batching.
 				m_pOwner.StartBatchMode();
 				Object vObjectList;
-				m_pOwner.GetObjectList(ObjectKind.OBJ_KIND_OBJECT | ObjectKind.OBJ_KIND_RECORD | ObjectKind.OBJ_KIND_ARRAY, AttributeKind.ATB_ALL, out vObjectList);
+				m_pOwner.GetObjectList(ObjectKind.okAll, AttributeKind.akAll, out vObjectList);
 				RefleshObjectList((Array)vObjectList);
 			}
 			finally
@@ -465,7 +465,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 							{
 								// The low byte of sub-index 0 is the count of mapped entries
 								// currently set.
-								byte ucCurrentPDOLength = (byte)(oWrapper._ulObjValui & 0xFF);
+								byte ucCurrentPDOLength = (byte)((ulong)oWrapper._ulObjValui & 0xFF);
 								// Writable mapping objects are handled in two steps. Their
 								// sub-index 0 is raised to the writable maximum so every mapping
 								// sub-index becomes visible, and the real count is put back in the
@@ -532,7 +532,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 					e = new DeviceInfoEventArg(DeviceInfoEventArg.State.CollectMappedObjects, dicPDOLength.Count, this.m_delEventHandler);
 
 					object pList;
-					m_pOwner.GetObjectList(ObjectKind.OBJ_KIND_VARIABLE, AttributeKind.ATB_ALL, out pList);
+					m_pOwner.GetObjectList(ObjectKind.okAll, AttributeKind.akAll, out pList);
 					ObjectFinder finder = new ObjectFinder(pList);
 					foreach (KeyValuePair<ushort, byte> pair in dicPDOLength)
 					{
@@ -620,7 +620,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 					idxSearch.dwMainIndex = pObject._stIndex.dwMainIndex;
 					idxSearch.dwSubIndex = 0xff;
 					Object oObjectInfo;
-					pCoBrickDevice.GetObjectInfo(idxSearch, ObjectInfoKind.OBJ_INFO_EDS, out oObjectInfo);
+					pCoBrickDevice.GetObjectInfo(idxSearch, ObjectInfoKind.oiEDS, out oObjectInfo);
 					RecordObject recordObject = new RecordObject((ObjectInfoEDS)oObjectInfo);
 
 					// initiate 
@@ -679,7 +679,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				// checked along with the listed indices.
 				if (dicChk.ContainsKey(pair.Key._usMain) || (/* PDO communication / mapping parameters */ pair.Key._usMain >= 0x1400 && pair.Key._usMain <= 0x1BFF))
 					if (CANObjectWrapper.ObjectConsistencyCheck(pair.Value._stOBJEDS)
-					  != CANObjectWrapper.ObjectConsistency.ObjOK)
+					  != CANObjectWrapper.ObjectConsistency.OK)
 						lstInvalidObjects.Add(pair.Key);
 			}
 			return lstInvalidObjects;

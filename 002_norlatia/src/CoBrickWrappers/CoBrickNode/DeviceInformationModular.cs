@@ -298,7 +298,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 m_pOwner.StartBatchMode();
 
                 Object crnValues;
-                m_pOwner.GetObjectList(ObjectKind.objectkindAll, (AttributeKind)115, out crnValues); // 115 is the first xtd index
+                m_pOwner.GetObjectList(ObjectKind.okAll, (AttributeKind)115, out crnValues); // 115 is the first xtd index
                 RefleshObjectList((Array)crnValues);
                 RefreshFixedObjectList((Array)crnValues);
             }

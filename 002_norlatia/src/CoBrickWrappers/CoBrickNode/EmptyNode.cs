@@ -70,7 +70,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             using (IEditDevice iEditDevice = GetCoBrickInterface())
                 {
                 object oDeviceInfo;
-                iEditDevice.GetDeviceInfo(Belrilor.BrickInterop.CanOpen.DeviceInfoKind.iDeviceInfoKind_General,
+                iEditDevice.GetDeviceInfo(Belrilor.BrickInterop.CanOpen.DeviceInfoKind.diGeneral,
                                             out oDeviceInfo);
                 Belrilor.BrickInterop.CanOpen.DeviceInfoGeneral pDevInfoKndGeneral;
                 // The returned object is cast directly, so an info object of another type throws

@@ -28,7 +28,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 using (IImportedDeviceEx dev = m_pOwner.GetCoBrickInterface())
                 {
                     Object oList;
-                    dev.GetObjectList(ObjectKind.Profile, AttributeKind.IsMappable, out oList);
+                    dev.GetObjectList(ObjectKind.okProfileArea, AttributeKind.akMappable, out oList);
                     dicAllObjectsIndex = (Array)oList;
                     // Sorting keeps the objects in ObjectComparer order before they are added to
                     // the owner.

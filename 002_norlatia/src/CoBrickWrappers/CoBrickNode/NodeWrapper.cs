@@ -308,7 +308,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				object objRawSetting;
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.GetDeviceInfo(DeviceInfoKind.DeviceInfoKind_InitialGuard_ProdHeartbeat, out objRawSetting);
+					node.GetDeviceInfo(DeviceInfoKind.diHeartbeat254, out objRawSetting);
 				}
 				// A missing setting is returned as a default struct instead of null. The boot and
 				// sync getters below cast without this check.
@@ -330,7 +330,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 }
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.SetDeviceInfo(DeviceInfoKind.DeviceInfoKind_InitialGuard_ProdHeartbeat, value);
+					node.SetDeviceInfo(DeviceInfoKind.diHeartbeat254, value);
 				}
 			}
 		}
@@ -342,7 +342,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				object objRawSetting;
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.GetDeviceInfo(DeviceInfoKind.DeviceInfoKind_InitialGuard, out objRawSetting);
+					node.GetDeviceInfo(DeviceInfoKind.diNodeGuarding, out objRawSetting);
 				}
 
 				if (objRawSetting == null)
@@ -357,7 +357,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			{
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.SetDeviceInfo(DeviceInfoKind.DeviceInfoKind_InitialGuard, value);
+					node.SetDeviceInfo(DeviceInfoKind.diNodeGuarding, value);
 				}
 			}
 		}
@@ -369,7 +369,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				object objRawSetting;
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.GetDeviceInfo(DeviceInfoKind.DeviceInfoKind_Boot, out objRawSetting);
+					node.GetDeviceInfo(DeviceInfoKind.diSlaveBootupDirective, out objRawSetting);
 				}
 
 				return (DeviceInfoBootupDirective)objRawSetting;
@@ -378,7 +378,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			{
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.SetDeviceInfo(DeviceInfoKind.DeviceInfoKind_Boot, value);
+					node.SetDeviceInfo(DeviceInfoKind.diSlaveBootupDirective, value);
 				}
 			}
 		}
@@ -401,7 +401,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 stGeneral.IsMandatoryNotOptional = value;
                 using (IEditDevice pGuarded = GetCoBrickInterface())
                 {
-                    pGuarded.SetDeviceInfo(DeviceInfoKind.DeviceInfoKind_General, stGeneral);
+                    pGuarded.SetDeviceInfo(DeviceInfoKind.diGeneral, stGeneral);
                 }
                 m_bMandatory = value;
             }
@@ -428,7 +428,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				object objRawSetting;
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.GetDeviceInfo(DeviceInfoKind.DeviceInfoKind_Sync, out objRawSetting);
+					node.GetDeviceInfo(DeviceInfoKind.diSyncCAN, out objRawSetting);
 				}
 				return (DeviceInfoSyncCAN)objRawSetting;
 			}
@@ -436,7 +436,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			{
 				using (IEditDevice node = GetCoBrickInterface())
 				{
-					node.SetDeviceInfo(DeviceInfoKind.DeviceInfoKind_Sync, value);
+					node.SetDeviceInfo(DeviceInfoKind.diSyncCAN, value);
 				}
 			}
 		}
@@ -813,7 +813,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
 			using (IEditDevice pGuarded = GetCoBrickInterface())
 			{		
-				pGuarded.GetDeviceInfo(DeviceInfoKind.DeviceInfoKind_General, out objRawSetting);
+				pGuarded.GetDeviceInfo(DeviceInfoKind.diGeneral, out objRawSetting);
 			}
 			if (objRawSetting != null)
 			{
@@ -839,7 +839,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			IEditDevice pGuarded = GetCoBrickInterface();
 			try
 			{
-				pGuarded.GetObjectList(ObjectKind.ObjectKind_Variable, AttributeKind.AttributeKind_Read | AttributeKind.AttributeKind_Write | AttributeKind.AttributeKind_Const, out objInfoValue);
+				pGuarded.GetObjectList(ObjectKind.okAll, AttributeKind.akReadOnly | AttributeKind.akWriteOnly | AttributeKind.akReadWrite, out objInfoValue);
 				Array objectList = (Array)objInfoValue;
 				Int32 iListLen = objectList.GetLength(0);
 				m_lstValueList.Capacity = iListLen;
@@ -881,7 +881,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			IEditDevice pGuarded = GetCoBrickInterface();
 			try
 			{
-				pGuarded.GetObjectList(ObjectKind.ObjectKind_Variable, AttributeKind.AttributeKind_Read | AttributeKind.AttributeKind_Write | AttributeKind.AttributeKind_Const, out objInfoValue);
+				pGuarded.GetObjectList(ObjectKind.okAll, AttributeKind.akReadOnly | AttributeKind.akWriteOnly | AttributeKind.akReadWrite, out objInfoValue);
 
 				Array objectList = (Array)objInfoValue;
 				// Sorting is required before BinarySearch. The backup list is sorted in place, so
@@ -977,7 +977,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			using (IEditDevice pGuarded = GetCoBrickInterface())
 			{
 				object objRawSetting;
-				pGuarded.GetDeviceInfo(DeviceInfoKind.DeviceInfoKind_General, out objRawSetting);
+				pGuarded.GetDeviceInfo(DeviceInfoKind.diGeneral, out objRawSetting);
 				DeviceInfoGeneral stGeneral = (DeviceInfoGeneral)objRawSetting;
 
 				m_str_EDS_Key = stGeneral.bstrDeviceCatalogKey;
@@ -1041,7 +1041,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				using (IEditDevice pGuarded = GetCoBrickInterface())
 				{
 					object pObjects;
-					pGuarded.GetModuleList(ModuleListKind.ModuleListKind_Plugged, out pObjects);
+					pGuarded.GetModuleList(ModuleListKind.mlConnected, out pObjects);
 					Array objectList = (Array)pObjects;
 					if ((objectList.GetLength(0) == 1) && ((UInt16)objectList.GetValue(0) == 20))
 						return true;

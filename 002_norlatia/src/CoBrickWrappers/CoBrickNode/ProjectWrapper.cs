@@ -221,7 +221,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             get
             {
                 object pInfo;
-                m_pCurrentProject.GetProjectInfo(ProjectInfoKind.PIK_COMMPAR, out pInfo);
+                m_pCurrentProject.GetProjectInfo(ProjectInfoKind.piCommPar, out pInfo);
                 m_stCommPar = (ProjectInfoCommPar)pInfo;
                 return m_stCommPar;
             }
@@ -256,13 +256,13 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             get
             {
                 object pInfo;
-                m_pCurrentProject.GetProjectInfo(ProjectInfoKind.PIK_RESOURCES, out pInfo);
+                m_pCurrentProject.GetProjectInfo(ProjectInfoKind.piRessources, out pInfo);
                 m_stProjres = (ProjectInfoResources)pInfo;
                 return m_stProjres;
             }
             set
             {
-                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.PIK_RESOURCES, value);
+                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.piRessources, value);
                 m_stProjres = value;
             }
         }
@@ -271,7 +271,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         {
             set
             {
-                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.PIK_BAUDRATE, value);
+                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.piBaudrate, value);
             }
         }
 
@@ -279,7 +279,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         {
             set
             {
-                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.PIK_SYNC, value);
+                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.piSync, value);
                 m_stCommPar.dwSyncPeriod = value.dwSyncPeriod;
             }
         }
@@ -288,7 +288,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         {
             set
             {
-                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.PIK_HEARTBEAT, value);
+                m_pCurrentProject.SetProjectInfo(ProjectInfoKind.piHeartbeat, value);
                 m_stCommPar.dwHeartbeatInterval = value.dwHeartbeatInterval;
             }
         }
@@ -378,8 +378,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             stSync.dwSyncPeriod = m_stCommPar.dwSyncPeriod;
             stHeartbeat.dwHeartbeatInterval = m_stCommPar.dwHeartbeatInterval;
 
-            m_pCurrentProject.SetProjectInfo(ProjectInfoKind.PIK_SYNC, stSync);
-            m_pCurrentProject.SetProjectInfo(ProjectInfoKind.PIK_HEARTBEAT, stHeartbeat);
+            m_pCurrentProject.SetProjectInfo(ProjectInfoKind.piSync, stSync);
+            m_pCurrentProject.SetProjectInfo(ProjectInfoKind.piHeartbeat, stHeartbeat);
 
             return true;
         }
@@ -676,7 +676,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                                                     NORLATIAConfig._strSourceCatalogCore);
 
             m_pCurrentProject.SetCatalogBasefolder(
-                                                    CatalogKind.CK_LOCAL | CatalogKind.CK_SUB,
+                                                    CatalogKind.ckUser,
                                                     NORLATIAConfig._strSourceCatalogUser);
 
             m_pIconCatalogAgg.Add(NORLATIAConfig._strSourceCatalogCore);
@@ -995,8 +995,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
             try
             {
-                m_pCurrentProject.Calculate(CalculateRule.CR_LOGFILENAME |
-                                             CalculateRule.CR_NONE,
+                m_pCurrentProject.Calculate(CalculateRule.crLogFile |
+                                             CalculateRule.crNone,
                                              out pErrors); 
             }
             catch (COMException) 
@@ -1032,7 +1032,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
             try
             {
-                m_pCurrentProject.Calculate(CalculateRule.CR_ERRORCONTROL,
+                m_pCurrentProject.Calculate(CalculateRule.crFillInConsHeartbeat,
                                             out pErrors);
             }
             catch (COMException)
@@ -1057,7 +1057,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             {
                 Utility.SecureDestinationDir(Path.GetDirectoryName(m_strDCF_FullPath), false);
                 //write dcf-file
-                m_pCurrentProject.Generate(m_strDCF_FullPath, GenerateRule.GR_NONE, out pErrors);
+                m_pCurrentProject.Generate(m_strDCF_FullPath, GenerateRule.None, out pErrors);
 
             }
             catch (COMException ex)

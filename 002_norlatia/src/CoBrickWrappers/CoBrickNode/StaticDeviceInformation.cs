@@ -111,7 +111,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				// The list is sorted with ObjectComparer so that CheckObjectExistense can
 				// binary-search it with the same comparer. A different comparer would give wrong
 				// search results.
-				pDevice.GetObjectList(ObjectKind.eStingrayObjectKindAll, AttributeKind.eStingrayAttrKindAll, out repObjList);
+				pDevice.GetObjectList(ObjectKind.okAll, AttributeKind.akAll, out repObjList);
 				m_aryObjectIndices = (Array)repObjList;
 				//Sort the object indexes to be searched
 				Array.Sort(m_aryObjectIndices, new ObjectComparer());
@@ -132,7 +132,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			// Sub 0 does not really exist, if not array
 			// V3.39 see the generic_type_table.pdf. If no array, sub index will be 255
 			IdxVerify.dwSubIndex = 255;
-			pDevice.GetObjectInfo(IdxVerify, ObjectInfoKind.eStingrayObjectInfoKindEDS, out pItemDetails);
+			pDevice.GetObjectInfo(IdxVerify, ObjectInfoKind.oiEDS, out pItemDetails);
 			ObjectInfoEDS stEDSInfo = (ObjectInfoEDS)pItemDetails;
 			if ((stEDSInfo.dwObjectType == (uint)ObjectType.eObjectTypeArray) ||
 				(stEDSInfo.dwObjectType == (uint)ObjectType.eObjectTypeRecord) ||
@@ -151,7 +151,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			foreach (ObjectIndex stEach in m_aryObjectIndices)				
 			{
 				pObjInfo = null;
-				pDevice.GetObjectInfo(stEach, ObjectInfoKind.eStingrayObjectInfoKindEDS, out pItemDetails);
+				pDevice.GetObjectInfo(stEach, ObjectInfoKind.oiEDS, out pItemDetails);
 				pObjInfo = new EDSObjectWrapper((ObjectInfoEDS)pItemDetails);
 
 				// The array check is made only for sub index 0, so every other sub entry keeps the
@@ -180,7 +180,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			foreach (KeyValuePair<ObjectIndexEx, EDSObjectWrapper> stEach in m_dicAllObjects)
 			{
 				eCheckRes = CANObjectWrapper.ObjectConsistencyCheck(stEach.Value._stOBJEDS);
-				if (eCheckRes != CANObjectWrapper.ObjectConsistency.EN_NORMAL)
+				if (eCheckRes != CANObjectWrapper.ObjectConsistency.OK)
 				{
 					bError = true;
 					// _bNoArray is negated because ObjectError expects an "is array" flag.

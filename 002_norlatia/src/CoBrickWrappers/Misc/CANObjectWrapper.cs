@@ -649,20 +649,20 @@ namespace norlatia.CoBrickWrappers.Misc
 					throw new ArgumentException();
 			}
 
-			// Only SkipTransmission is written here. Include sets it to false just like Default,
+			// Only oiExcludeWrite is written here. Include sets it to false just like Default,
 			// so Include is kept only in m_eForceMode.
-			m_pOwnerNode.SetObjectInfo(this._stIndex, ObjectInfoKind.SkipTransmission, info);
+			m_pOwnerNode.SetObjectInfo(this._stIndex, ObjectInfoKind.oiExcludeWrite, info);
 		}
 
 		private DCFForceMode? GetForceMode()
 		{
 			object pValue;
-			// The mode is read back from two flags, and SkipTransmission wins over
-			// IncreasesMapSize.
-			m_pOwnerNode.GetObjectInfo(this._stIndex, ObjectInfoKind.SkipTransmission, out pValue);
+			// The mode is read back from two flags, and oiExcludeWrite wins over
+			// oiForceWrite.
+			m_pOwnerNode.GetObjectInfo(this._stIndex, ObjectInfoKind.oiExcludeWrite, out pValue);
 			ObjectInfoBool optExInfo = (ObjectInfoBool)pValue;
 
-			m_pOwnerNode.GetObjectInfo(this._stIndex, ObjectInfoKind.IncreasesMapSize, out pValue);
+			m_pOwnerNode.GetObjectInfo(this._stIndex, ObjectInfoKind.oiForceWrite, out pValue);
 			ObjectInfoBool optInInfo = (ObjectInfoBool)pValue;
 
 			if (optExInfo.IsTrueNotFalse)
@@ -1598,7 +1598,7 @@ namespace norlatia.CoBrickWrappers.Misc
 			try
 			{
 				object objEDS;
-				m_pOwnerNode.GetObjectInfo(stIndex, ObjectInfoKind.Eds, out objEDS);
+				m_pOwnerNode.GetObjectInfo(stIndex, ObjectInfoKind.oiEDS, out objEDS);
 				ObjectInfoEDS pEDS = (ObjectInfoEDS)objEDS;
 				m_pEDSObject = new EDSObjectWrapper(pEDS);
 

@@ -153,47 +153,47 @@ namespace norlatia.CoBrickWrappers.Misc
 				switch( m_stContext.eKind )
 				{
 
-				case ErrorContextKind.ContextInvalid:
+				case ErrorContextKind.ecInvalid:
 					return String.Empty;
 
-				case ErrorContextKind.ContextUnspecified:
+				case ErrorContextKind.ecEmpty:
 					return String.Empty;
 
-				case ErrorContextKind.ContextObject:
+				case ErrorContextKind.ecObject:
 					return String.Format( StringTbl.ERR_DLG_OBJECT, m_stContext.Object.dwMain, m_stContext.Object.dwSub );
 
-				case ErrorContextKind.ContextPDOtype:
+				case ErrorContextKind.ecPDOtype:
 					return( m_stContext.PDOtype.bIsInNotOut ? strRPDO: strTPDO );
 
-				case ErrorContextKind.ContextPDO:
+				case ErrorContextKind.ecPDO:
 					return String.Format( "{0}{1}", m_stContext.PDO.bIsInNotOut ? strTPDO: strRPDO, m_stContext.PDO.dwPDOno );
 
 
-				case ErrorContextKind.ContextPDOCOB_ID:
+				case ErrorContextKind.ecPDOCOBID:
 					return String.Format( StringTbl.ERR_DLG_COB_ID, m_stContext.PDOCOBID.bIsInNotOut ? strRPDO: strTPDO, m_stContext.PDOCOBID.dwPDOno, m_stContext.PDOCOBID.dwCOBID );
 
 
-				case ErrorContextKind.ContextPDOMapp:
+				case ErrorContextKind.ecPDOmapp:
 					return String.Format( StringTbl.ERR_DLG_PDO_MAPP, m_stContext.PDOmapp.bIsInNotOut ? strRPDO: strTPDO, m_stContext.PDOmapp.dwPDOno, m_stContext.PDOmapp.wEntry );
 
 
-				case ErrorContextKind.ContextPIType:
+				case ErrorContextKind.ecPItype:
 					return String.Format( StringTbl.ERR_DLG_PITYPE, m_stContext.PItype.bIsInNotOut ? strOutput : strInput );
 
 
-				case ErrorContextKind.ContextNWVDataType:
+				case ErrorContextKind.ecNWVdatatype:
 					return String.Format( StringTbl.ERR_DLG_NVTYPE, m_stContext.NWVdatatype.bIsInNotOut ? strOutput : strInput , m_stContext.NWVdatatype.DataType.ToString() );
 
 
-				case ErrorContextKind.ContextCOB_ID:
+				case ErrorContextKind.ecCOBID:
 					return String.Format( StringTbl.ERR_DLG_PDO_COB_ID,  m_stContext.COBID.dwCOBID );
 
 
-				case ErrorContextKind.ContextCiAProfile:
+				case ErrorContextKind.ecCiAprofile:
 					return String.Format( StringTbl.ERR_DLG_CIA_PROFILE,  m_stContext.CiAprofile.dwNumber );
 
 
-				case ErrorContextKind.ContextDeviceKey:
+				case ErrorContextKind.ecDeviceKey:
 					return String.Format( StringTbl.ERR_DLG_CATALOG_KEY,  m_stContext.DeviceKey.bsKey );
 
 				default:

@@ -70,7 +70,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
 
     #region "DownloadOptions" class
     /// <summary>
-    /// Values 0 and 1 match ucForceMode, which stores 0 for NoInclude and 1 otherwise.
+    /// Values 0 and 1 match ucForceMode, which stores 0 for Default and 1 otherwise.
     /// </summary>
     public class DownloadOptions
     {
@@ -567,23 +567,23 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
     #region List of Attribute/Kind that is "checked"
     private readonly AttribKindStr[] m_AttribKinds =
     {
-      new AttribKindStr(StringTbl.OBJLIST_MAP, AttributeKind.MappableSignal),
+      new AttribKindStr(StringTbl.OBJLIST_MAP, AttributeKind.akMappable),
       new AttribKindStr(StringTbl.OBJLIST_NMAP,
-      AttributeKind.SimpleSingleParamt),
+      AttributeKind.akNotMappable),
     };
 
     private readonly AttribKindStr[] m_AccessKinds =
     {
-      new AttribKindStr(StringTbl.OBJLIST_RO, AttributeKind.ReadOnly),
-      new AttribKindStr(StringTbl.OBJLIST_RW, AttributeKind.ReadWrite),
-      new AttribKindStr(StringTbl.OBJLIST_WO, AttributeKind.WriteOnly)
+      new AttribKindStr(StringTbl.OBJLIST_RO, AttributeKind.akReadOnly),
+      new AttribKindStr(StringTbl.OBJLIST_RW, AttributeKind.akReadWrite),
+      new AttribKindStr(StringTbl.OBJLIST_WO, AttributeKind.akWriteOnly)
     };
 
     private readonly ObjectKindStr[] m_ObjectKinds =
     {
-      new ObjectKindStr(StringTbl.OBJLIST_COMM, ObjectKind.Communication),
-      new ObjectKindStr(StringTbl.OBJLIST_MANU, ObjectKind.Manufacturer),
-      new ObjectKindStr(StringTbl.OBJLIST_PRO, ObjectKind.DeviceProfileArea)
+      new ObjectKindStr(StringTbl.OBJLIST_COMM, ObjectKind.okCommunicationArea),
+      new ObjectKindStr(StringTbl.OBJLIST_MANU, ObjectKind.okManufacturerArea),
+      new ObjectKindStr(StringTbl.OBJLIST_PRO, ObjectKind.okProfileArea)
     };
     #endregion
 
@@ -706,9 +706,9 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
         AttribKindStr attribKind = (AttribKindStr)obj;
         switch (attribKind.m_Kind)
         {
-          case AttributeKind.MappableSignal:
+          case AttributeKind.akMappable:
             return strExp;
-          case AttributeKind.SimpleSingleParamt:
+          case AttributeKind.akNotMappable:
             return string.Format("(NOT {0})", strExp);
           default:
             throw new System.ArgumentException();
@@ -742,13 +742,13 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
 
         switch (attribKind.m_Kind)
         {
-          case AttributeKind.ReadOnly:
+          case AttributeKind.akReadOnly:
             strAccType.Append("0,1");
             break;
-          case AttributeKind.WriteOnly:
+          case AttributeKind.akWriteOnly:
             strAccType.Append("2");
             break;
-          case AttributeKind.ReadWrite:
+          case AttributeKind.akReadWrite:
             strAccType.Append("3,4,5");
             break;
           default:
@@ -783,16 +783,16 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
 
         switch (objectKind.m_Kind)
         {
-          case ObjectKind.Communication:
+          case ObjectKind.okCommunicationArea:
             strMainIdxRange.AppendFormat("(usMain >= {0} AND usMain <= {1})",
               0x1000.ToString(),
               0x1FFF.ToString());
             break;
-          case ObjectKind.Manufacturer:
+          case ObjectKind.okManufacturerArea:
             strMainIdxRange.AppendFormat("(usMain >= {0} AND usMain <= {1})",
               0x2000.ToString(), 0x5FFF.ToString());
             break;
-          case ObjectKind.DeviceProfileArea:
+          case ObjectKind.okProfileArea:
             strMainIdxRange.AppendFormat("(usMain >= {0} AND usMain <= {1})",
               0x6000.ToString(),
               0xBFFF.ToString());
@@ -1086,7 +1086,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
                 this.m_Initializing = true;
 
                 aRow.ucForceMode = (pObjData._eIncludeMode ==
-                  DCFIncludeMode.NoInclude) ? 0 : 1;
+                  DCFIncludeMode.Default) ? 0 : 1;
                 this.m_Initializing = false;
 
                 aRow.AcceptChanges();
@@ -1102,7 +1102,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
                 this.m_Initializing = true;
                 aRow.strConfiguredValue = dRounded.Value.ToString();
                 aRow.ucForceMode = (pObjData._eIncludeMode ==
-                  DCFIncludeMode.NoInclude) ? 0 : 1;
+                  DCFIncludeMode.Default) ? 0 : 1;
                 this.m_Initializing = false;
 
 
@@ -2196,7 +2196,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
                                    null,
                                    null,
                                    (byte)eRowType.Element,
-                                   (pCANobj._eIncludeMode == DCFIncludeMode.NoInclude) ? 0 : 1,
+                                   (pCANobj._eIncludeMode == DCFIncludeMode.Default) ? 0 : 1,
                                    null,
                                    null,
                                    iNumber++
@@ -2233,7 +2233,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
                                    null,
                                    null,
                                    (byte)eRowType.Main,
-                                   (pCANobj._eIncludeMode == DCFIncludeMode.NoInclude) ? 0 : 1,
+                                   (pCANobj._eIncludeMode == DCFIncludeMode.Default) ? 0 : 1,
                                    null,
                                    pCANobj._bAnyMappableObject,
                                    iNumber++
@@ -2263,7 +2263,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
                                    null,
                                    null,
                                    (byte)eRowType.DeScMain,
-                                   (pCANobj._eIncludeMode == DCFIncludeMode.NoInclude) ? 0 : 1,
+                                   (pCANobj._eIncludeMode == DCFIncludeMode.Default) ? 0 : 1,
                                    null,
                                    pCANobj._bAnyMappableObject,
                                    iNumber++
@@ -2317,7 +2317,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
           // DOMAIN objects and invalid objects are skipped, so the progress count can stop below
           // its maximum.
           if ((pCANobj._pEDSObject._stOBJEDS.dwDataType !=
-            (uint)eDATATYPE.DOMAIN) && pCANobj._bIsValid)
+            (uint)eDATATYPE.DT_DOMAIN) && pCANobj._bIsValid)
           {
             pCANobj.GetObjectValue();
             cArray.Add(pCANobj);
@@ -2393,7 +2393,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
         foreach (IObjectData pVariable in this.m_pConfData.lstAllObjects)
         {
           if ((pVariable._pEDSObject._stOBJEDS.dwDataType !=
-            (uint)eDATATYPE.DOMAIN) && pVariable._bIsValid)
+            (uint)eDATATYPE.DT_DOMAIN) && pVariable._bIsValid)
           {
             cRow =
               this.AddObject(pVariable, pTable, ref iNumber);
