@@ -388,7 +388,7 @@ namespace norlatia.CatalogManager
             {
                 using (norlatia.CoBrickWrappers.ThreadGuarding.IEditDevice pCoBrick = m_pOwnerNode.GetCoBrickInterface())
                 {
-                    pCoBrick.GetModuleList(ModuleListKind.ModuleListActual, out varResult);
+                    pCoBrick.GetModuleList(ModuleListKind.mlConnected, out varResult);
                     m_lstConnectedModuleIDs.AddRange((ushort[])varResult);
                 }
             }
@@ -401,7 +401,7 @@ namespace norlatia.CatalogManager
             if (!m_pDeviceInformation._bHasBareObjects)
             {
                 OffsetCalculator pOffsetCalc = new OffsetCalculator();
-                m_pOwnerNode.GetObjectList(ObjectKind.ObjectAll, AttributeKind.AttributeAll, out varResult);
+                m_pOwnerNode.GetObjectList(ObjectKind.okAll, AttributeKind.akAll, out varResult);
                 pOffsetCalc.CalculateBareObjects(
                     m_lstConnectedModuleIDs, m_dicSupportedModules, (Array)varResult);
 
@@ -712,7 +712,7 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
             return LORMENEX_Configuration.InsertModuleCode.OK;
         }
 
-        protected override Belrilor.BrickInterop.CanOpen.IImportedDeviceEx GetCoBrickInterface()
+        protected override norlatia.CatalogManager.IImportedDeviceEx GetCoBrickInterface()
         {
             return m_pOwnerNode.GetCoBrickInterface();
         }
@@ -749,7 +749,7 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
         public void RecoverPreviousStructure(List<ushort> lstCurrentModuleIDs)
         {
             // when a faulty configuration was read, adjust the number of modules:
-            using (Belrilor.BrickInterop.CanOpen.IImportedDeviceEx pImportedDevice = GetCoBrickInterface())
+            using (norlatia.CatalogManager.IImportedDeviceEx pImportedDevice = GetCoBrickInterface())
             {
                 ErrorList lstErrors;
                 int i = 0;

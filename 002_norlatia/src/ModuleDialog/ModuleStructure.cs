@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 
 using Microsoft.VisualBasic;
 
-using Brick.CanOpen.Interop;
 using norlatia.CatalogManager;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.Misc;
@@ -1036,10 +1035,10 @@ namespace ModuleDialog
             {
                 ModularDevice.ErrorInformation pErrorInfo = new ModularDevice.ErrorInformation();
 
-                // Checked means Sequential, and the objects are remapped immediately. Unchecked
+                // Checked means InNode, and the objects are remapped immediately. Unchecked
                 // only stores InPDO, with no remap.
                 m_pModularDevice._eObjectSortMethod = chkSortObjects.Checked ?
-                    ObjectSortMethod.Sequential : ObjectSortMethod.InPDO;
+                    ObjectSortMethod.InNode : ObjectSortMethod.InPDO;
 
                 if (chkSortObjects.Checked)
                 {
