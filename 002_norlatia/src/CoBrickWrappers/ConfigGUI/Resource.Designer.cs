@@ -42,6 +42,14 @@ namespace norlatia.CoBrickWrappers.ConfigGUI
             }
         }
 
+        internal static string NON_EXISTENT
+        {
+            get
+            {
+                return ResourceManager.GetString("NON_EXISTENT", resourceCulture);
+            }
+        }
+
         internal static string PROG_COL_MAPPEDOBJ
         {
             get
@@ -79,6 +87,38 @@ namespace norlatia.CoBrickWrappers.ConfigGUI
             get
             {
                 return ResourceManager.GetString("PROG_UPD_OBJLST", resourceCulture);
+            }
+        }
+
+        internal static string TERM_DATATYPE_BIT
+        {
+            get
+            {
+                return ResourceManager.GetString("TERM_DATATYPE_BIT", resourceCulture);
+            }
+        }
+
+        internal static string TERM_DATATYPE_BYTE
+        {
+            get
+            {
+                return ResourceManager.GetString("TERM_DATATYPE_BYTE", resourceCulture);
+            }
+        }
+
+        internal static string TERM_DATATYPE_DWORD
+        {
+            get
+            {
+                return ResourceManager.GetString("TERM_DATATYPE_DWORD", resourceCulture);
+            }
+        }
+
+        internal static string TERM_DATATYPE_WORD
+        {
+            get
+            {
+                return ResourceManager.GetString("TERM_DATATYPE_WORD", resourceCulture);
             }
         }
     }

@@ -127,9 +127,9 @@ namespace norlatia.CoBrickWrappers.Misc {
             }
         }
         
-        internal static string ERR_6008F0029 {
+        internal static string ERR_6008F029 {
             get {
-                return ResourceManager.GetString("ERR_6008F0029", resourceCulture);
+                return ResourceManager.GetString("ERR_6008F029", resourceCulture);
             }
         }
         
@@ -421,9 +421,9 @@ namespace norlatia.CoBrickWrappers.Misc {
             }
         }
         
-        internal static string ERR_A008F0028 {
+        internal static string ERR_A008F028 {
             get {
-                return ResourceManager.GetString("ERR_A008F0028", resourceCulture);
+                return ResourceManager.GetString("ERR_A008F028", resourceCulture);
             }
         }
 
