@@ -2111,7 +2111,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       // dstObjectDictionary
       // 
       this.dstObjectDictionary.DataSetName = "MappableObjects";
-      this.dstObjectDictionary.Locale = new System.Globalization.CultureInfo(norlatia.Properties.Resources.String1);
+      this.dstObjectDictionary.Locale = System.Globalization.CultureInfo.InvariantCulture;
       this.dstObjectDictionary.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
       // 
       // ObjectListPanel
