@@ -125,4 +125,18 @@ namespace norlatia.CoBrickWrappers.Misc
         DT_NON_EXISTENT = 254,
         DT_UNASSIGNED = 255
     }
+
+    /// <summary>
+    /// CANopen object codes: the object type of an entry of the object dictionary.
+    /// </summary>
+    public enum eOBJECT_TYPE
+    {
+        NULL = 0,
+        DOMAIN = 2,
+        DEFTYPE = 5,
+        DEFSTRUCT = 6,
+        VAR = 7,
+        ARRAY = 8,
+        RECORD = 9
+    }
 }
