@@ -18,6 +18,12 @@ namespace ComSystem.IODriver.Library
 			m_strMakerCode = makerCode;
 			m_lSupportType = supportType;
 		}
+
+		/// <summary>The host shows what the driver said about itself.</summary>
+		public override string ToString()
+		{
+			return string.Format("type {0}, maker {1} ({2}), external {3}, machines 0x{4:X}", m_iDriverType, m_strMakerName, m_strMakerCode, m_bIsExternal, m_lSupportType);
+		}
 	}
 
 	/// <summary>One ladder instruction that a driver publishes to the host.</summary>
@@ -34,5 +40,9 @@ namespace ComSystem.IODriver.Library
 			m_strText = text;
 			m_aryValues = new int[] { value1, value2, value3, value4, value5 };
 		}
+
+		/// <summary>What the host lists for the instruction.</summary>
+		public string Mnemonic { get { return m_strMnemonic; } }
+		public string Text { get { return m_strText; } }
 	}
 }
