@@ -1,5 +1,5 @@
-// Stand-in for the native CoBrick CANopen engine, which cannot be had here. API surface only: the
-// members that the plug-in calls; the behaviour is filled in by the stand-in proper.
+// Stand-in for the native CoBrick CANopen engine, which cannot be had here. The object codes and the
+// data type code that the engine reports in ObjectInfoEDS.
 namespace Belrilor.BrickInterop.CanOpen
 {
     /// <summary>CANopen object codes as the engine reports them in ObjectInfoEDS.dwObjectType.</summary>
