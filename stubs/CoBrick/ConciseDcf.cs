@@ -318,7 +318,8 @@ namespace Belrilor.BrickInterop.CanOpen
         /// one lies beside, and writes the values of the concise DCF into them. Listed as well:
         /// node IDs given twice, slaves the file has no concise DCF for or that the list lacks,
         /// objects the device lacks, values of the wrong size or out of range, and a slave whose
-        /// device does not match the identity the master expects (0x1F84-0x1F87).
+        /// device's vendor ID or product code does not match what the master expects
+        /// (0x1F85, 0x1F86).
         /// </summary>
         public static ErrorList Upload(Project pProject, CatalogKeyToNodeId[] aryKeys, string strPath, UploadRule eRule, EventHandler<ProgressEventArgs> Progress)
         {
@@ -459,8 +460,6 @@ namespace Belrilor.BrickInterop.CanOpen
             {
                 return;
             }
-            ushort[] aryExpected = new ushort[] { 0x1F84, 0x1F85, 0x1F86, 0x1F87 };
-            ushort[] aryIndices = new ushort[] { 0x1000, 0x1018, 0x1018, 0x1018 };
             foreach (ushort usNodeId in setNodes)
             {
                 DeviceState pState;
@@ -468,10 +467,11 @@ namespace Belrilor.BrickInterop.CanOpen
                 {
                     continue;
                 }
-                for (int i = 0; i < aryExpected.Length; i++)
+                // Vendor ID and product code (0x1018 sub-indices 1 and 2) against 0x1F85 and 0x1F86.
+                for (byte ucSub = 1; ucSub <= 2; ucSub++)
                 {
-                    ulong ulExpected = pMaster.Raw(aryExpected[i], (byte)usNodeId, 0);
-                    OdEntry pEntry = pState.Find(aryIndices[i], (byte)i);
+                    ulong ulExpected = pMaster.Raw((ushort)(0x1F84 + ucSub), (byte)usNodeId, 0);
+                    OdEntry pEntry = pState.Find(0x1018, ucSub);
                     ulong ulActual = 0;
                     if (pEntry != null)
                     {
@@ -479,7 +479,7 @@ namespace Belrilor.BrickInterop.CanOpen
                     }
                     if (ulExpected != 0 && ulExpected != ulActual)
                     {
-                        pErrors.Add(EngineError.UPL_IDENTIFICATION, EngineError.Object(usNodeId, aryIndices[i], (byte)i));
+                        pErrors.Add(EngineError.UPL_IDENTIFICATION, EngineError.Object(usNodeId, 0x1018, ucSub));
                         break;
                     }
                 }

@@ -198,11 +198,12 @@ namespace Belrilor.BrickInterop.CanOpen
             {
                 return BitConverter.Int64BitsToDouble((long)ulRaw);
             }
-            if (IsSigned(uiType) && iBits < 64 && ((ulRaw >> (iBits - 1)) & 1) == 1)
-            {
-                return (double)unchecked((long)(ulRaw | ~Mask(iBits)));
-            }
-            return IsSigned(uiType) ? (double)unchecked((long)ulRaw) : (double)ulRaw;
+            return IsSigned(uiType) ? (double)Signed(ulRaw, iBits) : (double)ulRaw;
+        }
+
+        private static long Signed(ulong ulRaw, int iBits)
+        {
+            return unchecked((long)(((ulRaw >> (iBits - 1)) & 1) == 1 ? ulRaw | ~Mask(iBits) : ulRaw));
         }
 
         public static string Format(ulong ulRaw, uint uiType)
@@ -213,7 +214,7 @@ namespace Belrilor.BrickInterop.CanOpen
             }
             if (IsSigned(uiType))
             {
-                return ((long)ToNumber(ulRaw, uiType)).ToString(CultureInfo.InvariantCulture);
+                return Signed(ulRaw, Bits(uiType)).ToString(CultureInfo.InvariantCulture);
             }
             if (uiType == BOOLEAN)
             {
@@ -543,6 +544,28 @@ namespace Belrilor.BrickInterop.CanOpen
                 OdEntry pEntry = ReadEntry(usIndex, 0, pSection);
                 pEntry.ObjectType = pObject.ObjectType;
                 pObject.Entries.Add(0, pEntry);
+                return pObject;
+            }
+            uint uiCompact = ReadNumber(pSection, "CompactSubObj", 0, usIndex, 0);
+            if (uiCompact != 0 && uiCompact < 0xFF)
+            {
+                // CiA 306 compact form: sub-index 0 holds the count, the entries take data type,
+                // access and default of the object section, their names come from [<index>Name].
+                OdEntry pCount = new OdEntry();
+                pCount.Index = usIndex;
+                pCount.Name = "Number of entries";
+                pCount.DataType = CoValue.UNSIGNED8;
+                pCount.Access = OdEntry.RO;
+                pCount.Default = uiCompact.ToString(CultureInfo.InvariantCulture);
+                pObject.Entries.Add(0, pCount);
+                IniText.Section pNames = Ini[pSection.Name + "Name"];
+                for (uint i = 1; i <= uiCompact; i++)
+                {
+                    OdEntry pEntry = ReadEntry(usIndex, (byte)i, pSection);
+                    pEntry.ObjectType = OdObject.VAR;
+                    pEntry.Name = (pNames == null ? null : pNames[i.ToString(CultureInfo.InvariantCulture)]) ?? pObject.Name + " " + i;
+                    pObject.Entries.Add((byte)i, pEntry);
+                }
                 return pObject;
             }
             for (int iSub = 0; iSub < 0x100; iSub++)

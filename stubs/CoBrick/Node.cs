@@ -156,10 +156,14 @@ namespace Belrilor.BrickInterop.CanOpen
             return lstEntries;
         }
 
-        /// <summary>Writes an entry that must exist on the node.</summary>
+        /// <summary>Writes a changed value to an entry that must exist on the node.</summary>
         private static void Write(DeviceState pState, ushort usIndex, byte ucSub, ulong ulValue)
         {
-            pState.SetRaw(pState.Need(usIndex, ucSub), ulValue, true);
+            OdEntry pEntry = pState.Need(usIndex, ucSub);
+            if (pState.Raw(pEntry) != ulValue)
+            {
+                pState.SetRaw(pEntry, ulValue, true);
+            }
         }
 
         public void SetDeviceInfo(DeviceInfoKind kind, object info)
@@ -217,10 +221,9 @@ namespace Belrilor.BrickInterop.CanOpen
                             stBootup.dwExpectedProduct, stBootup.dwExpectedRevision, stBootup.wRestore };
                         for (int i = 0; i < aryIndices.Length; i++)
                         {
-                            OdEntry pEntry = pMaster.Find(aryIndices[i], ucSub);
-                            if (pEntry != null)
+                            if (pMaster.Find(aryIndices[i], ucSub) != null)
                             {
-                                pMaster.SetRaw(pEntry, aryValues[i], true);
+                                Write(pMaster, aryIndices[i], ucSub, aryValues[i]);
                             }
                         }
                     }
@@ -256,11 +259,7 @@ namespace Belrilor.BrickInterop.CanOpen
             }
             for (int i = 0; i < lstEntries.Count; i++)
             {
-                ulong ulValue = i < lstConsumers.Count ? lstConsumers[i] : 0;
-                if (pState.Raw(lstEntries[i]) != ulValue)
-                {
-                    pState.SetRaw(lstEntries[i], ulValue, true);
-                }
+                Write(pState, 0x1016, lstEntries[i].Sub, i < lstConsumers.Count ? lstConsumers[i] : 0);
             }
         }
 
