@@ -84,7 +84,7 @@ namespace Belrilor.BrickInterop.CanOpen
         /// order. A module adds its fixed objects where the index is still free, and appends its
         /// sub-extensions after the sub-indices already at the index, raising the default of
         /// sub-index 0 to the new count. Returns false when an index runs past sub-index 254.
-        /// Values and flags of entries that no longer exist are dropped.
+        /// Values, flags and denotations of entries that no longer exist are dropped.
         /// </summary>
         public bool Rebuild()
         {
@@ -136,6 +136,13 @@ namespace Belrilor.BrickInterop.CanOpen
                 if (!Entries.ContainsKey(uiKey))
                 {
                     Values.Remove(uiKey);
+                }
+            }
+            foreach (uint uiKey in new List<uint>(Denotations.Keys))
+            {
+                if (!Entries.ContainsKey(uiKey))
+                {
+                    Denotations.Remove(uiKey);
                 }
             }
             Excluded.RemoveWhere(delegate(uint uiKey) { return !Entries.ContainsKey(uiKey); });
