@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using ComSystem.IODriver.Library;
+using norlatia.CatalogManager;
+using norlatia.CoBrickWrappers.CoBrickNode;
+using norlatia.CoBrickWrappers.Misc;
+using norlatia.IOWindowItems;
 using Xunit;
 
 // The driver keeps process-wide state (the CoBrick thread, the document folder read once, named
@@ -21,11 +26,73 @@ namespace norlatia.Tests
             DocumentRoot = Path.Combine(Path.GetTempPath(), "norlatia-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DocumentRoot);
             IodManagerBase.DocumentRoot = DocumentRoot;
+            // As the host does before it uses the driver: the installation check, which also
+            // makes the driver's document folders (it fails here for the engine's own files).
+            IodManager._CheckDriver();
         }
 
         /// <summary>Call before anything of the driver runs.</summary>
         public static void Init()
         {
+        }
+
+        /// <summary>The folder of the test data (EDS files).</summary>
+        public static string DataFile(string strName)
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(TestEnvironment).Assembly.Location), "data", strName);
+        }
+
+        /// <summary>
+        /// A driver with a new network, as the host makes it: the driver, its model, and the IO tree
+        /// built through it.
+        /// </summary>
+        public static IodManager NewNetwork(out IOTreeNode pRoot)
+        {
+            IodManager pDriver = new IodManager();
+            pDriver.SetModel(1);
+            pRoot = pDriver.BuildIOTree(1, null);
+            Assert.NotNull(pRoot);
+            return pDriver;
+        }
+
+        /// <summary>The driver's project behind the root of its IO tree.</summary>
+        public static ProjectWrapper Project(IOTreeNode pRoot)
+        {
+            return (ProjectWrapper)((IODNodeBase)pRoot.Data)._pConfigToolNode;
+        }
+
+        /// <summary>
+        /// The catalog device of an EDS file of the test data, imported into the user catalog as
+        /// the catalog manager does it unless an earlier test did.
+        /// </summary>
+        public static CatalogDevice Device(ProjectWrapper pProject, string strEds)
+        {
+            CatalogManagerMain pCatalog = pProject._frmCatManMain;
+            CatalogDevice pDevice = pCatalog.GetDevice(Path.GetFileNameWithoutExtension(strEds));
+            if (pDevice != null) return pDevice;
+            CatalogManagerMain.ImportState eState;
+            ErrorInfoCoBricks pErrors;
+            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(DataFile(strEds), out pDevice, out eState, out pErrors));
+            return pDevice;
+        }
+
+        /// <summary>
+        /// Adds a slave of a catalog device as the network dialog does (backup, add, compile on OK)
+        /// and lets the host tree follow, as the overview page does after OK.
+        /// </summary>
+        public static NodeWrapper AddSlave(ProjectWrapper pProject, string strEds)
+        {
+            CatalogDevice pDevice = Device(pProject, strEds);
+            pProject.Backup();
+            pProject.Push();
+            NodeWrapper pNode = pProject.AddNode(pDevice);
+            Assert.NotNull(pNode);
+            List<IErrorItem> lstErrors = new List<IErrorItem>();
+            Assert.NotEqual(ProjectWrapper.ResultCode.Error, pProject.CalculatePI(lstErrors));
+            Assert.NotEqual(ProjectWrapper.ResultCode.Error, pProject.Generate(lstErrors));
+            pProject.Confirm();
+            pProject.UpdateAllIoTree();
+            return pNode;
         }
 
         /// <summary>A fresh folder for one test's own files.</summary>
