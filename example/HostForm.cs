@@ -60,12 +60,12 @@ namespace norlatia.Example
 			tabMain.TabPages.Add(m_tbpSetup);
 			SplitContainer split = new SplitContainer();
 			split.Dock = DockStyle.Fill;
-			split.SplitterDistance = 330;
 			split.Panel1.Controls.Add(m_tvIOTree);
 			split.Panel2.Controls.Add(tabMain);
 			Controls.Add(split);
 			Controls.Add(tsMain);
 
+			Load += (s, e) => split.SplitterDistance = 380;
 			// After a dialog of the driver closes, the driver may have changed the IO tree.
 			Activated += (s, e) => FillTree();
 			FormClosed += (s, e) => CloseDriver();
