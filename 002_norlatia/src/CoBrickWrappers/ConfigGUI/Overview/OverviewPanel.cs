@@ -489,6 +489,17 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
         }
 
         /// <summary>
+        /// The icon column shows the node's icon as a bitmap: Mono's image cell cannot format an
+        /// Icon value.
+        /// </summary>
+        private void nodeWrapperDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            System.Drawing.Icon pIcon = e.Value as System.Drawing.Icon;
+            if (pIcon != null)
+                e.Value = pIcon.ToBitmap();
+        }
+
+        /// <summary>
         /// Show help on clicking the help link.
         /// </summary>
         /// <param name="sender">The sender of this event.</param>

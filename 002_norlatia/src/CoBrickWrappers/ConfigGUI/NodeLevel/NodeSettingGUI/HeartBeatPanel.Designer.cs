@@ -115,7 +115,6 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
       // 
       this.heartBeatTableBindingSource.DataMember = "HeartBeatTable";
       this.heartBeatTableBindingSource.DataSource = this.m_ConfObjectsTable;
-      this.heartBeatTableBindingSource.Sort = "NodeID ASC";
       // 
       // m_ConfObjectsTable
       // 
@@ -155,6 +154,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
       ((System.ComponentModel.ISupportInitialize)(this.heartBeatTableBindingSource)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.m_ConfObjectsTable)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.m_ProdHeartBeatTime)).EndInit();
+      // Sorted once initialized: a binding source refuses a sort while its list is deferred.
+      this.heartBeatTableBindingSource.Sort = "NodeID ASC";
       this.ResumeLayout(false);
       this.PerformLayout();
     }
