@@ -248,6 +248,11 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             set
             {
                 m_pBaudrate = value;
+
+                // The chosen baud rate goes to the engine as well, which writes it into the DCFs.
+                ProjectInfoBaudrate stBaudrate = new ProjectInfoBaudrate();
+                stBaudrate.wBaudrate = value.Value;
+                _stBaudratePar = stBaudrate;
             }
         }
 
@@ -801,6 +806,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             m_pCurrentProject = pSavedProject.m_pSavedProjectInstance;
             m_stProjectPath = pSavedProject.m_strPath;
             m_stProjectName = pSavedProject.m_strName;
+            // The baud rate goes back with the project.
+            m_pBaudrate = Baudrates.GetBaudrateOfValue(_stCommPar.wBaudrate);
 
             try
             {
@@ -833,7 +840,9 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             m_stProjres.wMaxRxPDOs = 0xfc;
             m_stProjres.wMaxTxPDOs = 0xfc;
 
-            m_pBaudrate = Baudrates.GetDefaultBaud();
+            // A baud rate read from the saved root node (LookupFromBytes) is kept.
+            if (m_pBaudrate == null)
+                m_pBaudrate = Baudrates.GetDefaultBaud();
             m_stCommPar.wBaudrate = m_pBaudrate.Value;
             m_stCommPar.dwHeartbeatInterval = 200;
             m_stCommPar.dwSyncPeriod = 50; 
