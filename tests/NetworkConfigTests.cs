@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,7 @@ using System.Windows.Forms;
 using Belrilor.BrickInterop.CanOpen;
 using ComSystem.IODriver.Library;
 using norlatia.CoBrickWrappers.CoBrickNode;
+using norlatia.CoBrickWrappers.ConfigGUI.NodeLevel;
 using norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI;
 using norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI;
 using norlatia.CoBrickWrappers.ConfigGUI.Overview;
@@ -30,6 +32,8 @@ namespace norlatia.Tests
 
         #region helpers
 
+        private static readonly List<string> s_lstMessages = new List<string>();
+
         /// <summary>
         /// The host's window with the driver's setup page on it, for a new network.
         /// </summary>
@@ -41,12 +45,13 @@ namespace norlatia.Tests
             private readonly OverviewPanel m_pnlOverview;
 
             /// <summary>The texts of the message boxes shown, each answered with Reply.</summary>
-            public readonly List<string> Messages = new List<string>();
+            public readonly List<string> Messages = s_lstMessages;
             public DialogResult Reply = DialogResult.Yes;
             private readonly EventHandler m_evtAnswer;
 
             public Host()
             {
+                s_lstMessages.Clear();
                 m_evtAnswer = AnswerMessageBoxes;
                 Application.Idle += m_evtAnswer;
                 Driver = TestEnvironment.NewNetwork(out Root);
@@ -98,11 +103,11 @@ namespace norlatia.Tests
             Exception pError = null;
             bool bShown = false;
             Timer tmrWatchdog = new Timer();
-            tmrWatchdog.Interval = 60000;
+            tmrWatchdog.Interval = 30000;
             tmrWatchdog.Tick += delegate
             {
                 tmrWatchdog.Stop();
-                pError = pError ?? new TimeoutException(typeof(T).Name + " stayed open");
+                pError = pError ?? new TimeoutException(typeof(T).Name + " stayed open; messages: " + string.Join(" | ", s_lstMessages) + "; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(hidden)"))));
                 foreach (Form frmOpen in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     frmOpen.DialogResult = DialogResult.Cancel;
             };
@@ -160,9 +165,10 @@ namespace norlatia.Tests
             btn.PerformClick();
         }
 
+        /// <summary>The dialog's OK button (Enter may belong to another button meanwhile).</summary>
         private static void Ok(Form frmDialog)
         {
-            ((Button)frmDialog.AcceptButton).PerformClick();
+            Click(frmDialog, "m_OK");
         }
 
         private static void Cancel(Form frmDialog)
@@ -193,6 +199,43 @@ namespace norlatia.Tests
             DataGridView grdNodes = Find<DataGridView>(frmNetwork, "m_gridNodes");
             DataGridViewRow pRow = grdNodes.Rows.Cast<DataGridViewRow>().Single(r => ((NodeWrapper)r.DataBoundItem)._usNodeID == usNodeID);
             grdNodes.CurrentCell = pRow.Cells[0];
+        }
+
+        /// <summary>Selects the node of the PDO mapping tree whose text starts with strText.</summary>
+        private static void SelectInTree(NodeConfigForm frmNode, string strText, string strParent = null)
+        {
+            TreeView tvMapping = Find<TreeView>(frmNode, "m_PIView");
+            tvMapping.SelectedNode = AllNodes(tvMapping.Nodes).First(n => n.Text.StartsWith(strText) && (strParent == null || n.Parent.Text.StartsWith(strParent)));
+        }
+
+        private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection colNodes)
+        {
+            foreach (TreeNode pNode in colNodes)
+            {
+                yield return pNode;
+                foreach (TreeNode pChild in AllNodes(pNode.Nodes))
+                    yield return pChild;
+            }
+        }
+
+        /// <summary>
+        /// Enters a value as a user types it: the value, then the validation that leaving the box
+        /// runs. Returns false when the box refused it (kept the focus).
+        /// </summary>
+        private static bool Type(NumericUpDown numBox, decimal decValue)
+        {
+            numBox.Value = decValue;
+            CancelEventArgs pArgs = new CancelEventArgs();
+            typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(numBox, new object[] { pArgs });
+            if (pArgs.Cancel)
+                return false;
+            typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(numBox, new object[] { EventArgs.Empty });
+            return true;
+        }
+
+        private static void Invoke(object pTarget, string strHandler, object pSender)
+        {
+            pTarget.GetType().GetMethod(strHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pTarget, new object[] { pSender, EventArgs.Empty });
         }
 
         /// <summary>
@@ -233,10 +276,16 @@ namespace norlatia.Tests
             return dicEntries;
         }
 
-        private static uint Value(Dictionary<uint, byte[]> dicEntries, ushort usIndex, byte ucSub)
+        /// <summary>
+        /// The value of an entry of a concise DCF; an entry left at its default is not there, and
+        /// is then taken as 0 where bDefaultZero is set.
+        /// </summary>
+        private static uint Value(Dictionary<uint, byte[]> dicEntries, ushort usIndex, byte ucSub, bool bDefaultZero = false)
         {
             byte[] aryValue;
-            Assert.True(dicEntries.TryGetValue((uint)usIndex << 8 | ucSub, out aryValue), string.Format("0x{0:X4}.{1} is not in the concise DCF", usIndex, ucSub));
+            if (!dicEntries.TryGetValue((uint)usIndex << 8 | ucSub, out aryValue) && bDefaultZero)
+                return 0;
+            Assert.True(aryValue != null, string.Format("0x{0:X4}.{1} is not in the concise DCF", usIndex, ucSub));
             uint uiValue = 0;
             for (int i = aryValue.Length - 1; i >= 0; i--)
                 uiValue = uiValue << 8 | aryValue[i];
@@ -317,6 +366,181 @@ namespace norlatia.Tests
                 Assert.Equal(500, pProject._stCommPar.wBaudrate);
                 Assert.Equal(20u, pProject._stCommPar.dwSyncPeriod);
                 Assert.Single(pProject._lstChildren);
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void CancelLeavesTheProjectAsItWas()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                TestEnvironment.AddSlave(pHost.Project, "SlaveIO.eds");
+                byte[] aryConfig = pHost.Driver.GetConfigData();
+                byte[] aryTree = pHost.Driver.SaveIOTree();
+
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveAnalog");
+                    SelectSlave(frmNetwork, 1);
+                    Click(frmNetwork, "m_btnRemove");
+                    OnDialog<MasterConfigForm>(frmMaster =>
+                    {
+                        ComboBox cmbBaudrate = Find<ComboBox>(frmMaster, "m_Baudrate");
+                        cmbBaudrate.SelectedItem = cmbBaudrate.Items.Cast<norlatia.CoBrickWrappers.Misc.Baudrate>().Single(b => b.Value == 125);
+                        Ok(frmMaster);
+                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    Cancel(frmNetwork);
+                });
+
+                NodeWrapper pSlave = pHost.Project._lstChildren.Cast<NodeWrapper>().Single();
+                Assert.Equal(1, pSlave._usNodeID);
+                Assert.Equal("SlaveIO", pSlave._str_EDS_Key);
+                Assert.Equal(250, pHost.Project._pBaudrate.Value);
+                Assert.Equal(250, pHost.Project._stCommPar.wBaudrate);
+                Assert.Equal(2, pHost.Project._lstFreeNodeIDs[0]);
+                Assert.Equal(aryConfig, pHost.Driver.GetConfigData());
+                Assert.Equal(aryTree, pHost.Driver.SaveIOTree());
+            }
+        }
+
+        [Fact]
+        public void CopyRenumberAndRemoveSlavesAndTheTreeFollows()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveIO");
+                    Find<DataGridView>(frmNetwork, "m_gridNodes").Rows[0].Cells["aliasColumn"].Value = "Door";
+                    Click(frmNetwork, "m_btnCopy");
+                    // The copy took the next free ID and is selected; the ID box offers the free IDs.
+                    ComboBox cmbNodeID = Find<ComboBox>(frmNetwork, "m_cmbNodeID");
+                    Assert.Equal((ushort)2, cmbNodeID.SelectedItem);
+                    Assert.Equal(Enumerable.Range(2, 62).Select(i => (ushort)i), cmbNodeID.Items.Cast<ushort>());
+                    cmbNodeID.SelectedItem = (ushort)5;
+                    Invoke(frmNetwork, "m_cmbNodeID_SelectionChangeCommitted", cmbNodeID);
+                    SelectSlave(frmNetwork, 1);
+                    Click(frmNetwork, "m_btnRemove");
+                    Ok(frmNetwork);
+                });
+
+                NodeWrapper pSlave = pHost.Project._lstChildren.Cast<NodeWrapper>().Single();
+                Assert.Equal(5, pSlave._usNodeID);
+                Assert.Equal("Door", pSlave._strAliasName);
+                Assert.Equal(5, pHost.Root.Children.Single().Data.ID);
+                Assert.Equal("%IB.1.05.000", pHost.Driver.GetIECAddress(3, pHost.Root.Children[0].Children[0].Children[0].ChainOfData));
+                Assert.Equal(new[] { 5, 127 }, ConciseDcf(pHost.Driver.GetConfigData()).Keys.OrderBy(i => i));
+            }
+        }
+
+        [Fact]
+        public void NodeDialogSetsAPdoTransmissionTypeAndItsMappingInTheConfiguration()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveAnalog");
+                    OnDialog<NodeConfigForm>(frmNode =>
+                    {
+                        SelectInTree(frmNode, "TPDO1");
+                        OnDialog<TPDODialog>(frmPdo =>
+                        {
+                            Find<RadioButton>(frmPdo, "m_TT1_240").Checked = true;
+                            Find<NumericUpDown>(frmPdo, "m_SyncCycle").Value = 3;
+                            Ok(frmPdo);
+                        }, () => Click(frmNode, "m_Setting"));
+
+                        // Analog input 4 moves from TPDO1 to TPDO0, shown there as two bytes.
+                        SelectInTree(frmNode, "[6401.04]", "TPDO1");
+                        Click(frmNode, "m_RemoveObjectButton");
+                        SelectInTree(frmNode, "TPDO0");
+                        ObjectListPanel pnlObjects = Find<ObjectListPanel>(frmNode);
+                        pnlObjects.KeywordTextBox.Text = "Analog input 4";
+                        pnlObjects.SearchButton.PerformClick();
+                        Assert.Equal(0x6401, pnlObjects.CurrentObject._pEDSObject._stOBJEDS.dwMainIndex);
+                        Assert.Equal(4, pnlObjects.CurrentObject._pEDSObject._stOBJEDS.dwSubIndex);
+                        Click(frmNode, "m_AddObjectButton");
+                        ComboBox cmbPresentation = Find<ComboBox>(frmNode, "m_Presentation");
+                        cmbPresentation.SelectedIndex = 1;
+                        Invoke(Find<MappedObjectSettingPanel>(frmNode), "ValueChanged", cmbPresentation);
+                        Ok(frmNode);
+                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    Ok(frmNetwork);
+                });
+
+                Dictionary<uint, byte[]> dicSlave = ConciseDcf(pHost.Driver.GetConfigData())[1];
+                Assert.Equal(3u, Value(dicSlave, 0x1801, 2));
+                Assert.Equal(3u, Value(dicSlave, 0x1A01, 0));
+                Assert.Equal(2u, Value(dicSlave, 0x1A00, 0));
+                Assert.Equal(0x64010410u, Value(dicSlave, 0x1A00, 2));
+                IOTreeNode pTPDO0 = pHost.Root.Children[0].Children[0];
+                Assert.Equal(new[] { "[6000.01] Inputs 1 to 8: Byte 0", "[6401.04] Analog input 4: Byte 0", "[6401.04] Analog input 4: Byte 1" },
+                             pTPDO0.Children.Select(t => pHost.Driver.GetCaption(3, t.ChainOfData, IodManagerBase.CaptionType.eCaptionName)));
+                Assert.Equal(3, pHost.Root.Children[0].Children[1].Children.Count);
+            }
+        }
+
+        [Fact]
+        public void NodeDialogSetsIdentityCheckRestoreAndErrorControlAndTheyAreSavedAndOpened()
+        {
+            byte[] aryTree, aryConfig;
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveAnalog", "SlaveIO");
+                    SelectSlave(frmNetwork, 1);
+                    OnDialog<NodeConfigForm>(frmNode =>
+                    {
+                        // The node itself is selected in the mapping tree: its identity and restore settings.
+                        Find<CheckBox>(frmNode, "m_VendorID").Checked = false;
+                        ComboBox cmbRestore = Find<ComboBox>(frmNode, "m_Restore");
+                        cmbRestore.SelectedIndex = 2;
+                        Assert.Equal("Restore communication parameters", cmbRestore.Text);
+                        TabControl tabPages = Find<TabControl>(frmNode, "m_PropPages");
+                        tabPages.SelectedIndex = 1;
+                        Find<RadioButton>(frmNode, "m_HBBtn").Checked = true;
+                        Assert.True(Type(Find<NumericUpDown>(frmNode, "m_ProdHeartBeatTime"), 300));
+                        Ok(frmNode);
+                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    Ok(frmNetwork);
+                });
+
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData());
+                Assert.Equal(0x000F0191u, Value(dicDcf[127], 0x1F84, 1));
+                Assert.Equal(0u, Value(dicDcf[127], 0x1F85, 1, true));
+                Assert.Equal(2u, Value(dicDcf[127], 0x1F86, 1));
+                Assert.Equal(2u, Value(dicDcf[127], 0x1F8A, 1));
+                // The slave whose dialog was never opened is checked against its whole identity.
+                Assert.Equal(0x123u, Value(dicDcf[127], 0x1F85, 2));
+                Assert.Equal(300u, Value(dicDcf[1], 0x1017, 0));
+                aryTree = pHost.Driver.SaveIOTree();
+                aryConfig = pHost.Driver.GetConfigData();
+            }
+
+            IodManager pDriver = new IodManager();
+            try
+            {
+                pDriver.SetModel(1);
+                IOTreeNode pRoot = pDriver.BuildIOTree(1, aryTree);
+                Assert.True(pDriver.SetConfigData(aryConfig));
+                NodeWrapper pAnalog = (NodeWrapper)TestEnvironment.Project(pRoot)._lstChildren[0];
+                Assert.Equal(new[] { true, false, true, true }, pAnalog._pNodeSetting._pIdentity.m_aryCheckIdentity);
+                Assert.Equal(2u, pAnalog._pNodeSetting._pRestoreBehavior._uiRestoreSetting);
+                Assert.True(pAnalog._bUseHeartBeat);
+                Assert.Equal(300u, pAnalog._stHeartBeatInfo.dwProducerTime);
+                NodeWrapper pIO = (NodeWrapper)TestEnvironment.Project(pRoot)._lstChildren[1];
+                Assert.Equal(new[] { true, true, true, true }, pIO._pNodeSetting._pIdentity.m_aryCheckIdentity);
             }
             finally
             {

@@ -1058,6 +1058,9 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             foreach (NodeWrapper pChild in m_lstChildren)
             {
                pChild.SetRestoreBehaviorToDCF(m_pMaster);   
+               // The identity check shown for the slave goes into the DCF as well, also for a
+               // slave whose node dialog was never confirmed.
+               pChild.SetIdentificationBehavior();
             }
 
             ErrorList pErrors = null;
