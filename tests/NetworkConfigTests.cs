@@ -98,7 +98,7 @@ namespace norlatia.Tests
         /// shown. act ends by closing it; a dialog that stays open is cancelled after a while, and
         /// what act threw is thrown here.
         /// </summary>
-        private static void OnDialog<T>(Action<T> act, Action open) where T : Form
+        private static void OnDialog<T>(Action<T> act, Action open, Func<T, bool> bIsIt = null) where T : Form
         {
             Exception pError = null;
             bool bShown = false;
@@ -114,7 +114,7 @@ namespace norlatia.Tests
             EventHandler idle = null;
             idle = delegate
             {
-                T frmDialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T frmDialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (bIsIt == null || bIsIt(f)));
                 if (frmDialog == null)
                     return;
                 Application.Idle -= idle;
@@ -145,13 +145,13 @@ namespace norlatia.Tests
             Assert.True(bShown, typeof(T).Name + " was not shown");
         }
 
-        private static T Find<T>(Control pParent, string strName = null) where T : Control
+        private static T Find<T>(Control pParent, string strName = null, Func<T, bool> bIsIt = null) where T : Control
         {
             foreach (Control pChild in pParent.Controls)
             {
-                if (pChild is T && (strName == null || pChild.Name == strName))
+                if (pChild is T && (strName == null || pChild.Name == strName) && (bIsIt == null || bIsIt((T)pChild)))
                     return (T)pChild;
-                T pFound = Find<T>(pChild, strName);
+                T pFound = Find<T>(pChild, strName, bIsIt);
                 if (pFound != null)
                     return pFound;
             }
@@ -166,6 +166,16 @@ namespace norlatia.Tests
         }
 
         /// <summary>The dialog's OK button (Enter may belong to another button meanwhile).</summary>
+        /// <summary>Chooses strPath in the file dialog that open shows.</summary>
+        private static void ChooseFile(string strPath, Action open)
+        {
+            OnDialog<Form>(frmFile =>
+            {
+                Find<ComboBox>(frmFile, null, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = strPath;
+                Find<Button>(frmFile, null, b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            }, open, f => f.GetType().Name == "DialogForm");
+        }
+
         private static void Ok(Form frmDialog)
         {
             Click(frmDialog, "m_OK");
@@ -545,6 +555,66 @@ namespace norlatia.Tests
             finally
             {
                 pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void ObjectListSetsAValueAndADownloadFlagInTheConfiguration()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveAnalog");
+                    OnDialog<NodeConfigForm>(frmNode =>
+                    {
+                        Find<TabControl>(frmNode, "m_PropPages").SelectedIndex = 2;
+                        DataGridView grdObjects = Find<DataGridView>(Find<TabControl>(frmNode, "m_PropPages").TabPages[2], "m_grdObjectList");
+                        Func<int, DataGridViewRow> Row = usMain => grdObjects.Rows.Cast<DataGridViewRow>().Single(r => (ushort)((DataRowView)r.DataBoundItem)["usMain"] == usMain);
+                        Row(0x6423).Cells["strConfiguredValue"].Value = "1";
+                        Row(0x100D).Cells["ucForceMode"].Value = 1;
+                        Assert.Equal("Fixed", Row(0x1000).Cells["ucForceMode"].FormattedValue);
+                        Assert.Equal(new[] { "Yes", "No" }, new[] { Row(0x100D), Row(0x100C) }.Select(r => r.Cells["ucForceMode"].FormattedValue));
+                        Ok(frmNode);
+                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    Ok(frmNetwork);
+                });
+
+                Assert.Empty(pHost.Messages);
+                Dictionary<uint, byte[]> dicSlave = ConciseDcf(pHost.Driver.GetConfigData())[1];
+                Assert.Equal(1u, Value(dicSlave, 0x6423, 0));
+                Assert.True(dicSlave.ContainsKey(0x100D00));
+                Assert.False(dicSlave.ContainsKey(0x100C00));
+            }
+        }
+
+        [Fact]
+        public void DcfExportedEditedAndImportedAgainCarriesItsValues()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                string strDcf = Path.Combine(TestEnvironment.NewFolder(), "analog.dcf");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveAnalog", "SlaveAnalog");
+                    SelectSlave(frmNetwork, 2);
+                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnExportDCF"));
+                    Assert.Contains("NodeID=0x2", File.ReadAllLines(strDcf));
+                    // Edited outside, as a user edits a DCF: the interrupt enable switched on.
+                    string strText = File.ReadAllText(strDcf);
+                    int iValue = strText.IndexOf("ParameterValue=", strText.IndexOf("[6423]"));
+                    File.WriteAllText(strDcf, strText.Substring(0, iValue) + "ParameterValue=1" + strText.Substring(strText.IndexOf('\n', iValue)));
+                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnImportDCF"));
+                    Ok(frmNetwork);
+                });
+
+                Assert.Empty(pHost.Messages);
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData());
+                Assert.Equal(1u, Value(dicDcf[2], 0x6423, 0));
+                Assert.Equal(0u, Value(dicDcf[1], 0x6423, 0, true));
+                Assert.Equal(2, pHost.Root.Children.Count);
             }
         }
     }

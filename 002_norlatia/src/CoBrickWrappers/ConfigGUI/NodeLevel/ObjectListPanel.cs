@@ -1503,6 +1503,11 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
           pCell.ReadOnly = false;
         }
         pCell.Style.BackColor = System.Drawing.SystemColors.Window;
+
+        // The cell shows the name of its download option; Mono's combo box cell would show the
+        // number itself.
+        if (e.Value is int)
+          e.Value = ((DownloadOptions[])this.downloadOptionsBindingSource.DataSource)[(int)e.Value]._strName;
       }
     }
 
