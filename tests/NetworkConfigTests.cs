@@ -49,12 +49,15 @@ namespace norlatia.Tests
             public DialogResult Reply = DialogResult.Yes;
             private readonly EventHandler m_evtAnswer;
 
-            public Host()
+            /// <summary>A host of the PLC model iModel (0x0900: an LT4000).</summary>
+            public Host(int iModel = 1)
             {
                 s_lstMessages.Clear();
                 m_evtAnswer = AnswerMessageBoxes;
                 Application.Idle += m_evtAnswer;
-                Driver = TestEnvironment.NewNetwork(out Root);
+                Driver = new IodManager();
+                Driver.SetModel(iModel);
+                Root = Driver.BuildIOTree(1, null);
                 TabControl tabMain = new TabControl();
                 tabMain.Dock = DockStyle.Fill;
                 tabMain.TabPages.Add(new TabPage());
@@ -615,6 +618,36 @@ namespace norlatia.Tests
                 Assert.Equal(1u, Value(dicDcf[2], 0x6423, 0));
                 Assert.Equal(0u, Value(dicDcf[1], 0x6423, 0, true));
                 Assert.Equal(2, pHost.Root.Children.Count);
+            }
+        }
+
+        [Fact]
+        public void Lt4000MasterSettingsSwitchSyncOffAndKeepWhatWasTypedAcrossTabs()
+        {
+            using (Host pHost = new Host(0x0900))
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveIO");
+                    OnDialog<MasterConfigForm_LT4>(frmMaster =>
+                    {
+                        NMTSettingPanel_LT4 pnlNMT = Find<NMTSettingPanel_LT4>(frmMaster);
+                        Assert.DoesNotContain(Find<ComboBox>(pnlNMT, "m_Baudrate").Items.Cast<norlatia.CoBrickWrappers.Misc.Baudrate>(), b => b.Value == 500 || b.Value == 1000);
+                        Find<CheckBox>(pnlNMT, "m_chkSyncEnabled").Checked = false;
+                        Assert.True(Type(Find<NumericUpDown>(pnlNMT, "m_GHeartBeat"), 300));
+                        TabControl tabPages = Find<TabControl>(frmMaster, "m_PropPages");
+                        tabPages.SelectedIndex = 1;
+                        tabPages.SelectedIndex = 0;
+                        Ok(frmMaster);
+                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    Ok(frmNetwork);
+                });
+
+                ProjectInfoCommPar stSaved;
+                ConciseDcf(pHost.Driver.GetConfigData(), out stSaved);
+                Assert.Equal(0u, stSaved.dwSyncPeriod);
+                Assert.Equal(300u, stSaved.dwHeartbeatInterval);
             }
         }
     }

@@ -91,7 +91,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
 
             // The settings panel is not refreshed on reselect, so edits not yet confirmed stay
             // visible.
-            if (pPanel != m_MasterConfigPanel)
+            if (pPanel != m_Panels[0])
             {
                 if (pPanel == m_ObListPanel)
                 {
@@ -128,9 +128,9 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
 
 				INodeConfigPanel pPanel = m_Panels[e.TabPageIndex];
 				if (m_PrevPanel != pPanel) {
-					if (m_PrevPanel == m_MasterConfigPanel) {
+					if (m_PrevPanel == m_Panels[0]) {
 						try {
-							m_MasterConfigPanel.ConfirmChange();
+							m_Panels[0].ConfirmChange();
 						} catch (Exception ex) {
 							norlatia.Misc.Utility.ShowErrorMessage(this, ex.Message);
 							e.Cancel = true;
