@@ -650,5 +650,47 @@ namespace norlatia.Tests
                 Assert.Equal(300u, stSaved.dwHeartbeatInterval);
             }
         }
+
+        [Fact]
+        public void ASlaveIsWatchedByHeartbeatOrByNodeGuardingNeverBoth()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    // New slaves produce heartbeat with the project's interval.
+                    AddSlaves(frmNetwork, "SlaveIO", "SlaveAnalog");
+                    SelectSlave(frmNetwork, 1);
+                    OnDialog<NodeConfigForm>(frmNode =>
+                    {
+                        Find<TabControl>(frmNode, "m_PropPages").SelectedIndex = 1;
+                        Assert.True(Find<RadioButton>(frmNode, "m_HBBtn").Checked);
+                        Find<RadioButton>(frmNode, "m_NGBtn").Checked = true;
+                        Ok(frmNode);
+                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    OnDialog<MasterConfigForm>(frmMaster =>
+                    {
+                        Find<TabControl>(frmMaster, "m_PropPages").SelectedIndex = 1;
+                        DataGridView grdErrorControl = Find<DataGridView>(Find<MasterHBPanel>(frmMaster));
+                        Assert.Equal(new[] { "1 Node guarding 200 2", "2 Heartbeat 300 " },
+                                     grdErrorControl.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", new[] { 0, 3, 4, 5 }.Select(c => r.Cells[c].Value))));
+                        Ok(frmMaster);
+                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    Ok(frmNetwork);
+                });
+
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData());
+                Assert.Equal(200u, Value(dicDcf[1], 0x100C, 0));
+                Assert.Equal(2u, Value(dicDcf[1], 0x100D, 0));
+                Assert.Equal(0u, Value(dicDcf[1], 0x1017, 0, true));
+                Assert.Equal(200u, Value(dicDcf[2], 0x1017, 0));
+                // The master consumes the heartbeat of slave 2 only, and guards slave 1.
+                Assert.Equal(new uint[] { 2u << 16 | 300 }, Enumerable.Range(1, 127).Select(i => Value(dicDcf[127], 0x1016, (byte)i, true)).Where(v => v != 0));
+                Assert.Equal(200u << 16 | 2 << 8 | 1, Value(dicDcf[127], 0x1F81, 1));
+                Assert.Equal(1u, Value(dicDcf[127], 0x1F81, 2));
+            }
+        }
     }
 }

@@ -192,6 +192,12 @@ namespace Belrilor.BrickInterop.CanOpen
                     }
                     Write(pState, 0x100C, 0, ((DeviceInfoNodeGuarding)info).dwGuardTime);
                     Write(pState, 0x100D, 0, ((DeviceInfoNodeGuarding)info).dwLifeTimeFactor);
+                    // A node guarded by the master produces no heartbeat (a heartbeat would take
+                    // precedence on the node).
+                    if (((DeviceInfoNodeGuarding)info).dwGuardTime != 0 && pState.Find(0x1017, 0) != null)
+                    {
+                        Write(pState, 0x1017, 0, 0);
+                    }
                     break;
                 case DeviceInfoKind.diSyncCAN:
                     if (!(info is DeviceInfoSyncCAN))

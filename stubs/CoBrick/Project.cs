@@ -107,7 +107,29 @@ namespace Belrilor.BrickInterop.CanOpen
             {
                 throw EngineError.Fail(EngineError.REF_NOTFOUND);
             }
-            node = new Node(Insert(new DeviceState(pDevice, catalogKey, nodeId)));
+            DeviceState pState = Insert(new DeviceState(pDevice, catalogKey, nodeId));
+            if (nodeId != Resources.wMasterNodeId)
+            {
+                // A new slave gets the project's error control: heartbeat with the project's
+                // interval where it produces one (0x1017), else node guarding with that guard time
+                // and life time factor 2 (0x100C, 0x100D).
+                OdEntry pProducer = pState.Find(0x1017, 0);
+                OdEntry pGuardTime = pState.Find(0x100C, 0);
+                OdEntry pLifeTime = pState.Find(0x100D, 0);
+                if (pProducer != null && pProducer.Writable)
+                {
+                    pState.SetRaw(pProducer, CommPar.dwHeartbeatInterval, false);
+                }
+                else if (pGuardTime != null && pGuardTime.Writable)
+                {
+                    pState.SetRaw(pGuardTime, CommPar.dwHeartbeatInterval, false);
+                    if (pLifeTime != null && pLifeTime.Writable)
+                    {
+                        pState.SetRaw(pLifeTime, 2, false);
+                    }
+                }
+            }
+            node = new Node(pState);
         }
 
         internal DeviceState Insert(DeviceState pState)

@@ -1041,7 +1041,9 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
             try
             {
-                m_pCurrentProject.Calculate(CalculateRule.crFillInConsHeartbeat,
+                // Error control is both: the heartbeats the master consumes and the slaves it
+                // guards (its slave assignment).
+                m_pCurrentProject.Calculate(CalculateRule.crFillInConsHeartbeat | CalculateRule.crFillISlaveAssign,
                                             out pErrors);
             }
             catch (COMException)
