@@ -246,6 +246,12 @@ namespace norlatia.Tests
             return true;
         }
 
+        /// <summary>A message text of the driver, by its resource name.</summary>
+        private static string Message(string strName)
+        {
+            return new System.Resources.ResourceManager("norlatia.Misc.Messages", typeof(IodManager).Assembly).GetString(strName);
+        }
+
         private static void Invoke(object pTarget, string strHandler, object pSender)
         {
             pTarget.GetType().GetMethod(strHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pTarget, new object[] { pSender, EventArgs.Empty });
@@ -690,6 +696,97 @@ namespace norlatia.Tests
                 Assert.Equal(new uint[] { 2u << 16 | 300 }, Enumerable.Range(1, 127).Select(i => Value(dicDcf[127], 0x1016, (byte)i, true)).Where(v => v != 0));
                 Assert.Equal(200u << 16 | 2 << 8 | 1, Value(dicDcf[127], 0x1F81, 1));
                 Assert.Equal(1u, Value(dicDcf[127], 0x1F81, 2));
+            }
+        }
+
+        [Fact]
+        public void SyncPeriodRefusesOneAndTwoMillisecondsAndZeroSwitchesSyncOff()
+        {
+            using (Host pHost = new Host())
+            {
+                pHost.Settings(frmNetwork =>
+                {
+                    OnDialog<MasterConfigForm>(frmMaster =>
+                    {
+                        NumericUpDown numSync = Find<NumericUpDown>(frmMaster, "m_SYNCPeriod");
+                        Assert.False(Type(numSync, 2));
+                        Assert.Equal(3, numSync.Value);
+                        Assert.Equal(new[] { Message("ERMSG_MT_SYNC_BAD") }, pHost.Messages);
+                        Assert.True(Type(numSync, 0));
+                        Click(frmMaster, "m_GlobalSYNCChange");
+                        Assert.Equal(0u, pHost.Project._stCommPar.dwSyncPeriod);
+                        Ok(frmMaster);
+                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    Ok(frmNetwork);
+                });
+
+                ProjectInfoCommPar stSaved;
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData(), out stSaved);
+                Assert.Equal(0u, stSaved.dwSyncPeriod);
+                // The master produces no SYNC (0x1005 bit 30) and has no cycle period (0x1006).
+                Assert.Equal(0u, Value(dicDcf[127], 0x1005, 0, true) & 0x40000000);
+                Assert.Equal(0u, Value(dicDcf[127], 0x1006, 0, true));
+            }
+        }
+
+        [Fact]
+        public void PdoMappingIsRefusedBeyondEightBytesAndForAnObjectMappedTwice()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveAnalog");
+                    OnDialog<NodeConfigForm>(frmNode =>
+                    {
+                        ObjectListPanel pnlObjects = Find<ObjectListPanel>(frmNode);
+                        // TPDO1 holds four analog inputs, 8 bytes: the digital inputs do not fit.
+                        SelectInTree(frmNode, "[6000.01]");
+                        Click(frmNode, "m_RemoveObjectButton");
+                        SelectInTree(frmNode, "TPDO1");
+                        pnlObjects.KeywordTextBox.Text = "Inputs 1 to 8";
+                        pnlObjects.SearchButton.PerformClick();
+                        Click(frmNode, "m_AddObjectButton");
+                        Assert.Equal(new[] { Message("ERMSG_OBJMAP_LEN_EXCEED") }, pHost.Messages);
+                        // An analog input already in TPDO1 cannot go into TPDO0 as well.
+                        SelectInTree(frmNode, "TPDO0");
+                        pnlObjects.KeywordTextBox.Text = "Analog input 2";
+                        pnlObjects.SearchButton.PerformClick();
+                        Click(frmNode, "m_AddObjectButton");
+                        Assert.Equal(2, pHost.Messages.Count);
+                        Assert.Equal(Message("ERMSG_SL_DLG_OBJECT_IS_MAPPED"), pHost.Messages[1]);
+                        Assert.Equal(new[] { 0, 4 }, new[] { "TPDO0", "TPDO1" }.Select(p => AllNodes(Find<TreeView>(frmNode, "m_PIView").Nodes).First(n => n.Text == p).Nodes.Count));
+                        Cancel(frmNode);
+                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    Cancel(frmNetwork);
+                });
+            }
+        }
+
+        [Fact]
+        public void NodeIdsRunFromOneToSixtyThreeAndAreNeverTakenTwice()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    SelectDevices(frmNetwork, "SlaveIO");
+                    for (int i = 0; i < 63; i++)
+                        Click(frmNetwork, "m_btnAdd");
+                    Assert.Equal(Enumerable.Range(1, 63).Select(i => (ushort)i), pHost.Project._lstChildren.Cast<NodeWrapper>().Select(n => n._usNodeID));
+                    // No ID is left: nothing more can be added or copied, and a slave keeps its own ID.
+                    Assert.False(Find<Button>(frmNetwork, "m_btnAdd").Enabled);
+                    Assert.False(Find<Button>(frmNetwork, "m_btnCopy").Enabled);
+                    SelectSlave(frmNetwork, 7);
+                    Assert.Equal(new ushort[] { 7 }, Find<ComboBox>(frmNetwork, "m_cmbNodeID").Items.Cast<ushort>());
+                    // The engine refuses a taken ID, and the slaves stay as they were.
+                    Assert.Throws<System.Runtime.InteropServices.COMException>(() => pHost.Project.ChangeID(7, 8));
+                    Assert.Equal(7, ((NodeWrapper)pHost.Project._lstChildren[6])._usNodeID);
+                    Cancel(frmNetwork);
+                });
+                Assert.Empty(pHost.Project._lstChildren);
             }
         }
     }
