@@ -165,6 +165,12 @@ namespace norlatia.CatalogManager
             {
                 foreach (DataGridViewRow row in this.deviceDataGridView.SelectedRows)
                 {
+                    // Mono raises SelectionChanged while a bound row is being removed, before the
+                    // grid drops it; such a row has no data item any more and is left out.
+                    if (row.DataBoundItem == null)
+                    {
+                        continue;
+                    }
                     CatalogTable.DeviceRow drow = (CatalogTable.DeviceRow)((System.Data.DataRowView)row.DataBoundItem).Row;
                     KeyComparer comp = new KeyComparer(drow.Key);
                     List<CatalogDevice> devObjList;
@@ -438,7 +444,12 @@ namespace norlatia.CatalogManager
                 List<CatalogDevice> devObjList = row.CoreDevice ? m_CoreDeviceList : m_UserDeviceList;
                 KeyComparer comp = new KeyComparer(row.Key);
                 CatalogDevice dev = devObjList.Find(comp.Compare);
-                e.Value = dev.pIcon;
+                // A device deleted in the background leaves the list before its row leaves the
+                // grid; the row is painted without an icon until then.
+                if (dev != null)
+                {
+                    e.Value = dev.pIcon.ToBitmap();
+                }
             }
         }
         #endregion

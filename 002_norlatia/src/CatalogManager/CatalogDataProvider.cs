@@ -94,7 +94,7 @@ namespace norlatia.CatalogManager
                     }
 
                     // Lookups by catalog key ignore case, so "Dev1" and "DEV1" share one entry.
-                    m_ImgNames = CollectionsUtil.CreateCaseInsensitiveHashtable();
+                    m_ImgNames = new Hashtable(CaseInsensitiveHashCodeProvider.DefaultInvariant, CaseInsensitiveComparer.DefaultInvariant);
                     return false;
                 }
             }
@@ -112,7 +112,7 @@ namespace norlatia.CatalogManager
                     di.Create();
                 }
 
-                m_ImgNames = CollectionsUtil.CreateCaseInsensitiveHashtable();
+                m_ImgNames = new Hashtable(CaseInsensitiveHashCodeProvider.DefaultInvariant, CaseInsensitiveComparer.DefaultInvariant);
             }
 
             return true;

@@ -1047,8 +1047,8 @@ namespace norlatia.CatalogManager
             CatalogDevice pNewDevice;
             switch (m_CatalogManagerMain.CloneDevice(pDevice, newName, out pNewDevice))
             {
-                case CatalogManagerMain.ResultCode.InUse:
-                    MessageBox.Show(this, Messages.CATA_DEVICEALREADYEXISTS,
+                case CatalogManagerMain.ResultCode.KeyExists:
+                    MessageBox.Show(this, string.Format(Messages.CATA_DEVICEALREADYEXISTS, newName),
                         norlatia.Properties.Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     break;
 

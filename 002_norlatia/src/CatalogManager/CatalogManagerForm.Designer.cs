@@ -35,6 +35,7 @@ namespace norlatia.CatalogManager
             this.btnImport = new System.Windows.Forms.Button();
             this.btnDelete = new System.Windows.Forms.Button();
             this.btnRename = new System.Windows.Forms.Button();
+            this.btnClone = new System.Windows.Forms.Button();
             this.btnExport = new System.Windows.Forms.Button();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.barProgress = new System.Windows.Forms.ToolStripProgressBar();
@@ -84,6 +85,7 @@ namespace norlatia.CatalogManager
             this.grpDeviceButtons.Controls.Add(this.btnImport);
             this.grpDeviceButtons.Controls.Add(this.btnDelete);
             this.grpDeviceButtons.Controls.Add(this.btnRename);
+            this.grpDeviceButtons.Controls.Add(this.btnClone);
             this.grpDeviceButtons.Controls.Add(this.btnExport);
             this.grpDeviceButtons.Name = "grpDeviceButtons";
             this.grpDeviceButtons.TabStop = false;
@@ -108,6 +110,13 @@ namespace norlatia.CatalogManager
             this.btnRename.Name = "btnRename";
             this.btnRename.UseVisualStyleBackColor = true;
             this.btnRename.Click += new System.EventHandler(this.btnRename_Click);
+            // 
+            // btnClone
+            // 
+            resources.ApplyResources(this.btnClone, "btnClone");
+            this.btnClone.Name = "btnClone";
+            this.btnClone.UseVisualStyleBackColor = true;
+            this.btnClone.Click += new System.EventHandler(this.btnClone_Click);
             // 
             // btnExport
             // 
@@ -188,6 +197,7 @@ namespace norlatia.CatalogManager
         private System.Windows.Forms.Button btnImport;
         private System.Windows.Forms.Button btnDelete;
         private System.Windows.Forms.Button btnRename;
+        private System.Windows.Forms.Button btnClone;
         private System.Windows.Forms.Button btnExport;
         private CatalogManagerControl ctrlCatalogManagerControl;
         private System.Windows.Forms.StatusStrip statusStrip;

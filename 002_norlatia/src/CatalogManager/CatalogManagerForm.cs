@@ -93,6 +93,7 @@ namespace norlatia.CatalogManager
                 case 0:
                     btnDelete.Enabled = false;
                     btnRename.Enabled = false;
+                    btnClone.Enabled = false;
                     btnExport.Enabled = false;
                     break;
                 case 1:
@@ -101,6 +102,7 @@ namespace norlatia.CatalogManager
                         // forbidden nor used; export is always allowed.
                         bool bCanModify = !m_pCatalogMain.IfForbidden(e._lstSelectedDevices[0]) && !m_pCatalogMain.IfUsed(e._lstSelectedDevices[0]);
                         btnDelete.Enabled = btnRename.Enabled = bCanModify;
+                        btnClone.Enabled = true;
                         btnExport.Enabled = true;
                     };
                     break;
@@ -123,6 +125,7 @@ namespace norlatia.CatalogManager
                         btnDelete.Enabled = !bDisabled;
                     }
                     btnRename.Enabled = false;
+                    btnClone.Enabled = false;
                     btnExport.Enabled = true;
                     break;
             }
