@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using ComSystem.IODriver.Library;
 using norlatia.CoBrickWrappers.CoBrickNode;
+using norlatia.CoBrickWrappers.Misc;
+using norlatia.IOWindowItems;
+using norlatia.Misc;
 using Xunit;
 
 namespace norlatia.Tests
@@ -39,6 +45,151 @@ namespace norlatia.Tests
             {
                 pDriver.DisposeDriver();
             }
+        }
+
+        // The captions and IEC addresses of the whole tree, as the host shows them.
+        private static List<string> Labels(IodManager pDriver, IOTreeNode pNode, int iLevel)
+        {
+            List<string> lstLabels = new List<string>();
+            IONodeData[] aryChain = pNode.ChainOfData;
+            lstLabels.Add(pDriver.GetCaption(iLevel, aryChain, iLevel == 1 ? IodManagerBase.CaptionType.CT_NODEID : IodManagerBase.CaptionType.eCaptionName) + " " + pDriver.GetIECAddress(iLevel, aryChain));
+            foreach (IOTreeNode pChild in pNode.Children)
+            {
+                lstLabels.AddRange(Labels(pDriver, pChild, iLevel + 1));
+            }
+            return lstLabels;
+        }
+
+        [Fact]
+        public void SavedTreeAndConfigurationOpenAgainWithTheSameCaptionsAndAddresses()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), "SlaveIO.eds");
+            List<string> lstSaved = Labels(pDriver, pRoot, 0);
+            byte[] aryTree = pDriver.SaveIOTree();
+            byte[] aryConfig = pDriver.GetConfigData();
+            pDriver.DisposeDriver();
+
+            IodManager pOpened = new IodManager();
+            try
+            {
+                pOpened.SetModel(1);
+                IOTreeNode pOpenedRoot = pOpened.BuildIOTree(1, aryTree);
+                Assert.True(pOpened.SetConfigData(aryConfig));
+                Assert.Equal(6, lstSaved.Count);
+                Assert.Equal(lstSaved, Labels(pOpened, pOpenedRoot, 0));
+                Assert.Equal(aryConfig, pOpened.GetConfigData());
+            }
+            finally
+            {
+                pOpened.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void TruncatedConfigurationIsRefusedAndTooShortChainThrows()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            byte[] aryConfig = pDriver.GetConfigData();
+            Assert.Throws<ApplicationException>(() => pDriver.GetIECAddress(3, pRoot.ChainOfData));
+            Assert.False(pDriver.SetConfigData(aryConfig.Take(aryConfig.Length / 2).ToArray()));
+        }
+
+        [Fact]
+        public void VariableCheckGivesTheCodeOfTheMismatchAndItsText()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), "SlaveIO.eds");
+                IONodeData[] aryInput = pRoot.Children[0].Children[0].Children[0].ChainOfData;
+
+                Assert.Equal(0, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeByte, eIoInOutType.eInput, 0));
+                Assert.Equal(2, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeBit, eIoInOutType.eInput, 0));
+                Assert.Equal(3, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeByte, eIoInOutType.eOutput, 0));
+                Assert.Equal(5, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeByte, eIoInOutType.eInput, 2));
+                Assert.Equal(Messages.ERMSG_ERR_VAR_TYPE_INT, pDriver.GetErrorString(2, CultureInfo.InvariantCulture));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void ModelChangeToTheLT4000AsksFirstAndThenResetsTheBaudRate()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+                pProject._pBaudrate = Baudrates.GetBaudrateOfValue(500);
+                Func<bool> pAsk = () => pDriver.CanChangeModel(0x0900, pRoot.Data, null, CultureInfo.InvariantCulture);
+
+                Assert.False(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.No));
+                Assert.True(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.Yes));
+                IONodeData pNewRoot;
+                Assert.True(pDriver.ChangeModel(0x0900, pRoot.Data, out pNewRoot));
+
+                Assert.IsType<IODPlatformLT4000>(pDriver.Platform);
+                Assert.Equal(250, pProject._pBaudrate.Value);
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void DriverIdChangeReachesTheTreeAndTheAddresses()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            using (Form pTab = new Form())
+            {
+                try
+                {
+                    TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), "SlaveIO.eds");
+                    Assert.True(pDriver.ShowDriverSetup(pTab, pRoot));
+                    pDriver.UpdateDriverID(7);
+
+                    Assert.Same(pRoot, pDriver.NeedToGetIOTree(7));
+                    Assert.Equal("%IB.7.01.000", pDriver.GetIECAddress(3, pRoot.Children[0].Children[0].Children[0].ChainOfData));
+                }
+                finally
+                {
+                    pDriver.Clear();
+                    pDriver.DisposeDriver();
+                }
+            }
+        }
+
+        [Fact]
+        public void ClosingTheSessionRemovesItsTemporaryProject()
+        {
+            string[] aryBefore = Directory.GetDirectories(NORLATIAConfig.p_ProjectRoot);
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            Assert.NotEmpty(Directory.GetDirectories(NORLATIAConfig.p_ProjectRoot).Except(aryBefore));
+
+            pDriver.DisposeDriver();
+
+            Assert.Empty(Directory.GetDirectories(NORLATIAConfig.p_ProjectRoot).Except(aryBefore));
+        }
+
+        [Fact]
+        public void InstructionsArePublishedInTheAskedCultureWhichIsThenPutBack()
+        {
+            CultureInfo pBefore = StringTbl.Culture;
+            IODriverInstructionInfo[] aryInfo = IodManager.GetInstructionInfo(new CultureInfo("fr-FR"));
+
+            Assert.Equal(new[] { "SDOR", "SDOW", "DGMT", "DGSL", "EMCN", "EMCM" }, aryInfo.Select(i => i.Mnemonic));
+            Assert.Equal(StringTbl.Inst_SDOR, aryInfo[0].Text);
+            Assert.Same(pBefore, StringTbl.Culture);
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using ComSystem.IODriver.Library;
 using norlatia.CatalogManager;
 using norlatia.CoBrickWrappers.CoBrickNode;
@@ -93,6 +96,40 @@ namespace norlatia.Tests
             pProject.Confirm();
             pProject.UpdateAllIoTree();
             return pNode;
+        }
+
+        /// <summary>A private field of a form or wrapper, as its own code reads it.</summary>
+        public static T Field<T>(object pOwner, string strName)
+        {
+            return (T)pOwner.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(pOwner);
+        }
+
+        /// <summary>
+        /// Runs pShow, which opens a modal window, and meanwhile hands each new window that opens
+        /// to pAnswer, which acts on it as a user would and closes it.
+        /// </summary>
+        public static T WithDialogs<T>(Func<T> pShow, Action<Form> pAnswer)
+        {
+            List<Form> lstSeen = Application.OpenForms.Cast<Form>().ToList();
+            Timer pTimer = new Timer();
+            pTimer.Interval = 50;
+            pTimer.Tick += (s, e) =>
+            {
+                Form pNew = Application.OpenForms.Cast<Form>().LastOrDefault(f => !lstSeen.Contains(f) && f.Visible);
+                if (pNew == null) return;
+                lstSeen.Add(pNew);
+                pAnswer(pNew);
+            };
+            pTimer.Start();
+            try
+            {
+                return pShow();
+            }
+            finally
+            {
+                pTimer.Stop();
+                pTimer.Dispose();
+            }
         }
 
         /// <summary>A fresh folder for one test's own files.</summary>

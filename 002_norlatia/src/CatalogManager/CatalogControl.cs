@@ -438,7 +438,7 @@ namespace norlatia.CatalogManager
                 List<CatalogDevice> devObjList = row.CoreDevice ? m_CoreDeviceList : m_UserDeviceList;
                 KeyComparer comp = new KeyComparer(row.Key);
                 CatalogDevice dev = devObjList.Find(comp.Compare);
-                e.Value = dev.pIcon;
+                e.Value = dev.pIcon.ToBitmap();
             }
         }
         #endregion

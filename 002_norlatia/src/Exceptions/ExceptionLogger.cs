@@ -24,6 +24,8 @@ namespace norlatia.Exceptions
             DefWriter.AutoFlush = true;
             DefWriter.BaseFileName = "NORLATIA";
             DefWriter.LogFileCreationSchedule = LogFileCreationScheduleOption.Daily;
+            // The writer does not make the folder itself on every platform.
+            System.IO.Directory.CreateDirectory(Misc.NORLATIAConfig.p_LogFolder);
             DefWriter.CustomLocation = Misc.NORLATIAConfig.p_LogFolder;
             DefWriter.Location = LogFileLocation.Custom;
             DefWriter.TraceOutputOptions = TraceOptions.DateTime | TraceOptions.Timestamp | TraceOptions.Callstack;
