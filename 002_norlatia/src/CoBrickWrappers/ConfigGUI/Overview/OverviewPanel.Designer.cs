@@ -119,6 +119,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
             this.nodeWrapperDataGridView.RowHeadersVisible = false;
             this.nodeWrapperDataGridView.RowTemplate.Height = 32;
             this.nodeWrapperDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.nodeWrapperDataGridView.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.nodeWrapperDataGridView_CellFormatting);
             // 
             // m_btnSettings
             // 

@@ -500,6 +500,17 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
         }
 
         /// <summary>
+        /// The grid's image column shows images only (on Mono), so a device icon is handed on as
+        /// a bitmap.
+        /// </summary>
+        private void nodeWrapperDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            System.Drawing.Icon pIcon = e.Value as System.Drawing.Icon;
+            if (pIcon != null)
+                e.Value = pIcon.ToBitmap();
+        }
+
+        /// <summary>
         /// Show the about dialog on clicking the version label.
         /// </summary>
         /// <param name="sender">The sender of this event.</param>

@@ -1,0 +1,143 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using ComSystem.IODriver.Library;
+using norlatia.CoBrickWrappers.CoBrickNode;
+using norlatia.CoBrickWrappers.ConfigGUI;
+using norlatia.CoBrickWrappers.ConfigGUI.Overview;
+using norlatia.Misc;
+using Xunit;
+
+namespace norlatia.Tests
+{
+    /// <summary>The driver's setup page in the host's tab: overview, alias, monitor, help, About.</summary>
+    public class SetupPageTests : IDisposable
+    {
+        private readonly IodManager m_pDriver;
+        private readonly IOTreeNode m_pRoot;
+        private readonly Form m_frmTab = new Form();
+
+        public SetupPageTests()
+        {
+            TestEnvironment.Init();
+            IOTreeNode pRoot;
+            m_pDriver = TestEnvironment.NewNetwork(out pRoot);
+            m_pRoot = pRoot;
+        }
+
+        public void Dispose()
+        {
+            m_pDriver.Clear();
+            m_pDriver.DisposeDriver();
+            m_frmTab.Dispose();
+        }
+
+        private OverviewPanel ShowSetup()
+        {
+            Assert.True(m_pDriver.ShowDriverSetup(m_frmTab, m_pRoot));
+            m_frmTab.Show();
+            Application.DoEvents();
+            return m_frmTab.Controls.OfType<OverviewPanel>().Single();
+        }
+
+        private static string BoundText(Control pParent, string strProperty)
+        {
+            return pParent.Controls.Cast<Control>().Single(c => c.DataBindings.Cast<Binding>().Any(b => b.BindingMemberInfo.BindingMember == strProperty)).Text;
+        }
+
+        [Fact]
+        public void SetupPageShowsTheMasterTheSlavesAndNoErrorList()
+        {
+            TestEnvironment.AddSlave(TestEnvironment.Project(m_pRoot), "SlaveIO.eds");
+            OverviewPanel pPanel = ShowSetup();
+
+            ConfigMasterHeader pHeader = TestEnvironment.Field<ConfigMasterHeader>(pPanel, "ctrlMasterHeader");
+            Assert.Equal("127", BoundText(pHeader, "_usNodeID"));
+            Assert.Equal("250" + StringTbl.Baudrate_Surfix, BoundText(pHeader, "_strBaudrate"));
+            DataGridView pGrid = TestEnvironment.Field<DataGridView>(pPanel, "nodeWrapperDataGridView");
+            Assert.Equal("SlaveIO", pGrid.Rows.Cast<DataGridViewRow>().Single().Cells["dataGridViewTextBoxColumn1"].Value);
+            Assert.False(TestEnvironment.Field<Panel>(pPanel, "pnlError").Visible);
+        }
+
+        [Fact]
+        public void AliasTypedInTheOverviewGridGoesToTheSlave()
+        {
+            NodeWrapper pSlave = TestEnvironment.AddSlave(TestEnvironment.Project(m_pRoot), "SlaveIO.eds");
+            DataGridView pGrid = TestEnvironment.Field<DataGridView>(ShowSetup(), "nodeWrapperDataGridView");
+
+            pGrid.CurrentCell = pGrid.Rows[0].Cells["dataGridViewTextBoxColumn15"];
+            pGrid.BeginEdit(true);
+            pGrid.EditingControl.Text = "Pump";
+            pGrid.EndEdit();
+
+            Assert.Equal("Pump", pSlave._strAliasName);
+        }
+
+        [Fact]
+        public void MonitorButtonShowsOnlyWhenAMonitorIsInstalled()
+        {
+            Assert.False(TestEnvironment.Field<Button>(ShowSetup(), "btnMonitor").Visible);
+            m_pDriver.Clear();
+
+            NORLATIAConfig._strMonitorExecutable = "/bin/true";
+            try
+            {
+                Assert.True(TestEnvironment.Field<Button>(ShowSetup(), "btnMonitor").Visible);
+            }
+            finally
+            {
+                NORLATIAConfig._strMonitorExecutable = null;
+            }
+        }
+
+        [Fact]
+        public void HelpOnTheSetupPageFindsItsTopicInTheManual()
+        {
+            OverviewPanel pPanel = ShowSetup();
+            HelpButton pHelp = TestEnvironment.Field<HelpButton>(pPanel, "btnHelp");
+
+            Assert.Equal("OverviewPanel.htm", TestEnvironment.Field<Hashtable>(pHelp, "m_pHashTopic")[pPanel]);
+            Assert.EndsWith("Manual\\norlatia.chm", (string)TestEnvironment.Field<Hashtable>(pHelp, "m_pHashPath")[pPanel]);
+        }
+
+        [Fact]
+        public void HelpTopicMapOfTheSetupPageIsWrittenOnlyIntoAnExistingMap()
+        {
+            OverviewPanel pPanel = ShowSetup();
+            HelpButton pHelp = TestEnvironment.Field<HelpButton>(pPanel, "btnHelp");
+            MethodInfo pExtract = typeof(HelpButton).GetMethod("ExtractControls", BindingFlags.Instance | BindingFlags.NonPublic);
+            string strMap = Path.Combine(NORLATIAConfig._strBaseFolder, "manual.dat");
+
+            pExtract.Invoke(pHelp, null);
+            Assert.False(File.Exists(strMap));
+
+            File.Copy(Path.Combine(NORLATIAConfig._strBaseFolder, "manual.xml"), strMap);
+            try
+            {
+                pExtract.Invoke(pHelp, null);
+                XmlDocument pMap = new XmlDocument();
+                pMap.Load(strMap);
+                Assert.NotNull(pMap.SelectSingleNode("/manual/language[@code='en']/form[@name='OverviewPanel']//component[@name='btnHelp']"));
+                Assert.NotNull(pMap.SelectSingleNode("/manual/language[@code='en']/form[@name='NetworkConfigForm']"));
+            }
+            finally
+            {
+                File.Delete(strMap);
+            }
+        }
+
+        [Fact]
+        public void AboutShowsTheProductInformation()
+        {
+            string strCaption = null;
+            DialogResult eResult = TestEnvironment.WithDialogs(() => m_pDriver.AboutDialog(null), f => { strCaption = f.Text; f.Close(); });
+
+            Assert.Equal(StringTbl.About_Caption, strCaption);
+            Assert.NotEqual(DialogResult.None, eResult);
+        }
+    }
+}
