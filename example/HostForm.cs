@@ -192,7 +192,7 @@ namespace norlatia.Example
 			IOTreeNode pNode = (m_tvIOTree.SelectedNode != null) ? m_tvIOTree.SelectedNode.Tag as IOTreeNode : null;
 			if (pNode == null) return;
 			IONodeData[] aryChain = pNode.ChainOfData;
-			int iError = m_pDriver.CheckError(aryChain.Length - 1, aryChain, (eIoVarType)m_cmbVarType.SelectedItem, (eIoInOutType)m_cmbIoType.SelectedItem, 1);
+			int iError = m_pDriver.CheckError(aryChain.Length - 1, aryChain, (eIoVarType)m_cmbVarType.SelectedItem, (eIoInOutType)m_cmbIoType.SelectedItem, 0);
 			string strMessage = m_pDriver.GetErrorString(iError, CultureInfo.CurrentUICulture);
 			Log(string.Format("Check {0} {1} on {2}: {3} {4}", m_cmbVarType.SelectedItem, m_cmbIoType.SelectedItem, m_tvIOTree.SelectedNode.Text, iError, strMessage));
 			MessageBox.Show(this, string.Format("{0}: {1}", iError, strMessage), "Variable check");
