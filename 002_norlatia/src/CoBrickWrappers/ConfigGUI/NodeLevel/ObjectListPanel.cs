@@ -2105,7 +2105,6 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       this.dstObjectDictionarySource.AllowNew = false;
       this.dstObjectDictionarySource.DataMember = "ObjectConfigTable";
       this.dstObjectDictionarySource.DataSource = this.dstObjectDictionary;
-      this.dstObjectDictionarySource.Sort = "usMain ASC, ucSub ASC";
       this.dstObjectDictionarySource.CurrentChanged += new System.EventHandler(this.dstObjectDictionarySource_CurrentChanged);
       // 
       // dstObjectDictionary
@@ -2124,6 +2123,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       ((System.ComponentModel.ISupportInitialize)(this.downloadOptionsBindingSource)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.dstObjectDictionarySource)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.dstObjectDictionary)).EndInit();
+      // Mono refuses a sort order before the binding source has its list, so it is set last.
+      this.dstObjectDictionarySource.Sort = "usMain ASC, ucSub ASC";
       this.ResumeLayout(false);
     }
 
