@@ -553,8 +553,7 @@ namespace norlatia.CatalogManager
         /// <param name="pClonedDevice">New device that has been created.</param>
         public ResultCode CloneDevice(CatalogDevice pDevice, String strNewKey, out CatalogDevice pClonedDevice)
         {
-            // Unlike rename, cloning does not check whether the new key is in use, and the clone
-            // is not recorded as an added key.
+            // Unlike rename, cloning does not check whether the new key is in use.
             KeyComparer pCompareNewName = new KeyComparer(strNewKey);
 
             pClonedDevice = null;
@@ -570,6 +569,7 @@ namespace norlatia.CatalogManager
             }
 
             pClonedDevice = m_pUserCatalog.CloneDevice(pDevice, strNewKey);
+            m_dicAddedKeys.Add(strNewKey, pClonedDevice);
 
             return ResultCode.OK;
         }

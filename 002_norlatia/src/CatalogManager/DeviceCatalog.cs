@@ -165,7 +165,9 @@ namespace norlatia.CatalogManager
             // The temporary export file is placed in the parent folder of the catalog path, next
             // to the catalog folder and not inside it.
             string strPath = Path.GetDirectoryName(m_strCatalogPath);
-            string strTempCatalogName = norlatia.Properties.Settings.Default.TempCatalogName;
+            // The name is the setting's default: Mono's Settings.Save writes each user setting
+            // still at its default back empty, and an empty name would give the folder itself.
+            string strTempCatalogName = (string)norlatia.Properties.Settings.Default.Properties["TempCatalogName"].DefaultValue;
             String strTempPath = Path.Combine(strPath, strTempCatalogName); //target of CoBrick export
 
             lstErrors = new List<CatalogMinorErrorInfo>();
@@ -589,7 +591,7 @@ namespace norlatia.CatalogManager
         public List<CatalogDevice> ImportCatalog(TempCatalog pCatalog, System.Collections.Generic.List<CatalogDevice> lstDevices, out System.Collections.Generic.List<CatalogMinorErrorInfo> lstErrors)
         {
             string strPath = Path.GetDirectoryName(m_strCatalogPath);
-            string strTempCatalogName = norlatia.Properties.Settings.Default.TempCatalogName;
+            string strTempCatalogName = (string)norlatia.Properties.Settings.Default.Properties["TempCatalogName"].DefaultValue;
             // Uses the same temporary file name and folder as the export, so an export and an
             // import must never overlap.
             string strTempPath = Path.Combine(strPath, strTempCatalogName); //source of here needed CoBrick import

@@ -15,7 +15,8 @@ namespace norlatia.CatalogManager
             InitializeComponent();
 
             // Errors mean the device was not imported; warnings alone come with an imported one.
-            if (pErrorInfo._bError)
+            // The object errors of the description count too, not only those of the engine.
+            if (pErrorInfo.GetErrors().Count != 0)
             {
                 Text = StringTbl.ERR_DLG_ERROR;
                 m_lblMessage.Text = string.Format(Messages.ERMSG_CATA_DEV_IMPORT_ERROR, pErrorInfo._strCatalogKey);

@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ComSystem.IODriver.Library;
+using norlatia.CatalogManager;
+using norlatia.CoBrickWrappers.CoBrickNode;
+using norlatia.CoBrickWrappers.Misc;
+using norlatia.Misc;
+using Xunit;
+
+namespace norlatia.Tests
+{
+    /// <summary>
+    /// The device catalog jobs (the Catalog button of the setup page): importing EDS files,
+    /// listing, renaming, cloning, deleting and exporting devices, catalog archives, and the
+    /// project brought back in line when the catalog form closes. The user catalog belongs to the
+    /// whole test run, so each test works on catalog keys of its own.
+    /// </summary>
+    public class CatalogTests
+    {
+        public CatalogTests()
+        {
+            TestEnvironment.Init();
+        }
+
+        /// <summary>
+        /// The catalog manager of a project, loaded as the setup page loads it before it opens the
+        /// catalog form.
+        /// </summary>
+        private static CatalogManagerMain OpenCatalog(ProjectWrapper pProject)
+        {
+            List<CatalogMinorErrorInfo> lstErrors;
+            pProject._frmCatManMain.Load(out lstErrors, pProject);
+            return pProject._frmCatManMain;
+        }
+
+        /// <summary>
+        /// A test EDS copied to a folder of its own under the file name of the catalog key, with
+        /// its text changed by Change, as a user picks a file; with bIcon the icon of CatIconIO goes
+        /// beside it under the same name.
+        /// </summary>
+        private static string EdsFile(string strKey, string strFrom = "SlaveIO.eds", bool bIcon = false, Func<string, string> Change = null)
+        {
+            string strPath = Path.Combine(TestEnvironment.NewFolder(), strKey + ".eds");
+            string strText = File.ReadAllText(TestEnvironment.DataFile(strFrom));
+            File.WriteAllText(strPath, Change == null ? strText : Change(strText));
+            if (bIcon)
+            {
+                File.Copy(TestEnvironment.DataFile("CatIconIO.ico"), Path.ChangeExtension(strPath, "ico"));
+            }
+            return strPath;
+        }
+
+        private static CatalogDevice Import(CatalogManagerMain pCatalog, string strPath)
+        {
+            CatalogDevice pDevice;
+            CatalogManagerMain.ImportState eState;
+            ErrorInfoCoBricks pErrors;
+            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(strPath, out pDevice, out eState, out pErrors));
+            return pDevice;
+        }
+
+        [Fact]
+        public void ImportedEdsFilesAreListedWithTheIconBesideOneAlsoWhenTheCatalogIsReadAgain()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+
+            CatalogDevice pIconDevice, pPlainDevice;
+            CatalogManagerMain.ImportState eIconState, ePlainState;
+            ErrorInfoCoBricks pErrors;
+            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(TestEnvironment.DataFile("CatIconIO.eds"), out pIconDevice, out eIconState, out pErrors));
+            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(EdsFile("CatPlainIO"), out pPlainDevice, out ePlainState, out pErrors));
+
+            // The icon beside the file is taken; the other device asks for one, and for its key,
+            // which is not the file name its EDS names.
+            Assert.Equal(CatalogManagerMain.ImportState.OK, eIconState);
+            Assert.Equal(CatalogManagerMain.ImportState.NoIcon | CatalogManagerMain.ImportState.NameDifferent, ePlainState);
+            Assert.Equal("CatIconIO 8DI/8DO", pIconDevice.bstrProductName);
+            Assert.Contains(pIconDevice, pCatalog._lstUserDevices);
+            Assert.Contains(pPlainDevice, pCatalog._lstUserDevices);
+            Assert.True(pCatalog.HasIcon(pIconDevice));
+            Assert.False(pCatalog.HasIcon(pPlainDevice));
+            pDriver.DisposeDriver();
+
+            // A new project reads the catalog from its folders again, the icons from the image
+            // list of the meta information.
+            pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                CatalogManagerMain pAgain = OpenCatalog(TestEnvironment.Project(pRoot));
+                Assert.Equal("CatPlainIO", pAgain.GetDevice("catplainio").bstrDeviceCatalogKey);
+                Assert.True(pAgain.HasIcon(pAgain.GetDevice("CatIconIO")));
+                Assert.False(pAgain.HasIcon(pAgain.GetDevice("CatPlainIO")));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void ImportRefusesACoreKeyAKeyTakenAndAnEdsWhoseDefectCannotBeMended()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogDevice pDevice;
+                CatalogManagerMain.ImportState eState;
+                ErrorInfoCoBricks pErrors;
+
+                Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.AddDevice(EdsFile("PFHTB_001E"), out pDevice, out eState, out pErrors));
+                Import(pCatalog, EdsFile("CatTakenIO"));
+                Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.AddDevice(EdsFile("cattakenio"), out pDevice, out eState, out pErrors));
+
+                // An object type that CANopen does not know is no defect the correction mends.
+                string strPath = EdsFile("CatBadTypeIO", Change: t => t.Replace("[100C]\r\nParameterName=Guard time\r\nObjectType=0x7", "[100C]\r\nParameterName=Guard time\r\nObjectType=0x4"));
+                Assert.Equal(CatalogManagerMain.ResultCode.EDSError, pCatalog.AddDevice(strPath, out pDevice, out eState, out pErrors));
+                Assert.Null(pCatalog.GetDevice("CatBadTypeIO"));
+                ErrorInfoCoBrick pError = Assert.Single(pErrors.GetErrors());
+                Assert.Equal(Messages.IMP_INVALID_OBJECTTYPE, pError._strMessage);
+
+                // The error dialog that the catalog form shows for it tells that nothing was imported.
+                using (EDS_ErrorDialog dlgErrors = new EDS_ErrorDialog(pErrors))
+                {
+                    Assert.Equal(Messages.ERMSG_CATA_DEV_IMPORT_ERROR, TestEnvironment.Field<Label>(dlgErrors, "m_lblMessage").Text);
+                }
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void DefaultOutsideItsLimitsIsMendedByTheCorrectionAndImportedWithAWarning()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogDevice pDevice;
+                CatalogManagerMain.ImportState eState;
+                ErrorInfoCoBricks pErrors;
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(TestEnvironment.DataFile("CatLimitsIO.eds"), out pDevice, out eState, out pErrors));
+
+                // The limits of the heartbeat time are taken out of a copy; the file given stays.
+                ErrorInfoCoBrick pWarning = Assert.Single(pErrors);
+                Assert.IsType<ObjectWarning>(pWarning);
+                Assert.Equal(ErrorSeverity.eWarning, pWarning._eSeverity);
+                Assert.Contains(pDevice, pCatalog._lstUserDevices);
+                string strStored = File.ReadAllText(Path.Combine(pCatalog._strUserCatalogPath, "CatLimitsIO.xds"));
+                Assert.DoesNotContain("LowLimit=100", strStored);
+                Assert.DoesNotContain("HighLimit=1000", strStored);
+                Assert.Contains("LowLimit=100", File.ReadAllText(TestEnvironment.DataFile("CatLimitsIO.eds")));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void RenamedDeviceKeepsItsIconUnderTheNewKeyButNoCoreOrTakenKeyIsGiven()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogDevice pDevice = Import(pCatalog, EdsFile("CatRenameIO", bIcon: true));
+                Import(pCatalog, EdsFile("CatOtherIO"));
+
+                Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.RenameDevice(pDevice, "PFHTB_001E", false));
+                Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.RenameDevice(pDevice, "CATOTHERIO", false));
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.RenameDevice(pDevice, "CatRenamedIO", false));
+
+                Assert.Null(pCatalog.GetDevice("CatRenameIO"));
+                Assert.Same(pDevice, pCatalog.GetDevice("CatRenamedIO"));
+                Assert.True(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatRenamedIO.xds")));
+                Assert.False(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatRenameIO.xds")));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+
+            pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                CatalogManagerMain pAgain = OpenCatalog(TestEnvironment.Project(pRoot));
+                Assert.True(pAgain.HasIcon(pAgain.GetDevice("CatRenamedIO")));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void CloneButtonOfTheCatalogFormClonesTheSelectedDeviceUnderTheKeyTyped()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+            CatalogManagerMain pCatalog = OpenCatalog(pProject);
+            CatalogDevice pDevice = Import(pCatalog, EdsFile("CatCloneIO"));
+            CatalogManagerForm frmCatalog = new CatalogManagerForm();
+            try
+            {
+                frmCatalog._pProject = pProject;
+                frmCatalog.SetCatalogManagerMain(pCatalog);
+                frmCatalog.Show();
+                Application.DoEvents();
+
+                CatalogManagerControl ctrlManager = TestEnvironment.Field<CatalogManagerControl>(frmCatalog, "ctrlCatalogManagerControl");
+                DataGridView pGrid = TestEnvironment.Field<DataGridView>(TestEnvironment.Field<CatalogControl>(ctrlManager, "pnlCatalogControl"), "deviceDataGridView");
+                DataGridViewRow pRow = pGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatCloneIO");
+                pGrid.ClearSelection();
+                pGrid.CurrentCell = pRow.Cells["keyDataGridViewTextBoxColumn"];
+                pRow.Selected = true;
+                Button btnClone = TestEnvironment.Field<Button>(frmCatalog, "btnClone");
+                Assert.True(btnClone.Visible && btnClone.Enabled);
+
+                TestEnvironment.WithDialogs(() => { btnClone.PerformClick(); return true; }, f =>
+                {
+                    InputBox dlgName = (InputBox)f;
+                    dlgName.m_Input.Text = "CatClonedIO";
+                    dlgName.AcceptButton.PerformClick();
+                });
+
+                CatalogDevice pClone = pCatalog.GetDevice("CatClonedIO");
+                Assert.NotNull(pClone);
+                Assert.NotSame(pDevice, pClone);
+                Assert.Equal(pDevice.bstrProductName, pClone.bstrProductName);
+                Assert.Contains(pClone, pCatalog._lstUserDevices);
+                Assert.Contains(pGrid.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatClonedIO");
+                Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.CloneDevice(pDevice, "catclonedio", out pClone));
+                Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.CloneDevice(pDevice, "PFHTB_001E", out pClone));
+            }
+            finally
+            {
+                frmCatalog.Dispose();
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void DeviceIsDeletedUnlessItIsACoreDeviceOrTheProjectUsesIt()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+                CatalogManagerMain pCatalog = OpenCatalog(pProject);
+                CatalogDevice pUsed = Import(pCatalog, EdsFile("CatUsedIO"));
+                CatalogDevice pDevice = Import(pCatalog, EdsFile("CatDeleteIO", bIcon: true));
+                TestEnvironment.AddSlave(pProject, "CatUsedIO.eds");
+                pCatalog = OpenCatalog(pProject);
+
+                Assert.Equal(CatalogManagerMain.ResultCode.InUse, pCatalog.DeleteDevice(pUsed, false));
+                Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.DeleteDevice(pCatalog.GetDevice("PFHTB_001E"), false));
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.DeleteDevice(pDevice, false));
+
+                Assert.Null(pCatalog.GetDevice("CatDeleteIO"));
+                Assert.DoesNotContain(pDevice, pCatalog._lstUserDevices);
+                Assert.False(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatDeleteIO.xds")));
+                Assert.NotNull(pCatalog.GetDevice("CatUsedIO"));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void ExportedEdsHoldsTheDeviceAsTheCatalogKeepsIt()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogDevice pDevice = Import(pCatalog, EdsFile("CatExportIO"));
+                string strPath = Path.Combine(TestEnvironment.NewFolder(), "CatExportIO.eds");
+
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.ExportDevice(pDevice, strPath));
+                Assert.Equal(File.ReadAllText(Path.Combine(pCatalog._strUserCatalogPath, "CatExportIO.xds")), File.ReadAllText(strPath));
+                Assert.Contains("ProductName=SlaveIO 8DI/8DO", File.ReadAllText(strPath));
+                Assert.Equal(CatalogManagerMain.ResultCode.NotWritable, pCatalog.ExportDevice(pDevice, Path.Combine(strPath, "no-folder", "x.eds")));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void ArchiveExportedAndImportedAgainBringsTheDevicesBackWithTheirIcons()
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            try
+            {
+                ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+                CatalogManagerMain pCatalog = OpenCatalog(pProject);
+                CatalogDevice pIcon = Import(pCatalog, EdsFile("CatArchiveA", bIcon: true));
+                CatalogDevice pPlain = Import(pCatalog, EdsFile("CatArchiveB"));
+                string strArchive = Path.Combine(TestEnvironment.NewFolder(), "devices.cat");
+                List<CatalogMinorErrorInfo> lstErrors;
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.ExportCatalog(strArchive, new List<CatalogDevice> { pIcon, pPlain }, out lstErrors));
+                Assert.Empty(lstErrors);
+
+                // The archive lists its devices; those still in the catalog are not ticked at
+                // first, and one that the project uses may not be replaced.
+                TempCatalog pArchive = pCatalog.GetCatalog(strArchive, out lstErrors);
+                Assert.Equal(new[] { "CatArchiveA", "CatArchiveB" }, pArchive._lstDevices.Select(d => d.bstrDeviceCatalogKey).OrderBy(k => k));
+                Assert.All(pArchive._lstDevices, d => Assert.Equal(CatalogManagerMain.DeviceState.Existing, pCatalog.LookUpStateOfDevice(d)));
+                TestEnvironment.AddSlave(pProject, "CatArchiveB.eds");
+                pCatalog = OpenCatalog(pProject);
+                Assert.Equal(CatalogManagerMain.DeviceState.InUse, pCatalog.LookUpStateOfDevice(pArchive._lstDevices.Single(d => d.bstrDeviceCatalogKey == "CatArchiveB")));
+
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.DeleteDevice(pIcon, false));
+                Assert.Equal(CatalogManagerMain.DeviceState.Unregistered, pCatalog.LookUpStateOfDevice(pArchive._lstDevices.Single(d => d.bstrDeviceCatalogKey == "CatArchiveA")));
+
+                List<CatalogDevice> lstImported = pCatalog.ImportCatalog(pArchive, pArchive._lstDevices.Where(d => d.bstrDeviceCatalogKey == "CatArchiveA").ToList(), out lstErrors);
+                Assert.Empty(lstErrors);
+                CatalogDevice pBack = Assert.Single(lstImported);
+                Assert.Same(pBack, pCatalog.GetDevice("CatArchiveA"));
+                Assert.True(pCatalog.HasIcon(pBack));
+                Assert.Equal(pIcon.bstrProductName, pBack.bstrProductName);
+                Assert.True(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatArchiveA.xds")));
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        /// <summary>
+        /// A saved configuration whose slave's device was deleted from the catalog since, opened
+        /// again as the host opens it: the slave stands there as a missing device.
+        /// </summary>
+        private static IodManager OpenWithMissingDevice(string strKey, out ProjectWrapper pProject)
+        {
+            IOTreeNode pRoot;
+            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            pProject = TestEnvironment.Project(pRoot);
+            Import(OpenCatalog(pProject), EdsFile(strKey));
+            TestEnvironment.AddSlave(pProject, strKey + ".eds");
+            byte[] aryTree = pDriver.SaveIOTree();
+            byte[] aryConfig = pDriver.GetConfigData();
+            pDriver.DisposeDriver();
+
+            pDriver = TestEnvironment.NewNetwork(out pRoot);
+            CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.DeleteDevice(pCatalog.GetDevice(strKey), false));
+            pDriver.DisposeDriver();
+
+            pDriver = new IodManager();
+            pDriver.SetModel(1);
+            pProject = TestEnvironment.Project(pDriver.BuildIOTree(1, aryTree));
+            Assert.True(pDriver.SetConfigData(aryConfig));
+            EmptyNode pMissing = Assert.IsType<EmptyNode>(Assert.Single(pProject._lstChildren.Cast<NodeWrapper>()));
+            Assert.Equal(EmptyNode.ErrorState.Missing, pMissing._eState);
+            return pDriver;
+        }
+
+        /// <summary>Closes the catalog form as the user does; it brings the project in line when needed.</summary>
+        private static CatalogManagerForm CloseCatalogForm(ProjectWrapper pProject, CatalogManagerMain pCatalog)
+        {
+            CatalogManagerForm frmCatalog = new CatalogManagerForm();
+            frmCatalog._pProject = pProject;
+            frmCatalog.SetCatalogManagerMain(pCatalog);
+            frmCatalog.Show();
+            Application.DoEvents();
+            frmCatalog.Close();
+            return frmCatalog;
+        }
+
+        [Fact]
+        public void MissingDeviceImportedAgainBringsItsSlaveBackWhenTheCatalogFormCloses()
+        {
+            ProjectWrapper pProject;
+            IodManager pDriver = OpenWithMissingDevice("CatRecoverIO", out pProject);
+            try
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(pProject);
+                Assert.False(pCatalog._bProjectRecoverNeeded);
+                Import(pCatalog, EdsFile("CatRecoverIO"));
+                Assert.True(pCatalog._bProjectRecoverNeeded);
+
+                CatalogManagerForm frmCatalog = CloseCatalogForm(pProject, pCatalog);
+                Assert.True(frmCatalog._bRecoveryTried);
+                Assert.Empty(frmCatalog._pRecoverErrors);
+                NodeWrapper pSlave = Assert.Single(pProject._lstChildren.Cast<NodeWrapper>());
+                Assert.IsNotType<EmptyNode>(pSlave);
+                Assert.Equal("CatRecoverIO", pSlave._str_EDS_Key);
+                Assert.Equal("SlaveIO 8DI/8DO", pSlave._pCatalogDevice.bstrProductName);
+                frmCatalog.Dispose();
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+
+        [Fact]
+        public void CloneUnderTheKeyOfAMissingDeviceBringsItsSlaveBackToo()
+        {
+            ProjectWrapper pProject;
+            IodManager pDriver = OpenWithMissingDevice("CatRecloneIO", out pProject);
+            try
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(pProject);
+                CatalogDevice pClone;
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.CloneDevice(Import(pCatalog, EdsFile("CatRecloneSource")), "CatRecloneIO", out pClone));
+                Assert.True(pCatalog._bProjectRecoverNeeded);
+
+                CatalogManagerForm frmCatalog = CloseCatalogForm(pProject, pCatalog);
+                Assert.True(frmCatalog._bRecoveryTried);
+                Assert.Empty(frmCatalog._pRecoverErrors);
+                Assert.IsNotType<EmptyNode>(Assert.Single(pProject._lstChildren.Cast<NodeWrapper>()));
+                frmCatalog.Dispose();
+            }
+            finally
+            {
+                pDriver.DisposeDriver();
+            }
+        }
+    }
+}
