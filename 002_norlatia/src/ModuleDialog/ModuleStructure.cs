@@ -595,13 +595,14 @@ namespace ModuleDialog
 
         private void UpdatePDOInfo()
         {
-            // The lists are refreshed before ResetCurrentItem so the labels re-read the new
-            // values, and the enable state then uses the new lengths.
+            // The lists are refreshed before ResetBindings so the labels re-read the new values
+            // (Mono's ResetCurrentItem leaves bound labels as they were), and the enable state
+            // then uses the new lengths.
             m_pAutoPDOHandler.RefreshPDOLists();
-            binPDO_DIN.ResetCurrentItem();
-            binPDO_AIN.ResetCurrentItem();
-            binPDO_DOUT.ResetCurrentItem();
-            binPDO_AOUT.ResetCurrentItem();
+            binPDO_DIN.ResetBindings(false);
+            binPDO_AIN.ResetBindings(false);
+            binPDO_DOUT.ResetBindings(false);
+            binPDO_AOUT.ResetBindings(false);
             
             DisableControlsForPDOGroups();
         }
