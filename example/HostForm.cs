@@ -68,6 +68,7 @@ namespace norlatia.Example
 			Load += (s, e) => split.SplitterDistance = 380;
 			// After a dialog of the driver closes, the driver may have changed the IO tree.
 			Activated += (s, e) => FillTree();
+			m_tvIOTree.MouseEnter += (s, e) => FillTree();
 			FormClosed += (s, e) => CloseDriver();
 
 			if (strConfigFile != null && File.Exists(strConfigFile)) OpenConfiguration(strConfigFile);
