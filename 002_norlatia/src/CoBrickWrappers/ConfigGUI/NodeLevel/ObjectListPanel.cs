@@ -2128,7 +2128,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       ((System.ComponentModel.ISupportInitialize)(this.downloadOptionsBindingSource)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.dstObjectDictionarySource)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.dstObjectDictionary)).EndInit();
-      // Sorted once initialized: a binding source refuses a sort while its list is deferred.
+      // Mono refuses a sort order before the binding source has its list, so it is set last.
       this.dstObjectDictionarySource.Sort = "usMain ASC, ucSub ASC";
       this.ResumeLayout(false);
     }

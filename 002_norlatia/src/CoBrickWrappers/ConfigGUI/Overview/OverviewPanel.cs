@@ -489,17 +489,6 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
         }
 
         /// <summary>
-        /// The icon column shows the node's icon as a bitmap: Mono's image cell cannot format an
-        /// Icon value.
-        /// </summary>
-        private void nodeWrapperDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
-        {
-            System.Drawing.Icon pIcon = e.Value as System.Drawing.Icon;
-            if (pIcon != null)
-                e.Value = pIcon.ToBitmap();
-        }
-
-        /// <summary>
         /// Show help on clicking the help link.
         /// </summary>
         /// <param name="sender">The sender of this event.</param>
@@ -508,6 +497,17 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
         {
             // The help file is looked up by its fixed name in the configured base folder.
             Help.ShowHelp(this, System.IO.Path.Combine(NORLATIAConfig._strBaseFolder, HELP_FILENAME));
+        }
+
+        /// <summary>
+        /// The grid's image column shows images only (on Mono), so a device icon is handed on as
+        /// a bitmap.
+        /// </summary>
+        private void nodeWrapperDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            System.Drawing.Icon pIcon = e.Value as System.Drawing.Icon;
+            if (pIcon != null)
+                e.Value = pIcon.ToBitmap();
         }
 
         /// <summary>
