@@ -472,7 +472,9 @@ namespace norlatia.Tests
                         SelectInTree(frmNode, "TPDO1");
                         OnDialog<TPDODialog>(frmPdo =>
                         {
-                            Find<RadioButton>(frmPdo, "m_TT1_240").Checked = true;
+                            RadioButton rdoSynchronous = Find<RadioButton>(frmPdo, "m_TT1_240");
+                            Assert.True(rdoSynchronous.Enabled);
+                            rdoSynchronous.Checked = true;
                             Find<NumericUpDown>(frmPdo, "m_SyncCycle").Value = 3;
                             Ok(frmPdo);
                         }, () => Click(frmNode, "m_Setting"));
@@ -582,7 +584,18 @@ namespace norlatia.Tests
                         DataGridView grdObjects = Find<DataGridView>(Find<TabControl>(frmNode, "m_PropPages").TabPages[2], "m_grdObjectList");
                         Func<int, DataGridViewRow> Row = usMain => grdObjects.Rows.Cast<DataGridViewRow>().Single(r => (ushort)((DataRowView)r.DataBoundItem)["usMain"] == usMain);
                         Row(0x6423).Cells["strConfiguredValue"].Value = "1";
-                        Row(0x100D).Cells["ucForceMode"].Value = 1;
+                        // The download choice is made in the cell's drop-down list.
+                        grdObjects.CurrentCell = Row(0x100D).Cells["ucForceMode"];
+                        Assert.True(grdObjects.BeginEdit(false));
+                        ((ComboBox)grdObjects.EditingControl).SelectedIndex = 1;
+                        grdObjects.EndEdit();
+                        // The download cell of a record's header row does not open.
+                        Assert.Equal("+", Row(0x1016).Cells["btnToggle"].FormattedValue);
+                        DataGridViewCell pHeaderCell = Row(0x1016).Cells["ucForceMode"];
+                        Assert.Equal("No", pHeaderCell.FormattedValue);
+                        grdObjects.CurrentCell = pHeaderCell;
+                        typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grdObjects, new object[] { new DataGridViewCellEventArgs(pHeaderCell.ColumnIndex, pHeaderCell.RowIndex) });
+                        Assert.Null(grdObjects.EditingControl);
                         Assert.Equal("Fixed", Row(0x1000).Cells["ucForceMode"].FormattedValue);
                         Assert.Equal(new[] { "Yes", "No" }, new[] { Row(0x100D), Row(0x100C) }.Select(r => r.Cells["ucForceMode"].FormattedValue));
                         Ok(frmNode);

@@ -1517,6 +1517,20 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
     private void m_ObjectList_DataError(
       object sender, DataGridViewDataErrorEventArgs e)
     {
+      // Mono's combo box cell hands on the name of the chosen download option, which is no
+      // value of the column: the row takes the option's value instead.
+      DataGridViewComboBoxEditingControl pCombo = this.m_grdObjectList.EditingControl as DataGridViewComboBoxEditingControl;
+      if ((e.ColumnIndex == this.ucForceMode.Index) && (pCombo != null) && (pCombo.SelectedItem is DownloadOptions))
+      {
+        int iValue = ((DownloadOptions)pCombo.SelectedItem)._iValue;
+        this.m_grdObjectList.CancelEdit();
+        DataRowView pRowView = (DataRowView)this.m_grdObjectList.Rows[e.RowIndex].DataBoundItem;
+        pRowView["ucForceMode"] = iValue;
+        pRowView.EndEdit();
+        e.ThrowException = false;
+        return;
+      }
+
       // For some unspecified reasons, data-binding process does not
       // figure out the focus could be shifted...
       this.m_grdObjectList.CancelEdit();
@@ -1651,7 +1665,10 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       if (!pView.CurrentCell.ReadOnly)
       {
         // Restarts......editting
-        pView.BeginEdit(true);
+        // Mono reports a cell of a read-only row (a record's header row) as not read-only when
+        // the cell itself was set so; editing such a cell does not begin.
+        if (!pView.BeginEdit(true))
+          return;
 
         // Opens the combobox list
         DataGridViewComboBoxEditingControl pComboBox =
