@@ -72,6 +72,31 @@ namespace norlatia.Tests
                 get { return TestEnvironment.Project(Root); }
             }
 
+            /// <summary>The slave grid of the setup page.</summary>
+            public DataGridView Overview
+            {
+                get { return Find<DataGridView>(m_pnlOverview, "nodeWrapperDataGridView"); }
+            }
+
+            /// <summary>Paints the host's window; what the painting threw is thrown here.</summary>
+            public void Paint()
+            {
+                Exception pError = null;
+                System.Threading.ThreadExceptionEventHandler evtError = (s, e) => pError = pError ?? e.Exception;
+                Application.ThreadException += evtError;
+                try
+                {
+                    m_frmHost.Refresh();
+                    Application.DoEvents();
+                }
+                finally
+                {
+                    Application.ThreadException -= evtError;
+                }
+                if (pError != null)
+                    ExceptionDispatchInfo.Capture(pError).Throw();
+            }
+
             /// <summary>Presses Settings and lets act work in the network dialog.</summary>
             public void Settings(Action<NetworkConfigForm> act)
             {
@@ -800,6 +825,44 @@ namespace norlatia.Tests
                     Cancel(frmNetwork);
                 });
                 Assert.Empty(pHost.Project._lstChildren);
+            }
+        }
+
+        [Fact]
+        public void SettingsCanBeOpenedAgainAndTheOverviewFollowsOkAndCancel()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
+                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveIO", "SlaveAnalog");
+                    Ok(frmNetwork);
+                });
+                pHost.Paint();
+                // The last slave removed in the dialog, then cancelled.
+                pHost.Settings(frmNetwork =>
+                {
+                    SelectSlave(frmNetwork, 1);
+                    Click(frmNetwork, "m_btnRemove");
+                    SelectSlave(frmNetwork, 2);
+                    Click(frmNetwork, "m_btnRemove");
+                    Assert.Empty(Find<DataGridView>(frmNetwork, "m_gridNodes").Rows);
+                    Cancel(frmNetwork);
+                });
+                pHost.Paint();
+                Assert.Equal(2, pHost.Overview.Rows.Count);
+                pHost.Settings(frmNetwork =>
+                {
+                    SelectSlave(frmNetwork, 1);
+                    Click(frmNetwork, "m_btnRemove");
+                    Ok(frmNetwork);
+                });
+                pHost.Paint();
+                Assert.Empty(pHost.Messages);
+                Assert.Equal(new object[] { (ushort)2 }, pHost.Overview.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+                Assert.Single(pHost.Root.Children);
             }
         }
     }

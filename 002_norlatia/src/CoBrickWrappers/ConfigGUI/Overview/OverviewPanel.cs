@@ -252,6 +252,9 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
         public void Initialize()
         {
             // clear the datatable and reset/unbind
+            // The grid lets go of the binding meanwhile: Mono's grid fails when the list under it
+            // is replaced.
+            nodeWrapperDataGridView.DataSource = null;
             nodeWrapperBindingSource.SuspendBinding();
             // Detaching the old source first means the grid holds no rows bound to the previous
             // child list while the new one is built.
@@ -276,6 +279,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
             nodeWrapperBindingSource.DataSource = tempList;
             // This pairs with the SuspendBinding call at the top of this method.
             nodeWrapperBindingSource.ResumeBinding();
+            nodeWrapperDataGridView.DataSource = nodeWrapperBindingSource;
 
             // Set the display widths to the width of the contents.
             if (m_pProject._lstChildren.Count > 0)
