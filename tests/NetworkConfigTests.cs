@@ -865,5 +865,35 @@ namespace norlatia.Tests
                 Assert.Single(pHost.Root.Children);
             }
         }
+
+        [Fact]
+        public void OkStaysOpenAndListsTheErrorsWhenTheNetworkDoesNotCompile()
+        {
+            using (Host pHost = new Host())
+            {
+                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
+                byte[] aryConfig = pHost.Driver.GetConfigData();
+                string strDcf = Path.Combine(TestEnvironment.NewFolder(), "io.dcf");
+                pHost.Settings(frmNetwork =>
+                {
+                    // Slave 2 takes over the DCF of slave 1, and with it the COB-IDs of its PDOs.
+                    AddSlaves(frmNetwork, "SlaveIO", "SlaveIO");
+                    SelectSlave(frmNetwork, 1);
+                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnExportDCF"));
+                    SelectSlave(frmNetwork, 2);
+                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnImportDCF"));
+                    Ok(frmNetwork);
+                    Application.DoEvents();
+                    Assert.True(frmNetwork.Visible);
+                    Assert.Equal(new[] { Message("ERMSG_NET_COMPILEERROR") }, pHost.Messages);
+                    DataGridView grdErrors = Find<DataGridView>(Find<Control>(frmNetwork, "ctrlErrorList"));
+                    Assert.NotEmpty(grdErrors.Rows);
+                    Cancel(frmNetwork);
+                });
+
+                Assert.Empty(pHost.Project._lstChildren);
+                Assert.Equal(aryConfig, pHost.Driver.GetConfigData());
+            }
+        }
     }
 }

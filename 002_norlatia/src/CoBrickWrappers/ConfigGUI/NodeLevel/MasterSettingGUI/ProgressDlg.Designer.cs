@@ -40,7 +40,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(360, 76);
+            this.ClientSize = new System.Drawing.Size(360, 90);
             this.ControlBox = false;
             this.Controls.Add(this.m_barProgress);
             this.Controls.Add(this.m_lblStep);
