@@ -44,9 +44,8 @@ namespace norlatia.Tests
             private readonly Form m_frmHost = new Form();
             private readonly OverviewPanel m_pnlOverview;
 
-            /// <summary>The texts of the message boxes shown, each answered with Reply.</summary>
+            /// <summary>The texts of the message boxes shown, each answered with OK or Yes.</summary>
             public readonly List<string> Messages = s_lstMessages;
-            public DialogResult Reply = DialogResult.Yes;
             private readonly EventHandler m_evtAnswer;
 
             /// <summary>A host of the PLC model iModel (0x0900: an LT4000).</summary>
@@ -109,7 +108,7 @@ namespace norlatia.Tests
                 {
                     Messages.Add((string)frmBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmBox));
                     MessageBoxButtons eButtons = (MessageBoxButtons)frmBox.GetType().GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmBox);
-                    frmBox.DialogResult = eButtons == MessageBoxButtons.OK ? DialogResult.OK : Reply;
+                    frmBox.DialogResult = eButtons == MessageBoxButtons.OK ? DialogResult.OK : DialogResult.Yes;
                 }
             }
 
