@@ -8,6 +8,7 @@ using norlatia.CatalogManager;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.Misc;
+using norlatia.CoBrickWrappers.ConfigGUI.Overview;
 using Xunit;
 
 namespace norlatia.Tests
@@ -390,25 +391,37 @@ namespace norlatia.Tests
         {
             ProjectWrapper pProject;
             IodManager pDriver = OpenWithMissingDevice("CatRecoverIO", out pProject);
+            Form frmTab = new Form();
             try
             {
-                CatalogManagerMain pCatalog = OpenCatalog(pProject);
-                Assert.False(pCatalog._bProjectRecoverNeeded);
-                Import(pCatalog, EdsFile("CatRecoverIO"));
-                Assert.True(pCatalog._bProjectRecoverNeeded);
+                // The user opens the catalog from the setup page, imports the device again and
+                // closes the catalog form.
+                Assert.True(pDriver.ShowDriverSetup(frmTab, pDriver.NeedToGetIOTree()));
+                frmTab.Show();
+                Application.DoEvents();
+                OverviewPanel pPanel = frmTab.Controls.OfType<OverviewPanel>().Single();
+                TestEnvironment.WithDialogs(() => { TestEnvironment.Field<Button>(pPanel, "m_btnCatalog").PerformClick(); return true; }, f =>
+                {
+                    if (f is CatalogManagerForm)
+                    {
+                        Assert.False(pProject._frmCatManMain._bProjectRecoverNeeded);
+                        Import(pProject._frmCatManMain, EdsFile("CatRecoverIO"));
+                    }
+                    f.Close();
+                });
 
-                CatalogManagerForm frmCatalog = CloseCatalogForm(pProject, pCatalog);
-                Assert.True(frmCatalog._bRecoveryTried);
-                Assert.Empty(frmCatalog._pRecoverErrors);
                 NodeWrapper pSlave = Assert.Single(pProject._lstChildren.Cast<NodeWrapper>());
                 Assert.IsNotType<EmptyNode>(pSlave);
                 Assert.Equal("CatRecoverIO", pSlave._str_EDS_Key);
                 Assert.Equal("SlaveIO 8DI/8DO", pSlave._pCatalogDevice.bstrProductName);
-                frmCatalog.Dispose();
+                Assert.Equal(2, pDriver.NeedToGetIOTree().Children.Single().Children.Count);
+                Assert.False(TestEnvironment.Field<Panel>(pPanel, "pnlError").Visible);
             }
             finally
             {
+                pDriver.Clear();
                 pDriver.DisposeDriver();
+                frmTab.Dispose();
             }
         }
 
