@@ -232,7 +232,8 @@ namespace norlatia.CoBrickWrappers.Misc
 					// The reported code is the low 12 bits, for example 0x20081234 gives 0x234
 					// (564).
 					m_iErrorCode = m_iInternalErrNo & 0x00000FFF;
-					m_strErrMessage = ErrorTranslator.Translate( (uint)iErrNo );
+					// A code the plug-in has no text for gets the interop layer's text.
+					m_strErrMessage = ErrorTranslator.Translate( (uint)iErrNo ) ?? Belrilor.BrickInterop.CanOpen.ErrorTranslator.HRESULTtoMessage( iErrNo );
 					break;
 			}
 		}
