@@ -31,14 +31,12 @@ namespace ComSystem.IODriver.Library
 	{
 		private readonly string m_strMnemonic;
 		private readonly string m_strText;
-		private readonly int[] m_aryValues;
 
-		/// <summary>The five numbers are kept as the driver gives them.</summary>
+		/// <summary>The host lists only the mnemonic and the text; the five numbers are not read.</summary>
 		public IODriverInstructionInfo(string mnemonic, string text, int value1, int value2, int value3, int value4, int value5)
 		{
 			m_strMnemonic = mnemonic;
 			m_strText = text;
-			m_aryValues = new int[] { value1, value2, value3, value4, value5 };
 		}
 
 		/// <summary>What the host lists for the instruction.</summary>
