@@ -18,6 +18,7 @@ namespace norlatia.Example
 		private const int MODEL_STANDARD = 0x0001;
 		private const int MODEL_LT4000 = 0x0900;
 		private const string FILE_MAGIC = "NORLATIA-HOST-1";
+		private const uint PLC_SCAN_TIME = 100000;
 
 		private IodManager m_pDriver;
 		private IOTreeNode m_pRoot;
@@ -85,6 +86,8 @@ namespace norlatia.Example
 			CloseDriver();
 			m_pDriver = new IodManager();
 			m_pDriver.SetModel(m_iModel);
+			// The PLC's information: no bit set, scan time 10 ms (double word 0, in 0.1 microseconds).
+			m_pDriver.SetLogicSystemInfo(0, PLC_SCAN_TIME);
 			Log(string.Format("Driver: {0} ({1}), model 0x{2:X4}", m_pDriver.GetDriverName(CultureInfo.CurrentUICulture), m_pDriver.GetDriverIdentity(), m_iModel));
 			foreach (IODriverInstructionInfo pInfo in IodManager.GetInstructionInfo(CultureInfo.CurrentUICulture))
 			{
