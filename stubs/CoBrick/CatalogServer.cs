@@ -33,7 +33,7 @@ namespace Belrilor.BrickInterop.CanOpen
 
         public event EventHandler<ProgressEventArgs> AddDeviceProgress;
 
-        private static bool IsUser(CatalogKind eKind)
+        internal static bool IsUser(CatalogKind eKind)
         {
             return ((int)eKind & (int)CatalogKind.ckUser) != 0;
         }

@@ -133,7 +133,7 @@ namespace Belrilor.BrickInterop.CanOpen
             return pErrors;
         }
 
-        private static Entry ValueEntry(DeviceState pState, OdEntry pEntry, string strValue)
+        private static Entry ValueEntry(OdEntry pEntry, string strValue)
         {
             return new Entry(pEntry.Index, pEntry.Sub, CoValue.ToBytes(strValue, pEntry.DataType));
         }
@@ -165,7 +165,7 @@ namespace Belrilor.BrickInterop.CanOpen
                 {
                     if (pState.InConciseDcf(pEntry))
                     {
-                        lstEntries.Add(ValueEntry(pState, pEntry, pState.Value(pEntry)));
+                        lstEntries.Add(ValueEntry(pEntry, pState.Value(pEntry)));
                     }
                 }
             }
@@ -180,7 +180,7 @@ namespace Belrilor.BrickInterop.CanOpen
                 OdEntry pEntry = pState.Find((ushort)(pItem.Key >> 8), (byte)pItem.Key);
                 if (pEntry != null)
                 {
-                    lstEntries.Add(ValueEntry(pState, pEntry, pItem.Value));
+                    lstEntries.Add(ValueEntry(pEntry, pItem.Value));
                 }
             }
         }
@@ -213,7 +213,7 @@ namespace Belrilor.BrickInterop.CanOpen
             bool bInvalidate = pCobId != null && pCobId.Writable && !pState.Excluded.Contains(pCobId.Key) && (bMapping || bCobId);
             if (bInvalidate)
             {
-                lstEntries.Add(ValueEntry(pState, pCobId, CoValue.Format(pState.Raw(pCobId) | 0x80000000, pCobId.DataType)));
+                lstEntries.Add(ValueEntry(pCobId, CoValue.Format(pState.Raw(pCobId) | 0x80000000, pCobId.DataType)));
             }
             if (pComm != null)
             {
@@ -221,27 +221,27 @@ namespace Belrilor.BrickInterop.CanOpen
                 {
                     if (pEntry.Sub != 1 && pState.InConciseDcf(pEntry))
                     {
-                        lstEntries.Add(ValueEntry(pState, pEntry, pState.Value(pEntry)));
+                        lstEntries.Add(ValueEntry(pEntry, pState.Value(pEntry)));
                     }
                 }
             }
             OdEntry pCount;
             if (bMapping && pMap.Entries.TryGetValue(0, out pCount))
             {
-                lstEntries.Add(ValueEntry(pState, pCount, "0"));
+                lstEntries.Add(ValueEntry(pCount, "0"));
                 ulong ulCount = pState.Raw(pCount);
                 foreach (OdEntry pEntry in pMap.Entries.Values)
                 {
                     if (pEntry.Sub != 0 && pEntry.Sub <= ulCount && pEntry.Writable && !pState.Excluded.Contains(pEntry.Key))
                     {
-                        lstEntries.Add(ValueEntry(pState, pEntry, pState.Value(pEntry)));
+                        lstEntries.Add(ValueEntry(pEntry, pState.Value(pEntry)));
                     }
                 }
-                lstEntries.Add(ValueEntry(pState, pCount, pState.Value(pCount)));
+                lstEntries.Add(ValueEntry(pCount, pState.Value(pCount)));
             }
             if (bInvalidate)
             {
-                lstEntries.Add(ValueEntry(pState, pCobId, pState.Value(pCobId)));
+                lstEntries.Add(ValueEntry(pCobId, pState.Value(pCobId)));
             }
         }
 

@@ -65,9 +65,9 @@ namespace Belrilor.BrickInterop.CanOpen
             IniText.Section pCommissioning = pDcf.Add("DeviceComissioning");
             pCommissioning["NodeID"] = "0x" + pState.NodeId.ToString("X");
             pCommissioning["NodeName"] = pDevice.DeviceInfo().bstrProductName;
-            pCommissioning["Baudrate"] = pState.Project == null ? "" : pState.Project.CommPar.wBaudrate.ToString(CultureInfo.InvariantCulture);
+            pCommissioning["Baudrate"] = pState.Project.CommPar.wBaudrate.ToString(CultureInfo.InvariantCulture);
             pCommissioning["NetNumber"] = "0";
-            pCommissioning["CANopenManager"] = pState.Project != null && pState.Project.Master == pState ? "1" : "0";
+            pCommissioning["CANopenManager"] = pState.Project.Master == pState ? "1" : "0";
             foreach (IniText.Section pSection in pDevice.Ini.Sections)
             {
                 if (s_pModuleSection.IsMatch(pSection.Name))
@@ -118,16 +118,11 @@ namespace Belrilor.BrickInterop.CanOpen
                 pSection["ObjFlags"] = "0x" + pEntry.ObjFlags.ToString("X");
             }
             pSection["ParameterValue"] = pState.Value(pEntry);
-            string strDenotation;
-            if (pState.Denotations.TryGetValue(pEntry.Key, out strDenotation) && strDenotation.Length != 0)
-            {
-                pSection["Denotation"] = strDenotation;
-            }
         }
 
         /// <summary>
-        /// Plugs the modules of [ConnectedModules] and takes ParameterValue and Denotation of each
-        /// writable entry; entries the node lacks and values that do not fit are listed. Text
+        /// Plugs the modules of [ConnectedModules] and takes ParameterValue of each writable
+        /// entry; entries the node lacks and values that do not fit are listed. Text
         /// without a [DeviceInfo] section is no DCF and raises E_EDS.
         /// </summary>
         public static ErrorList Import(DeviceState pState, string strPath)
@@ -146,16 +141,7 @@ namespace Belrilor.BrickInterop.CanOpen
             if (pConnected != null)
             {
                 List<ushort> lstOld = pState.Modules;
-                pState.Modules = new List<ushort>();
-                uint uiCount = IniText.Number(pConnected["NrOfEntries"], 0);
-                for (uint i = 1; i <= uiCount; i++)
-                {
-                    uint uiModule;
-                    if (IniText.TryNumber(pConnected[i.ToString(CultureInfo.InvariantCulture)], out uiModule))
-                    {
-                        pState.Modules.Add((ushort)uiModule);
-                    }
-                }
+                pState.Modules = DeviceDescription.ReadList(pConnected);
                 if (!pState.Rebuild())
                 {
                     pState.Modules = lstOld;
@@ -190,10 +176,6 @@ namespace Belrilor.BrickInterop.CanOpen
                 catch (System.Runtime.InteropServices.COMException ex)
                 {
                     pErrors.Add((uint)ex.ErrorCode, EngineError.Object(pState.NodeId, usIndex, ucSub));
-                }
-                if (!string.IsNullOrEmpty(pSection["Denotation"]))
-                {
-                    pState.Denotations[pEntry.Key] = pSection["Denotation"];
                 }
             }
             return pErrors;

@@ -303,7 +303,7 @@ namespace Belrilor.BrickInterop.CanOpen
         public ushort Index;
         public byte Sub;
         public string Name = "";
-        public uint ObjectType = 7;
+        public uint ObjectType = (uint)CanOpen.ObjectType.eObjectTypeVar;
         public uint DataType;
         public uint Access = UNKNOWN_ACCESS;
         public string Default = "";
@@ -312,9 +312,6 @@ namespace Belrilor.BrickInterop.CanOpen
         public bool PdoMapping;
         public uint ObjFlags;
         public string ParameterValue = "";
-        public string Denotation = "";
-        /// <summary>The module whose plugging brought the entry; 0 for the device body.</summary>
-        public ushort ModuleNo;
 
         public uint Key
         {
@@ -383,11 +380,9 @@ namespace Belrilor.BrickInterop.CanOpen
     /// </summary>
     internal class OdObject
     {
-        public const uint VAR = 7, ARRAY = 8, RECORD = 9;
-
         public ushort Index;
         public string Name = "";
-        public uint ObjectType = VAR;
+        public uint ObjectType = (uint)CanOpen.ObjectType.eObjectTypeVar;
         public uint DataType;
         public uint Access = OdEntry.UNKNOWN_ACCESS;
         public uint ObjFlags;
@@ -395,7 +390,7 @@ namespace Belrilor.BrickInterop.CanOpen
 
         public bool HasSubIndices
         {
-            get { return ObjectType == ARRAY || ObjectType == RECORD; }
+            get { return ObjectType == (uint)CanOpen.ObjectType.eObjectTypeArray || ObjectType == (uint)CanOpen.ObjectType.eObjectTypeRecord; }
         }
 
         /// <summary>A copy with its own entry table, sharing the entries themselves.</summary>
@@ -445,7 +440,7 @@ namespace Belrilor.BrickInterop.CanOpen
         public IniText Ini;
         public SortedDictionary<ushort, OdObject> Objects = new SortedDictionary<ushort, OdObject>();
         public SortedDictionary<ushort, ModuleDescription> Modules = new SortedDictionary<ushort, ModuleDescription>();
-        public List<ushort> ConnectedModules = new List<ushort>();
+        public List<ushort> ConnectedModules;
         public bool[] DummyUsage = new bool[8];
         public ErrorList Findings = new ErrorList();
 
@@ -465,20 +460,12 @@ namespace Belrilor.BrickInterop.CanOpen
             pDevice.Ini = pIni;
             pDevice.ReadObjects();
             pDevice.ReadModules();
+            IniText.Section pDummy = pIni["DummyUsage"];
             for (int i = 1; i < 8; i++)
             {
-                pDevice.DummyUsage[i] = IniText.Number(pIni.Get("DummyUsage", "Dummy000" + i), 0) != 0;
+                pDevice.DummyUsage[i] = pDummy != null && IniText.Number(pDummy["Dummy000" + i], 0) != 0;
             }
-            IniText.Section pConnected = pIni["ConnectedModules"];
-            uint uiCount = pConnected == null ? 0 : IniText.Number(pConnected["NrOfEntries"], 0);
-            for (uint i = 1; i <= uiCount; i++)
-            {
-                uint uiModule;
-                if (IniText.TryNumber(pConnected[i.ToString(CultureInfo.InvariantCulture)], out uiModule))
-                {
-                    pDevice.ConnectedModules.Add((ushort)uiModule);
-                }
-            }
+            pDevice.ConnectedModules = ReadList(pIni["ConnectedModules"]);
             return pDevice;
         }
 
@@ -535,7 +522,7 @@ namespace Belrilor.BrickInterop.CanOpen
             OdObject pObject = new OdObject();
             pObject.Index = usIndex;
             pObject.Name = pSection["ParameterName"] ?? "";
-            pObject.ObjectType = ReadNumber(pSection, "ObjectType", OdObject.VAR, usIndex, 0);
+            pObject.ObjectType = ReadNumber(pSection, "ObjectType", (uint)ObjectType.eObjectTypeVar, usIndex, 0);
             pObject.DataType = ReadNumber(pSection, "DataType", 0, usIndex, 0);
             pObject.Access = OdEntry.AccessOf(pSection["AccessType"]);
             pObject.ObjFlags = ReadNumber(pSection, "ObjFlags", 0, usIndex, 0);
@@ -562,7 +549,7 @@ namespace Belrilor.BrickInterop.CanOpen
                 for (uint i = 1; i <= uiCompact; i++)
                 {
                     OdEntry pEntry = ReadEntry(usIndex, (byte)i, pSection);
-                    pEntry.ObjectType = OdObject.VAR;
+                    pEntry.ObjectType = (uint)ObjectType.eObjectTypeVar;
                     pEntry.Name = (pNames == null ? null : pNames[i.ToString(CultureInfo.InvariantCulture)]) ?? pObject.Name + " " + i;
                     pObject.Entries.Add((byte)i, pEntry);
                 }
@@ -590,7 +577,7 @@ namespace Belrilor.BrickInterop.CanOpen
             pEntry.Index = usIndex;
             pEntry.Sub = ucSub;
             pEntry.Name = pSection["ParameterName"] ?? "";
-            pEntry.ObjectType = ReadNumber(pSection, "ObjectType", OdObject.VAR, usIndex, ucSub);
+            pEntry.ObjectType = ReadNumber(pSection, "ObjectType", (uint)ObjectType.eObjectTypeVar, usIndex, ucSub);
             pEntry.DataType = ReadNumber(pSection, "DataType", 0, usIndex, ucSub);
             pEntry.Access = OdEntry.AccessOf(pSection["AccessType"]);
             pEntry.Default = pSection["DefaultValue"] ?? "";
@@ -599,7 +586,6 @@ namespace Belrilor.BrickInterop.CanOpen
             pEntry.PdoMapping = ReadNumber(pSection, "PDOMapping", 0, usIndex, ucSub) != 0;
             pEntry.ObjFlags = ReadNumber(pSection, "ObjFlags", 0, usIndex, ucSub);
             pEntry.ParameterValue = pSection["ParameterValue"] ?? "";
-            pEntry.Denotation = pSection["Denotation"] ?? "";
             return pEntry;
         }
 
@@ -655,16 +641,11 @@ namespace Belrilor.BrickInterop.CanOpen
                     IniText.Section pSection;
                     if (dicSections.TryGetValue(pModule.No + "/Fixed/" + usIndex + "/", out pSection))
                     {
-                        OdObject pObject = ReadObject(usIndex, pSection, delegate(byte ucSub)
+                        pModule.Fixed[usIndex] = ReadObject(usIndex, pSection, delegate(byte ucSub)
                         {
                             IniText.Section pSub;
                             return dicSections.TryGetValue(pModule.No + "/Fixed/" + usIndex + "/" + ucSub, out pSub) ? pSub : null;
                         });
-                        foreach (OdEntry pEntry in pObject.Entries.Values)
-                        {
-                            pEntry.ModuleNo = pModule.No;
-                        }
-                        pModule.Fixed[usIndex] = pObject;
                     }
                 }
                 foreach (ushort usIndex in ReadList(Ini[strPrefix + "SubExtends"]))
@@ -673,9 +654,7 @@ namespace Belrilor.BrickInterop.CanOpen
                     IniText.Section pSection;
                     if (dicSections.TryGetValue(pModule.No + "/SubExt/" + usIndex + "/", out pSection))
                     {
-                        OdEntry pEntry = ReadEntry(usIndex, 0, pSection);
-                        pEntry.ModuleNo = pModule.No;
-                        pModule.SubExts[usIndex] = pEntry;
+                        pModule.SubExts[usIndex] = ReadEntry(usIndex, 0, pSection);
                         pModule.Count[usIndex] = (byte)IniText.Number(pSection["Count"], 0);
                         pModule.CountBits[usIndex] = (byte)IniText.Number(pSection["CountBits"], 0);
                         pModule.ObjExtend[usIndex] = (byte)IniText.Number(pSection["ObjExtend"], 0);
@@ -685,7 +664,7 @@ namespace Belrilor.BrickInterop.CanOpen
             }
         }
 
-        private static List<ushort> ReadList(IniText.Section pList)
+        internal static List<ushort> ReadList(IniText.Section pList)
         {
             List<ushort> lstIndices = new List<ushort>();
             uint uiCount = pList == null ? 0 : IniText.Number(pList["NrOfEntries"], 0);

@@ -25,7 +25,6 @@ namespace Belrilor.BrickInterop.CanOpen
         public Dictionary<uint, string> Values = new Dictionary<uint, string>();
         public HashSet<uint> Excluded = new HashSet<uint>();
         public HashSet<uint> Forced = new HashSet<uint>();
-        public Dictionary<uint, string> Denotations = new Dictionary<uint, string>();
         public bool Mandatory;
         public List<KeyValuePair<uint, string>> Prologue = new List<KeyValuePair<uint, string>>();
         public List<KeyValuePair<uint, string>> Epilogue = new List<KeyValuePair<uint, string>>();
@@ -57,7 +56,6 @@ namespace Belrilor.BrickInterop.CanOpen
             pCopy.Values = new Dictionary<uint, string>(Values);
             pCopy.Excluded = new HashSet<uint>(Excluded);
             pCopy.Forced = new HashSet<uint>(Forced);
-            pCopy.Denotations = new Dictionary<uint, string>(Denotations);
             pCopy.Prologue = new List<KeyValuePair<uint, string>>(Prologue);
             pCopy.Epilogue = new List<KeyValuePair<uint, string>>(Epilogue);
             pCopy.ChangeNodeId(usNodeId);
@@ -84,7 +82,7 @@ namespace Belrilor.BrickInterop.CanOpen
         /// order. A module adds its fixed objects where the index is still free, and appends its
         /// sub-extensions after the sub-indices already at the index, raising the default of
         /// sub-index 0 to the new count. Returns false when an index runs past sub-index 254.
-        /// Values, flags and denotations of entries that no longer exist are dropped.
+        /// Values and flags of entries that no longer exist are dropped.
         /// </summary>
         public bool Rebuild()
         {
@@ -138,13 +136,6 @@ namespace Belrilor.BrickInterop.CanOpen
                     Values.Remove(uiKey);
                 }
             }
-            foreach (uint uiKey in new List<uint>(Denotations.Keys))
-            {
-                if (!Entries.ContainsKey(uiKey))
-                {
-                    Denotations.Remove(uiKey);
-                }
-            }
             Excluded.RemoveWhere(delegate(uint uiKey) { return !Entries.ContainsKey(uiKey); });
             Forced.RemoveWhere(delegate(uint uiKey) { return !Entries.ContainsKey(uiKey); });
             return true;
@@ -164,14 +155,13 @@ namespace Belrilor.BrickInterop.CanOpen
                 pObject = new OdObject();
                 pObject.Index = usIndex;
                 pObject.Name = pTemplate.Name;
-                pObject.ObjectType = OdObject.ARRAY;
+                pObject.ObjectType = (uint)ObjectType.eObjectTypeArray;
                 OdEntry pCount = new OdEntry();
                 pCount.Index = usIndex;
                 pCount.Name = "Number of entries";
                 pCount.DataType = CoValue.UNSIGNED8;
                 pCount.Access = OdEntry.RO;
                 pCount.Default = "0";
-                pCount.ModuleNo = pModule.No;
                 pObject.Entries.Add(0, pCount);
             }
             int iAdd = pModule.Count[usIndex];
@@ -218,6 +208,24 @@ namespace Belrilor.BrickInterop.CanOpen
         {
             OdEntry pEntry;
             return Entries.TryGetValue(OdEntry.MakeKey(usIndex, ucSub), out pEntry) ? pEntry : null;
+        }
+
+        /// <summary>The entries of an object from sub-index 1; none when the object is missing.</summary>
+        public List<OdEntry> SubEntries(ushort usIndex)
+        {
+            List<OdEntry> lstEntries = new List<OdEntry>();
+            OdObject pObject;
+            if (Objects.TryGetValue(usIndex, out pObject))
+            {
+                foreach (OdEntry pEntry in pObject.Entries.Values)
+                {
+                    if (pEntry.Sub != 0)
+                    {
+                        lstEntries.Add(pEntry);
+                    }
+                }
+            }
+            return lstEntries;
         }
 
         /// <summary>The entry, or E_GEN_NOTFOUND when the dictionary has none.</summary>
@@ -408,8 +416,8 @@ namespace Belrilor.BrickInterop.CanOpen
         }
 
         /// <summary>
-        /// Answers GetObjectInfo for an object index: the EDS information, the exclude and force
-        /// flags (ObjectInfoBool) or the denotation.
+        /// Answers GetObjectInfo for an object index: the EDS information, or the exclude and force
+        /// flags (ObjectInfoBool).
         /// </summary>
         public object ObjectInfo(ObjectIndex stIndex, ObjectInfoKind eKind)
         {
@@ -427,11 +435,6 @@ namespace Belrilor.BrickInterop.CanOpen
                 case ObjectInfoKind.oiForceWrite:
                     stFlag.IsTrueNotFalse = Forced.Contains(uiKey);
                     return stFlag;
-                case ObjectInfoKind.oiDenotation:
-                    ObjectInfoDenotation stDenotation;
-                    string strText;
-                    stDenotation.bstr = Denotations.TryGetValue(uiKey, out strText) ? strText : Entries[uiKey].Denotation;
-                    return stDenotation;
                 default:
                     throw EngineError.Fail(EngineError.UNKINFOKIND);
             }
@@ -457,13 +460,6 @@ namespace Belrilor.BrickInterop.CanOpen
                     {
                         setFlags.Remove(uiKey);
                     }
-                    break;
-                case ObjectInfoKind.oiDenotation:
-                    if (!(pInfo is ObjectInfoDenotation))
-                    {
-                        throw EngineError.Fail(EngineError.BADVARIANT);
-                    }
-                    Denotations[uiKey] = ((ObjectInfoDenotation)pInfo).bstr ?? "";
                     break;
                 default:
                     throw EngineError.Fail(EngineError.UNKINFOKIND);
@@ -499,7 +495,7 @@ namespace Belrilor.BrickInterop.CanOpen
         /// </summary>
         public ObjectInfoEDSSubExtend ModuleObjectInfo(ModuleObject stObject, ObjectInfoKind eKind)
         {
-            if (eKind != ObjectInfoKind.oiEDS && eKind != ObjectInfoKind.oiEDSSubExtend)
+            if (eKind != ObjectInfoKind.oiEDS)
             {
                 throw EngineError.Fail(EngineError.UNKINFOKIND);
             }
@@ -618,28 +614,21 @@ namespace Belrilor.BrickInterop.CanOpen
         /// The entries whose area is in the object kind and whose attributes pass the filter, as
         /// boxed ObjectIndex values in index order. Areas: 0x0001-0x0FFF okDatatypeArea,
         /// 0x1000-0x1FFF okCommunicationArea, 0x2000-0x5FFF okManufacturerArea, 0x6000-0x9FFF
-        /// okProfileArea, 0xA000-0xFFFF okNetworkVariableArea; okCDC keeps the entries that a
-        /// concise DCF would hold. Attributes form groups (mapping 0x0F, access 0x70, changed
-        /// 0x30000, flags 0x3C0000); an entry passes a group that the filter names in part when it
-        /// has one of the named attributes. akAll passes every entry.
+        /// okProfileArea, 0xA000-0xFFFF okNetworkVariableArea. Attributes form groups (mapping
+        /// 0x0F, access 0x70); an entry passes a group that the filter names in part when it has
+        /// one of the named attributes. akAll passes every entry.
         /// </summary>
         public object[] ListObjects(ObjectKind eKind, AttributeKind eAttributes)
         {
             int iAreas = (int)eKind & 0x1FF;
-            bool bCdcOnly = ((int)eKind & (int)ObjectKind.okCDC) != 0;
-            Dictionary<uint, bool> dicMapped = MappedEntries();
             List<object> lstResult = new List<object>();
             foreach (OdEntry pEntry in Entries.Values)
             {
-                if (iAreas != 0 && (iAreas & AreaOf(pEntry.Index)) == 0)
+                if ((iAreas & AreaOf(pEntry.Index)) == 0)
                 {
                     continue;
                 }
-                if (bCdcOnly && !InConciseDcf(pEntry))
-                {
-                    continue;
-                }
-                if (eAttributes != AttributeKind.akAll && !PassesAttributes(Attributes(pEntry, dicMapped), (int)eAttributes))
+                if (!PassesAttributes(Attributes(pEntry), (int)eAttributes))
                 {
                     continue;
                 }
@@ -660,14 +649,9 @@ namespace Belrilor.BrickInterop.CanOpen
             return (int)ObjectKind.okNetworkVariableArea;
         }
 
-        private int Attributes(OdEntry pEntry, Dictionary<uint, bool> dicMapped)
+        private static int Attributes(OdEntry pEntry)
         {
             int iAttributes = (int)(pEntry.PdoMapping ? AttributeKind.akMappable : AttributeKind.akNotMappable);
-            bool bActive;
-            if (dicMapped.TryGetValue(pEntry.Key, out bActive))
-            {
-                iAttributes |= (int)(bActive ? AttributeKind.akMapped | AttributeKind.akMappedActive : AttributeKind.akMapped);
-            }
             if (pEntry.Access == OdEntry.WO)
             {
                 iAttributes |= (int)AttributeKind.akWriteOnly;
@@ -680,16 +664,12 @@ namespace Belrilor.BrickInterop.CanOpen
             {
                 iAttributes |= (int)AttributeKind.akReadOnly;
             }
-            iAttributes |= (int)(IsChanged(pEntry) ? AttributeKind.akChanged : AttributeKind.akUnChanged);
-            if (Excluded.Contains(pEntry.Key)) iAttributes |= (int)AttributeKind.akExcludeWrite;
-            if (Forced.Contains(pEntry.Key)) iAttributes |= (int)AttributeKind.akForceWrite;
-            if (pEntry.ModuleNo != 0) iAttributes |= (int)AttributeKind.akArtificial;
             return iAttributes;
         }
 
         private static bool PassesAttributes(int iAttributes, int iFilter)
         {
-            foreach (int iGroup in new int[] { 0x0F, 0x70, 0x30000, 0x3C0000 })
+            foreach (int iGroup in new int[] { 0x0F, 0x70 })
             {
                 int iWanted = iFilter & iGroup;
                 if (iWanted != 0 && iWanted != iGroup && (iAttributes & iWanted) == 0)
@@ -820,23 +800,6 @@ namespace Belrilor.BrickInterop.CanOpen
                 lstMapping.Add(stIndex);
             }
             return lstMapping.ToArray();
-        }
-
-        /// <summary>Entries mapped into any PDO, true for those in an enabled one.</summary>
-        private Dictionary<uint, bool> MappedEntries()
-        {
-            Dictionary<uint, bool> dicMapped = new Dictionary<uint, bool>();
-            foreach (PdoInfo stPdo in PdoList())
-            {
-                foreach (ObjectIndex stIndex in Mapping(stPdo.bIsInNotOut, stPdo.wPDOno))
-                {
-                    uint uiKey = OdEntry.MakeKey(stIndex.dwMainIndex, stIndex.dwSubIndex);
-                    bool bActive;
-                    dicMapped.TryGetValue(uiKey, out bActive);
-                    dicMapped[uiKey] = bActive || stPdo.bIsEnabled;
-                }
-            }
-            return dicMapped;
         }
 
         #endregion

@@ -5,10 +5,6 @@ namespace Belrilor.BrickInterop.CanOpen
     /// <summary>CANopen object codes as the engine reports them in ObjectInfoEDS.dwObjectType.</summary>
     public enum ObjectType : uint
     {
-        eObjectTypeNull = 0,
-        eObjectTypeDomain = 2,
-        eObjectTypeDefType = 5,
-        eObjectTypeDefStruct = 6,
         eObjectTypeVar = 7,
         eObjectTypeArray = 8,
         eObjectTypeRecord = 9

@@ -43,11 +43,6 @@ namespace Belrilor.BrickInterop.CanOpen
             m_lstNumbers.Add(unchecked((int)uiErrorNumber));
             m_lstContexts.Add(stContext);
         }
-
-        internal int Count
-        {
-            get { return m_lstNumbers.Count; }
-        }
     }
 
     /// <summary>

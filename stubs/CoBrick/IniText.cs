@@ -90,12 +90,6 @@ namespace Belrilor.BrickInterop.CanOpen
             return pSection;
         }
 
-        public string Get(string strSection, string strKey)
-        {
-            Section pSection = this[strSection];
-            return pSection == null ? null : pSection[strKey];
-        }
-
         public static IniText Parse(string strText)
         {
             IniText pIni = new IniText();

@@ -87,7 +87,7 @@ namespace Belrilor.BrickInterop.CanOpen
                     {
                         stHeartbeat.adwConsumerTime[i] = uint.MaxValue;
                     }
-                    foreach (OdEntry pEntry in ConsumerEntries(pState))
+                    foreach (OdEntry pEntry in pState.SubEntries(0x1016))
                     {
                         uint uiValue = (uint)pState.Raw(pEntry);
                         uint uiNode = (uiValue >> 16) & 0xFF;
@@ -120,7 +120,7 @@ namespace Belrilor.BrickInterop.CanOpen
                 case DeviceInfoKind.diSlaveBootupDirective:
                     DeviceInfoBootupDirective stBootup = pState.Bootup;
                     stBootup.bstrDeviceCatalogKey = pState.Key;
-                    DeviceState pMaster = pState.Project == null ? null : pState.Project.Master;
+                    DeviceState pMaster = pState.Project.Master;
                     if (pMaster != null && pMaster != pState)
                     {
                         byte ucSub = (byte)pState.NodeId;
@@ -136,24 +136,6 @@ namespace Belrilor.BrickInterop.CanOpen
                     info = pState.DeviceInfo(kind);
                     break;
             }
-        }
-
-        /// <summary>The consumer heartbeat entries (0x1016 from sub-index 1).</summary>
-        private static List<OdEntry> ConsumerEntries(DeviceState pState)
-        {
-            List<OdEntry> lstEntries = new List<OdEntry>();
-            OdObject pObject;
-            if (pState.Objects.TryGetValue(0x1016, out pObject))
-            {
-                foreach (OdEntry pEntry in pObject.Entries.Values)
-                {
-                    if (pEntry.Sub != 0)
-                    {
-                        lstEntries.Add(pEntry);
-                    }
-                }
-            }
-            return lstEntries;
         }
 
         /// <summary>Writes a changed value to an entry that must exist on the node.</summary>
@@ -218,7 +200,7 @@ namespace Belrilor.BrickInterop.CanOpen
                     }
                     DeviceInfoBootupDirective stBootup = (DeviceInfoBootupDirective)info;
                     pState.Bootup = stBootup;
-                    DeviceState pMaster = pState.Project == null ? null : pState.Project.Master;
+                    DeviceState pMaster = pState.Project.Master;
                     if (pMaster != null && pMaster != pState)
                     {
                         byte ucSub = (byte)pState.NodeId;
@@ -254,7 +236,7 @@ namespace Belrilor.BrickInterop.CanOpen
                     lstConsumers.Add((uint)(i + 1) << 16 | (uiTime & 0xFFFF));
                 }
             }
-            List<OdEntry> lstEntries = ConsumerEntries(pState);
+            List<OdEntry> lstEntries = pState.SubEntries(0x1016);
             if (lstConsumers.Count > lstEntries.Count)
             {
                 throw EngineError.Fail(EngineError.OUTOFRANGE);
@@ -561,14 +543,7 @@ namespace Belrilor.BrickInterop.CanOpen
                 return;
             }
             OdEntry pCount = pState.Find(usMap, 0);
-            List<OdEntry> lstSlots = new List<OdEntry>();
-            foreach (OdEntry pEntry in pState.Objects[usMap].Entries.Values)
-            {
-                if (pEntry.Sub != 0)
-                {
-                    lstSlots.Add(pEntry);
-                }
-            }
+            List<OdEntry> lstSlots = pState.SubEntries(usMap);
             if (pCount == null || mapping.Length > lstSlots.Count)
             {
                 throw EngineError.Fail(bIn ? EngineError.RPDOMAPPCNT : EngineError.TPDOMAPPCNT);

@@ -56,7 +56,7 @@ namespace Belrilor.BrickInterop.CanOpen
         {
             if (Handler != null)
             {
-                Handler(this, new ProgressEventArgs((byte)Math.Min(Math.Max(iPercent, 0), 100)));
+                Handler(this, new ProgressEventArgs((byte)iPercent));
             }
         }
 
@@ -68,14 +68,6 @@ namespace Belrilor.BrickInterop.CanOpen
         {
             return CatalogServer.Load(m_strCoreFolder ?? CatalogServer.BaseFolder(false), strKey)
                 ?? CatalogServer.Load(m_strUserFolder ?? CatalogServer.BaseFolder(true), strKey);
-        }
-
-        private static void CheckNodeId(ushort usNodeId)
-        {
-            if (usNodeId < 1 || usNodeId > 127)
-            {
-                throw EngineError.Fail(EngineError.NODEID_INVALID);
-            }
         }
 
         private DeviceState NeedNode(ushort usNodeId)
@@ -90,7 +82,10 @@ namespace Belrilor.BrickInterop.CanOpen
 
         private void CheckFree(ushort usNodeId)
         {
-            CheckNodeId(usNodeId);
+            if (usNodeId < 1 || usNodeId > 127)
+            {
+                throw EngineError.Fail(EngineError.NODEID_INVALID);
+            }
             if (Nodes.ContainsKey(usNodeId))
             {
                 throw EngineError.Fail(EngineError.NODEID_ALREADYEXISTS);
@@ -208,7 +203,7 @@ namespace Belrilor.BrickInterop.CanOpen
         public void SetCatalogBasefolder(CatalogKind kind, string folder)
         {
             CheckOpen();
-            if (((int)kind & (int)CatalogKind.ckUser) != 0)
+            if (CatalogServer.IsUser(kind))
             {
                 m_strUserFolder = folder;
             }
@@ -243,33 +238,11 @@ namespace Belrilor.BrickInterop.CanOpen
             CheckOpen();
             switch (kind)
             {
-                case ProjectInfoKind.piGeneral:
-                    ProjectInfoGeneral stGeneral;
-                    stGeneral.wNodeCnt = (ushort)Nodes.Count;
-                    stGeneral.wMasterCnt = (ushort)(Master == null ? 0 : 1);
-                    info = stGeneral;
-                    break;
                 case ProjectInfoKind.piRessources:
                     info = Resources;
                     break;
                 case ProjectInfoKind.piCommPar:
                     info = CommPar;
-                    break;
-                case ProjectInfoKind.piBaudrate:
-                    ProjectInfoBaudrate stBaudrate;
-                    stBaudrate.wBaudrate = CommPar.wBaudrate;
-                    info = stBaudrate;
-                    break;
-                case ProjectInfoKind.piHeartbeat:
-                    ProjectInfoHeartbeat stHeartbeat;
-                    stHeartbeat.dwHeartbeatInterval = CommPar.dwHeartbeatInterval;
-                    info = stHeartbeat;
-                    break;
-                case ProjectInfoKind.piSync:
-                    ProjectInfoSync stSync;
-                    stSync.dwSyncPeriod = CommPar.dwSyncPeriod;
-                    stSync.dwMinCycletime = CommPar.dwMinCycletime;
-                    info = stSync;
                     break;
                 default:
                     throw EngineError.Fail(EngineError.UNKINFOKIND);
@@ -277,27 +250,19 @@ namespace Belrilor.BrickInterop.CanOpen
         }
 
         /// <summary>
-        /// Sets resources, communication parameters, baud rate (kbit/s), heartbeat interval or SYNC
-        /// period (ms); heartbeat and SYNC also go to the master's objects.
+        /// Sets resources, baud rate (kbit/s), heartbeat interval or SYNC period (ms); heartbeat and
+        /// SYNC also go to the master's objects.
         /// </summary>
         public void SetProjectInfo(ProjectInfoKind kind, object info)
         {
             CheckOpen();
-            if (info == null)
-            {
-                throw EngineError.Fail(EngineError.BADVARIANT);
-            }
             ProjectInfoCommPar stCommPar = CommPar;
             if (kind == ProjectInfoKind.piRessources && info is ProjectInfoResources)
             {
                 Resources = (ProjectInfoResources)info;
                 return;
             }
-            if (kind == ProjectInfoKind.piCommPar && info is ProjectInfoCommPar)
-            {
-                stCommPar = (ProjectInfoCommPar)info;
-            }
-            else if (kind == ProjectInfoKind.piBaudrate && info is ProjectInfoBaudrate)
+            if (kind == ProjectInfoKind.piBaudrate && info is ProjectInfoBaudrate)
             {
                 stCommPar.wBaudrate = ((ProjectInfoBaudrate)info).wBaudrate;
             }
@@ -312,7 +277,7 @@ namespace Belrilor.BrickInterop.CanOpen
             }
             else
             {
-                throw EngineError.Fail(kind == ProjectInfoKind.piRessources || kind == ProjectInfoKind.piCommPar || kind == ProjectInfoKind.piBaudrate
+                throw EngineError.Fail(kind == ProjectInfoKind.piRessources || kind == ProjectInfoKind.piBaudrate
                     || kind == ProjectInfoKind.piHeartbeat || kind == ProjectInfoKind.piSync ? EngineError.BADVARIANT : EngineError.UNKINFOKIND);
             }
             CommPar = stCommPar;
@@ -521,19 +486,11 @@ namespace Belrilor.BrickInterop.CanOpen
         private void FillConsumerHeartbeat(ErrorList pErrors)
         {
             DeviceState pMaster = Master;
-            OdObject pObject;
-            if (pMaster == null || !pMaster.Objects.TryGetValue(0x1016, out pObject))
+            if (pMaster == null || !pMaster.Objects.ContainsKey(0x1016))
             {
                 return;
             }
-            List<OdEntry> lstSlots = new List<OdEntry>();
-            foreach (OdEntry pEntry in pObject.Entries.Values)
-            {
-                if (pEntry.Sub != 0)
-                {
-                    lstSlots.Add(pEntry);
-                }
-            }
+            List<OdEntry> lstSlots = pMaster.SubEntries(0x1016);
             int iSlot = 0;
             foreach (DeviceState pSlave in Nodes.Values)
             {
@@ -564,16 +521,15 @@ namespace Belrilor.BrickInterop.CanOpen
         private void FillSlaveAssignment()
         {
             DeviceState pMaster = Master;
-            OdObject pObject;
-            if (pMaster == null || !pMaster.Objects.TryGetValue(0x1F81, out pObject))
+            if (pMaster == null)
             {
                 return;
             }
-            foreach (OdEntry pEntry in pObject.Entries.Values)
+            foreach (OdEntry pEntry in pMaster.SubEntries(0x1F81))
             {
                 DeviceState pSlave;
                 ulong ulValue = 0;
-                if (pEntry.Sub != 0 && pEntry.Sub != pMaster.NodeId && Nodes.TryGetValue(pEntry.Sub, out pSlave))
+                if (pEntry.Sub != pMaster.NodeId && Nodes.TryGetValue(pEntry.Sub, out pSlave))
                 {
                     ulValue = 0x01UL | (pSlave.Mandatory ? 0x08UL : 0);
                     ulong ulGuardTime = pSlave.Raw(0x100C, 0, 0);
@@ -582,7 +538,7 @@ namespace Belrilor.BrickInterop.CanOpen
                         ulValue |= (pSlave.Raw(0x100D, 0, 0) & 0xFF) << 8 | (ulGuardTime & 0xFFFF) << 16;
                     }
                 }
-                if (pEntry.Sub != 0 && pMaster.Raw(pEntry) != ulValue)
+                if (pMaster.Raw(pEntry) != ulValue)
                 {
                     pMaster.SetRaw(pEntry, ulValue, false);
                 }

@@ -1,8 +1,8 @@
 // Stand-in for the native CoBrick CANopen engine, which cannot be had here. Keeps a project in its
 // folder "<path><name>.fbr": project.ini (INI text: [Project], [Resources], [CommPar], [Nodes], and
 // per node [Node<id>] with catalog key, mandatory flag, modules and bootup directive, then
-// [Node<id>Values], [Node<id>Exclude], [Node<id>Force], [Node<id>Denotations], [Node<id>Prologue]
-// and [Node<id>Epilogue], entries named like EDS sections, e.g. 1018sub1), and a copy
+// [Node<id>Values], [Node<id>Exclude], [Node<id>Force], [Node<id>Prologue] and
+// [Node<id>Epilogue], entries named like EDS sections, e.g. 1018sub1), and a copy
 // <catalog key>.xds of each device the nodes use, so that a project opens as it was saved.
 using System;
 using System.Collections.Generic;
@@ -92,11 +92,6 @@ namespace Belrilor.BrickInterop.CanOpen
                 foreach (uint uiKey in pState.Forced)
                 {
                     pSection[EntryName(uiKey)] = "1";
-                }
-                pSection = pIni.Add(strNode + "Denotations");
-                foreach (KeyValuePair<uint, string> pText in pState.Denotations)
-                {
-                    pSection[EntryName(pText.Key)] = pText.Value;
                 }
                 SaveList(pIni.Add(strNode + "Prologue"), pState.Prologue);
                 SaveList(pIni.Add(strNode + "Epilogue"), pState.Epilogue);
@@ -208,10 +203,6 @@ namespace Belrilor.BrickInterop.CanOpen
                 foreach (KeyValuePair<uint, string> pFlag in Entries(pState, pIni[strNode + "Force"]))
                 {
                     pState.Forced.Add(pFlag.Key);
-                }
-                foreach (KeyValuePair<uint, string> pText in Entries(pState, pIni[strNode + "Denotations"]))
-                {
-                    pState.Denotations[pText.Key] = pText.Value;
                 }
                 pState.Prologue = OpenList(pState, pIni[strNode + "Prologue"]);
                 pState.Epilogue = OpenList(pState, pIni[strNode + "Epilogue"]);

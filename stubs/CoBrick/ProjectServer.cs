@@ -11,8 +11,6 @@ namespace Belrilor.BrickInterop.CanOpen
     {
         private readonly List<Project> m_lstOpen = new List<Project>();
 
-        public ProjectServer() { }
-
         private static string FolderOf(string strPath, string strName)
         {
             if (string.IsNullOrEmpty(strName))
