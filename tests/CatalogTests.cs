@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ComSystem.IODriver.Library;
 using norlatia.CatalogManager;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.Misc;
@@ -57,71 +56,58 @@ namespace norlatia.Tests
         private static CatalogDevice Import(CatalogManagerMain pCatalog, string strPath)
         {
             CatalogDevice pDevice;
-            CatalogManagerMain.ImportState eState;
-            ErrorInfoCoBricks pErrors;
-            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(strPath, out pDevice, out eState, out pErrors));
+            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(strPath, out pDevice, out _, out _));
             return pDevice;
         }
 
         [Fact]
         public void ImportedEdsFilesAreListedWithTheIconBesideOneAlsoWhenTheCatalogIsReadAgain()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
+                CatalogDevice pIconDevice, pPlainDevice;
+                CatalogManagerMain.ImportState eIconState, ePlainState;
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(TestEnvironment.DataFile("CatIconIO.eds"), out pIconDevice, out eIconState, out _));
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(EdsFile("CatPlainIO"), out pPlainDevice, out ePlainState, out _));
 
-            CatalogDevice pIconDevice, pPlainDevice;
-            CatalogManagerMain.ImportState eIconState, ePlainState;
-            ErrorInfoCoBricks pErrors;
-            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(TestEnvironment.DataFile("CatIconIO.eds"), out pIconDevice, out eIconState, out pErrors));
-            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(EdsFile("CatPlainIO"), out pPlainDevice, out ePlainState, out pErrors));
-
-            // The icon beside the file is taken; the other device asks for one, and for its key,
-            // which is not the file name its EDS names.
-            Assert.Equal(CatalogManagerMain.ImportState.OK, eIconState);
-            Assert.Equal(CatalogManagerMain.ImportState.NoIcon | CatalogManagerMain.ImportState.NameDifferent, ePlainState);
-            Assert.Equal("CatIconIO 8DI/8DO", pIconDevice.bstrProductName);
-            Assert.Contains(pIconDevice, pCatalog._lstUserDevices);
-            Assert.Contains(pPlainDevice, pCatalog._lstUserDevices);
-            Assert.True(pCatalog.HasIcon(pIconDevice));
-            Assert.False(pCatalog.HasIcon(pPlainDevice));
-            pDriver.DisposeDriver();
+                // The icon beside the file is taken; the other device asks for one, and for its key,
+                // which is not the file name its EDS names.
+                Assert.Equal(CatalogManagerMain.ImportState.OK, eIconState);
+                Assert.Equal(CatalogManagerMain.ImportState.NoIcon | CatalogManagerMain.ImportState.NameDifferent, ePlainState);
+                Assert.Equal("CatIconIO 8DI/8DO", pIconDevice.bstrProductName);
+                Assert.Contains(pIconDevice, pCatalog._lstUserDevices);
+                Assert.Contains(pPlainDevice, pCatalog._lstUserDevices);
+                Assert.True(pCatalog.HasIcon(pIconDevice));
+                Assert.False(pCatalog.HasIcon(pPlainDevice));
+            }
 
             // A new project reads the catalog from its folders again, the icons from the image
             // list of the meta information.
-            pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                CatalogManagerMain pAgain = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogManagerMain pAgain = OpenCatalog(pNetwork.Project);
                 Assert.Equal("CatPlainIO", pAgain.GetDevice("catplainio").bstrDeviceCatalogKey);
                 Assert.True(pAgain.HasIcon(pAgain.GetDevice("CatIconIO")));
                 Assert.False(pAgain.HasIcon(pAgain.GetDevice("CatPlainIO")));
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
             }
         }
 
         [Fact]
         public void ImportRefusesACoreKeyAKeyTakenAndAnEdsWhoseDefectCannotBeMended()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
-                CatalogDevice pDevice;
-                CatalogManagerMain.ImportState eState;
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
                 ErrorInfoCoBricks pErrors;
 
-                Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.AddDevice(EdsFile("PFHTB_001E"), out pDevice, out eState, out pErrors));
+                Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.AddDevice(EdsFile("PFHTB_001E"), out _, out _, out _));
                 Import(pCatalog, EdsFile("CatTakenIO"));
-                Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.AddDevice(EdsFile("cattakenio"), out pDevice, out eState, out pErrors));
+                Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.AddDevice(EdsFile("cattakenio"), out _, out _, out _));
 
                 // An object type that CANopen does not know is no defect the correction mends.
                 string strPath = EdsFile("CatBadTypeIO", Change: t => t.Replace("[100C]\r\nParameterName=Guard time\r\nObjectType=0x7", "[100C]\r\nParameterName=Guard time\r\nObjectType=0x4"));
-                Assert.Equal(CatalogManagerMain.ResultCode.EDSError, pCatalog.AddDevice(strPath, out pDevice, out eState, out pErrors));
+                Assert.Equal(CatalogManagerMain.ResultCode.EDSError, pCatalog.AddDevice(strPath, out _, out _, out pErrors));
                 Assert.Null(pCatalog.GetDevice("CatBadTypeIO"));
                 ErrorInfoCoBrick pError = Assert.Single(pErrors.GetErrors());
                 Assert.Equal(Messages.IMP_INVALID_OBJECTTYPE, pError._strMessage);
@@ -132,24 +118,17 @@ namespace norlatia.Tests
                     Assert.Equal(Messages.ERMSG_CATA_DEV_IMPORT_ERROR, TestEnvironment.Field<Label>(dlgErrors, "m_lblMessage").Text);
                 }
             }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
         }
 
         [Fact]
         public void DefaultOutsideItsLimitsIsMendedByTheCorrectionAndImportedWithAWarning()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
                 CatalogDevice pDevice;
-                CatalogManagerMain.ImportState eState;
                 ErrorInfoCoBricks pErrors;
-                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(TestEnvironment.DataFile("CatLimitsIO.eds"), out pDevice, out eState, out pErrors));
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(TestEnvironment.DataFile("CatLimitsIO.eds"), out pDevice, out _, out pErrors));
 
                 // The limits of the heartbeat time are taken out of a copy; the file given stays.
                 ErrorInfoCoBrick pWarning = Assert.Single(pErrors);
@@ -161,20 +140,14 @@ namespace norlatia.Tests
                 Assert.DoesNotContain("HighLimit=1000", strStored);
                 Assert.Contains("LowLimit=100", File.ReadAllText(TestEnvironment.DataFile("CatLimitsIO.eds")));
             }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
         }
 
         [Fact]
         public void RenamedDeviceKeepsItsIconUnderTheNewKeyButNoCoreOrTakenKeyIsGiven()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
                 CatalogDevice pDevice = Import(pCatalog, EdsFile("CatRenameIO", bIcon: true));
                 Import(pCatalog, EdsFile("CatOtherIO"));
 
@@ -187,79 +160,57 @@ namespace norlatia.Tests
                 Assert.True(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatRenamedIO.xds")));
                 Assert.False(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatRenameIO.xds")));
             }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
 
-            pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                CatalogManagerMain pAgain = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogManagerMain pAgain = OpenCatalog(pNetwork.Project);
                 Assert.True(pAgain.HasIcon(pAgain.GetDevice("CatRenamedIO")));
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
             }
         }
 
         [Fact]
         public void CloneButtonOfTheCatalogFormClonesTheSelectedDeviceUnderTheKeyTyped()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            ProjectWrapper pProject = TestEnvironment.Project(pRoot);
-            CatalogManagerMain pCatalog = OpenCatalog(pProject);
-            CatalogDevice pDevice = Import(pCatalog, EdsFile("CatCloneIO"));
-            CatalogManagerForm frmCatalog = new CatalogManagerForm();
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                frmCatalog._pProject = pProject;
-                frmCatalog.SetCatalogManagerMain(pCatalog);
-                frmCatalog.Show();
-                Application.DoEvents();
-
-                CatalogManagerControl ctrlManager = TestEnvironment.Field<CatalogManagerControl>(frmCatalog, "ctrlCatalogManagerControl");
-                DataGridView pGrid = TestEnvironment.Field<DataGridView>(TestEnvironment.Field<CatalogControl>(ctrlManager, "pnlCatalogControl"), "deviceDataGridView");
-                DataGridViewRow pRow = pGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatCloneIO");
-                pGrid.ClearSelection();
-                pGrid.CurrentCell = pRow.Cells["keyDataGridViewTextBoxColumn"];
-                pRow.Selected = true;
-                Button btnClone = TestEnvironment.Field<Button>(frmCatalog, "btnClone");
-                Assert.True(btnClone.Visible && btnClone.Enabled);
-
-                TestEnvironment.WithDialogs(() => { btnClone.PerformClick(); return true; }, f =>
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
+                CatalogDevice pDevice = Import(pCatalog, EdsFile("CatCloneIO"));
+                using (CatalogManagerForm frmCatalog = ShowCatalogForm(pNetwork.Project, pCatalog))
                 {
-                    InputBox dlgName = (InputBox)f;
-                    dlgName.m_Input.Text = "CatClonedIO";
-                    dlgName.AcceptButton.PerformClick();
-                });
+                    CatalogManagerControl ctrlManager = TestEnvironment.Field<CatalogManagerControl>(frmCatalog, "ctrlCatalogManagerControl");
+                    DataGridView pGrid = TestEnvironment.Field<DataGridView>(TestEnvironment.Field<CatalogControl>(ctrlManager, "pnlCatalogControl"), "deviceDataGridView");
+                    DataGridViewRow pRow = pGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatCloneIO");
+                    pGrid.ClearSelection();
+                    pGrid.CurrentCell = pRow.Cells["keyDataGridViewTextBoxColumn"];
+                    pRow.Selected = true;
+                    Button btnClone = TestEnvironment.Field<Button>(frmCatalog, "btnClone");
+                    Assert.True(btnClone.Visible && btnClone.Enabled);
 
-                CatalogDevice pClone = pCatalog.GetDevice("CatClonedIO");
-                Assert.NotNull(pClone);
-                Assert.NotSame(pDevice, pClone);
-                Assert.Equal(pDevice.bstrProductName, pClone.bstrProductName);
-                Assert.Contains(pClone, pCatalog._lstUserDevices);
-                Assert.Contains(pGrid.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatClonedIO");
-                Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.CloneDevice(pDevice, "catclonedio", out pClone));
-                Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.CloneDevice(pDevice, "PFHTB_001E", out pClone));
-            }
-            finally
-            {
-                frmCatalog.Dispose();
-                pDriver.DisposeDriver();
+                    TestEnvironment.WithDialogs(() => { btnClone.PerformClick(); return true; }, f =>
+                    {
+                        InputBox dlgName = (InputBox)f;
+                        dlgName.m_Input.Text = "CatClonedIO";
+                        dlgName.AcceptButton.PerformClick();
+                    });
+
+                    CatalogDevice pClone = pCatalog.GetDevice("CatClonedIO");
+                    Assert.NotNull(pClone);
+                    Assert.NotSame(pDevice, pClone);
+                    Assert.Equal(pDevice.bstrProductName, pClone.bstrProductName);
+                    Assert.Contains(pClone, pCatalog._lstUserDevices);
+                    Assert.Contains(pGrid.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatClonedIO");
+                    Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.CloneDevice(pDevice, "catclonedio", out pClone));
+                    Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.CloneDevice(pDevice, "PFHTB_001E", out pClone));
+                }
             }
         }
 
         [Fact]
         public void DeviceIsDeletedUnlessItIsACoreDeviceOrTheProjectUsesIt()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+                ProjectWrapper pProject = pNetwork.Project;
                 CatalogManagerMain pCatalog = OpenCatalog(pProject);
                 CatalogDevice pUsed = Import(pCatalog, EdsFile("CatUsedIO"));
                 CatalogDevice pDevice = Import(pCatalog, EdsFile("CatDeleteIO", bIcon: true));
@@ -275,20 +226,14 @@ namespace norlatia.Tests
                 Assert.False(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatDeleteIO.xds")));
                 Assert.NotNull(pCatalog.GetDevice("CatUsedIO"));
             }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
         }
 
         [Fact]
         public void ExportedEdsHoldsTheDeviceAsTheCatalogKeepsIt()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
                 CatalogDevice pDevice = Import(pCatalog, EdsFile("CatExportIO"));
                 string strPath = Path.Combine(TestEnvironment.NewFolder(), "CatExportIO.eds");
 
@@ -297,20 +242,14 @@ namespace norlatia.Tests
                 Assert.Contains("ProductName=SlaveIO 8DI/8DO", File.ReadAllText(strPath));
                 Assert.Equal(CatalogManagerMain.ResultCode.NotWritable, pCatalog.ExportDevice(pDevice, Path.Combine(strPath, "no-folder", "x.eds")));
             }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
         }
 
         [Fact]
         public void ArchiveExportedAndImportedAgainBringsTheDevicesBackWithTheirIcons()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+                ProjectWrapper pProject = pNetwork.Project;
                 CatalogManagerMain pCatalog = OpenCatalog(pProject);
                 CatalogDevice pIcon = Import(pCatalog, EdsFile("CatArchiveA", bIcon: true));
                 CatalogDevice pPlain = Import(pCatalog, EdsFile("CatArchiveB"));
@@ -339,61 +278,53 @@ namespace norlatia.Tests
                 Assert.Equal(pIcon.bstrProductName, pBack.bstrProductName);
                 Assert.True(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "CatArchiveA.xds")));
             }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
         }
 
         /// <summary>
         /// A saved configuration whose slave's device was deleted from the catalog since, opened
         /// again as the host opens it: the slave stands there as a missing device.
         /// </summary>
-        private static IodManager OpenWithMissingDevice(string strKey, out ProjectWrapper pProject)
+        private static TestNetwork OpenWithMissingDevice(string strKey)
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            pProject = TestEnvironment.Project(pRoot);
-            Import(OpenCatalog(pProject), EdsFile(strKey));
-            TestEnvironment.AddSlave(pProject, strKey + ".eds");
-            byte[] aryTree = pDriver.SaveIOTree();
-            byte[] aryConfig = pDriver.GetConfigData();
-            pDriver.DisposeDriver();
+            byte[] aryTree, aryConfig;
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                Import(OpenCatalog(pNetwork.Project), EdsFile(strKey));
+                TestEnvironment.AddSlave(pNetwork.Project, strKey + ".eds");
+                pNetwork.Save(out aryTree, out aryConfig);
+            }
 
-            pDriver = TestEnvironment.NewNetwork(out pRoot);
-            CatalogManagerMain pCatalog = OpenCatalog(TestEnvironment.Project(pRoot));
-            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.DeleteDevice(pCatalog.GetDevice(strKey), false));
-            pDriver.DisposeDriver();
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.DeleteDevice(pCatalog.GetDevice(strKey), false));
+            }
 
-            pDriver = new IodManager();
-            pDriver.SetModel(1);
-            pProject = TestEnvironment.Project(pDriver.BuildIOTree(1, aryTree));
-            Assert.True(pDriver.SetConfigData(aryConfig));
-            EmptyNode pMissing = Assert.IsType<EmptyNode>(Assert.Single(pProject._lstChildren.Cast<NodeWrapper>()));
+            TestNetwork pOpened = new TestNetwork(aryTree, aryConfig);
+            EmptyNode pMissing = Assert.IsType<EmptyNode>(Assert.Single(pOpened.Project._lstChildren.Cast<NodeWrapper>()));
             Assert.Equal(EmptyNode.ErrorState.Missing, pMissing._eState);
-            return pDriver;
+            return pOpened;
         }
 
-        /// <summary>Closes the catalog form as the user does; it brings the project in line when needed.</summary>
-        private static CatalogManagerForm CloseCatalogForm(ProjectWrapper pProject, CatalogManagerMain pCatalog)
+        /// <summary>The catalog form as the setup page shows it, for the project and its catalog manager.</summary>
+        private static CatalogManagerForm ShowCatalogForm(ProjectWrapper pProject, CatalogManagerMain pCatalog)
         {
             CatalogManagerForm frmCatalog = new CatalogManagerForm();
             frmCatalog._pProject = pProject;
             frmCatalog.SetCatalogManagerMain(pCatalog);
             frmCatalog.Show();
             Application.DoEvents();
-            frmCatalog.Close();
             return frmCatalog;
         }
 
         [Fact]
         public void MissingDeviceImportedAgainBringsItsSlaveBackWhenTheCatalogFormCloses()
         {
-            ProjectWrapper pProject;
-            IodManager pDriver = OpenWithMissingDevice("CatRecoverIO", out pProject);
-            Form frmTab = new Form();
-            try
+            using (Form frmTab = new Form())
+            using (TestNetwork pNetwork = OpenWithMissingDevice("CatRecoverIO"))
             {
+                ProjectWrapper pProject = pNetwork.Project;
+                IodManager pDriver = pNetwork.Driver;
                 // The user opens the catalog from the setup page, imports the device again and
                 // closes the catalog form.
                 Assert.True(pDriver.ShowDriverSetup(frmTab, pDriver.NeedToGetIOTree()));
@@ -417,35 +348,27 @@ namespace norlatia.Tests
                 Assert.Equal(2, pDriver.NeedToGetIOTree().Children.Single().Children.Count);
                 Assert.False(TestEnvironment.Field<Panel>(pPanel, "pnlError").Visible);
             }
-            finally
-            {
-                pDriver.Clear();
-                pDriver.DisposeDriver();
-                frmTab.Dispose();
-            }
         }
 
         [Fact]
         public void CloneUnderTheKeyOfAMissingDeviceBringsItsSlaveBackToo()
         {
-            ProjectWrapper pProject;
-            IodManager pDriver = OpenWithMissingDevice("CatRecloneIO", out pProject);
-            try
+            using (TestNetwork pNetwork = OpenWithMissingDevice("CatRecloneIO"))
             {
+                ProjectWrapper pProject = pNetwork.Project;
                 CatalogManagerMain pCatalog = OpenCatalog(pProject);
                 CatalogDevice pClone;
                 Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.CloneDevice(Import(pCatalog, EdsFile("CatRecloneSource")), "CatRecloneIO", out pClone));
                 Assert.True(pCatalog._bProjectRecoverNeeded);
 
-                CatalogManagerForm frmCatalog = CloseCatalogForm(pProject, pCatalog);
-                Assert.True(frmCatalog._bRecoveryTried);
-                Assert.Empty(frmCatalog._pRecoverErrors);
-                Assert.IsNotType<EmptyNode>(Assert.Single(pProject._lstChildren.Cast<NodeWrapper>()));
-                frmCatalog.Dispose();
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
+                // The user closes the catalog form; it brings the project in line.
+                using (CatalogManagerForm frmCatalog = ShowCatalogForm(pProject, pCatalog))
+                {
+                    frmCatalog.Close();
+                    Assert.True(frmCatalog._bRecoveryTried);
+                    Assert.Empty(frmCatalog._pRecoverErrors);
+                    Assert.IsNotType<EmptyNode>(Assert.Single(pProject._lstChildren.Cast<NodeWrapper>()));
+                }
             }
         }
     }

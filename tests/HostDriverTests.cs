@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -25,12 +24,11 @@ namespace norlatia.Tests
         [Fact]
         public void NewNetworkGetsItsTreeAndASlaveAddedInTheNetworkBringsItsPdosAndTerminals()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                Assert.Empty(pRoot.Children);
-                TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), "SlaveIO.eds");
+                IodManager pDriver = pNetwork.Driver;
+                Assert.Empty(pNetwork.Root.Children);
+                TestEnvironment.AddSlave(pNetwork.Project, "SlaveIO.eds");
 
                 IOTreeNode pSlave = pDriver.NeedToGetIOTree(1).Children.Single();
                 Assert.Equal("SlaveIO 8DI/8DO @ID:1 ", pDriver.GetCaption(1, pSlave.ChainOfData, IodManagerBase.CaptionType.CT_NODEID));
@@ -40,10 +38,6 @@ namespace norlatia.Tests
                 Assert.Equal("[6000.01] Inputs 1 to 8: Byte 0", pDriver.GetCaption(3, pInput.ChainOfData, IodManagerBase.CaptionType.eCaptionName));
                 Assert.Equal("%IB.1.01.000", pDriver.GetIECAddress(3, pInput.ChainOfData));
                 Assert.Equal("%QB.1.01.001", pDriver.GetIECAddress(3, pOutput.ChainOfData));
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
             }
         }
 
@@ -63,49 +57,41 @@ namespace norlatia.Tests
         [Fact]
         public void SavedTreeAndConfigurationOpenAgainWithTheSameCaptionsAndAddresses()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), "SlaveIO.eds");
-            List<string> lstSaved = Labels(pDriver, pRoot, 0);
-            byte[] aryTree = pDriver.SaveIOTree();
-            byte[] aryConfig = pDriver.GetConfigData();
-            pDriver.DisposeDriver();
-
-            IodManager pOpened = new IodManager();
-            try
+            List<string> lstSaved;
+            byte[] aryTree, aryConfig;
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                pOpened.SetModel(1);
-                IOTreeNode pOpenedRoot = pOpened.BuildIOTree(1, aryTree);
-                Assert.True(pOpened.SetConfigData(aryConfig));
-                Assert.Equal(6, lstSaved.Count);
-                Assert.Equal(lstSaved, Labels(pOpened, pOpenedRoot, 0));
-                Assert.Equal(aryConfig, pOpened.GetConfigData());
+                TestEnvironment.AddSlave(pNetwork.Project, "SlaveIO.eds");
+                lstSaved = Labels(pNetwork.Driver, pNetwork.Root, 0);
+                pNetwork.Save(out aryTree, out aryConfig);
             }
-            finally
+
+            using (TestNetwork pOpened = new TestNetwork(aryTree, aryConfig))
             {
-                pOpened.DisposeDriver();
+                Assert.Equal(6, lstSaved.Count);
+                Assert.Equal(lstSaved, Labels(pOpened.Driver, pOpened.Root, 0));
+                Assert.Equal(aryConfig, pOpened.Driver.GetConfigData());
             }
         }
 
         [Fact]
         public void TruncatedConfigurationIsRefusedAndTooShortChainThrows()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            byte[] aryConfig = pDriver.GetConfigData();
-            Assert.Throws<ApplicationException>(() => pDriver.GetIECAddress(3, pRoot.ChainOfData));
-            Assert.False(pDriver.SetConfigData(aryConfig.Take(aryConfig.Length / 2).ToArray()));
+            // Not disposed here: the driver disposes itself when it refuses a configuration.
+            TestNetwork pNetwork = new TestNetwork();
+            byte[] aryConfig = pNetwork.Driver.GetConfigData();
+            Assert.Throws<ApplicationException>(() => pNetwork.Driver.GetIECAddress(3, pNetwork.Root.ChainOfData));
+            Assert.False(pNetwork.Driver.SetConfigData(aryConfig.Take(aryConfig.Length / 2).ToArray()));
         }
 
         [Fact]
         public void VariableCheckGivesTheCodeOfTheMismatchAndItsText()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), "SlaveIO.eds");
-                IONodeData[] aryInput = pRoot.Children[0].Children[0].Children[0].ChainOfData;
+                IodManager pDriver = pNetwork.Driver;
+                TestEnvironment.AddSlave(pNetwork.Project, "SlaveIO.eds");
+                IONodeData[] aryInput = TestEnvironment.FirstTerminal(pNetwork.Root);
 
                 Assert.Equal(0, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeByte, eIoInOutType.eInput, 0));
                 Assert.Equal(2, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeBit, eIoInOutType.eInput, 0));
@@ -113,58 +99,40 @@ namespace norlatia.Tests
                 Assert.Equal(5, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeByte, eIoInOutType.eInput, 2));
                 Assert.Equal(Messages.ERMSG_ERR_VAR_TYPE_INT, pDriver.GetErrorString(2, CultureInfo.InvariantCulture));
             }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
         }
 
         [Fact]
         public void ModelChangeToTheLT4000AsksFirstAndThenResetsTheBaudRate()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            try
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+                IodManager pDriver = pNetwork.Driver;
+                ProjectWrapper pProject = pNetwork.Project;
                 pProject._pBaudrate = Baudrates.GetBaudrateOfValue(500);
-                Func<bool> pAsk = () => pDriver.CanChangeModel(0x0900, pRoot.Data, null, CultureInfo.InvariantCulture);
+                Func<bool> pAsk = () => pDriver.CanChangeModel(0x0900, pNetwork.Root.Data, null, CultureInfo.InvariantCulture);
 
                 Assert.False(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.No));
                 Assert.True(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.Yes));
                 IONodeData pNewRoot;
-                Assert.True(pDriver.ChangeModel(0x0900, pRoot.Data, out pNewRoot));
+                Assert.True(pDriver.ChangeModel(0x0900, pNetwork.Root.Data, out pNewRoot));
 
                 Assert.IsType<IODPlatformLT4000>(pDriver.Platform);
                 Assert.Equal(250, pProject._pBaudrate.Value);
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
             }
         }
 
         [Fact]
         public void DriverIdChangeReachesTheTreeAndTheAddresses()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
             using (Form pTab = new Form())
+            using (TestNetwork pNetwork = new TestNetwork())
             {
-                try
-                {
-                    TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), "SlaveIO.eds");
-                    Assert.True(pDriver.ShowDriverSetup(pTab, pRoot));
-                    pDriver.UpdateDriverID(7);
+                TestEnvironment.AddSlave(pNetwork.Project, "SlaveIO.eds");
+                Assert.True(pNetwork.Driver.ShowDriverSetup(pTab, pNetwork.Root));
+                pNetwork.Driver.UpdateDriverID(7);
 
-                    Assert.Same(pRoot, pDriver.NeedToGetIOTree(7));
-                    Assert.Equal("%IB.7.01.000", pDriver.GetIECAddress(3, pRoot.Children[0].Children[0].Children[0].ChainOfData));
-                }
-                finally
-                {
-                    pDriver.Clear();
-                    pDriver.DisposeDriver();
-                }
+                Assert.Same(pNetwork.Root, pNetwork.Driver.NeedToGetIOTree(7));
+                Assert.Equal("%IB.7.01.000", pNetwork.Driver.GetIECAddress(3, TestEnvironment.FirstTerminal(pNetwork.Root)));
             }
         }
 
@@ -172,11 +140,10 @@ namespace norlatia.Tests
         public void ClosingTheSessionRemovesItsTemporaryProject()
         {
             string[] aryBefore = Directory.GetDirectories(NORLATIAConfig.p_ProjectRoot);
-            IOTreeNode pRoot;
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
+            TestNetwork pNetwork = new TestNetwork();
             Assert.NotEmpty(Directory.GetDirectories(NORLATIAConfig.p_ProjectRoot).Except(aryBefore));
 
-            pDriver.DisposeDriver();
+            pNetwork.Driver.DisposeDriver();
 
             Assert.Empty(Directory.GetDirectories(NORLATIAConfig.p_ProjectRoot).Except(aryBefore));
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ComSystem.IODriver.Library;
@@ -8,7 +7,6 @@ using norlatia.CatalogManager;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.CoBrickWrappers.ThreadGuarding;
-using norlatia.GenericIO;
 using Belrilor.BrickInterop.CanOpen;
 using Xunit;
 
@@ -36,120 +34,88 @@ namespace norlatia.Tests
         [Fact]
         public void ModulesAddedMovedAndRemovedReachTheNodeItsPdosAndASavedConfiguration()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = NewNetwork(out pRoot);
-            try
+            using (ModularSlave pSlave = new ModularSlave(LORMENEX))
             {
-                NodeWrapper pNode = TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), LORMENEX);
-                ModularDevice pDevice = (ModularDevice)pNode._pNodeDevice;
+                ModularDevice pDevice = (ModularDevice)pSlave.Node._pNodeDevice;
                 int iDigitalIn = pDevice._pPDOhandler.DIN_PDOs._iLength;
-                ModuleStructureHandler pHandler = OpenStructure(pRoot, pNode);
+                ModuleStructureHandler pHandler = pSlave.Handler;
                 ModularDevice.ErrorInformation pErrors;
 
                 // As the dialog does: Add puts the module after the selected one (0 = the coupler),
                 // Move left from position 2 hands the handler the target 0, Remove the position.
                 Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule(DDI8DT, 0, out pErrors));
                 Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule(AMI2HT, 1, out pErrors));
-                Assert.Equal(new ushort[] { DDI8DT, AMI2HT }, ConnectedModules(pNode));
+                Assert.Equal(new ushort[] { DDI8DT, AMI2HT }, ConnectedModules(pSlave.Node));
                 Assert.Equal(iDigitalIn + 1, pDevice._pPDOhandler.DIN_PDOs._iLength);
                 Assert.Equal(4, pDevice._pPDOhandler.AIN_PDOs._iLength);
 
                 Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.MoveModules(2, 0, false, out pErrors));
-                Assert.Equal(new ushort[] { AMI2HT, DDI8DT }, ConnectedModules(pNode));
+                Assert.Equal(new ushort[] { AMI2HT, DDI8DT }, ConnectedModules(pSlave.Node));
                 Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule(DDO8TT, 2, out pErrors));
                 Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.DeleteModule(2, false, out pErrors));
-                Assert.Equal(new ushort[] { AMI2HT, DDO8TT }, ConnectedModules(pNode));
+                Assert.Equal(new ushort[] { AMI2HT, DDO8TT }, ConnectedModules(pSlave.Node));
                 Assert.Equal(iDigitalIn, pDevice._pPDOhandler.DIN_PDOs._iLength);
 
-                CloseStructure(pRoot, pNode);
-                IOTreeNode pSlave = pDriver.NeedToGetIOTree(1).Children.Single();
-                Assert.Contains(pSlave.Children.SelectMany(p => p.Children),
+                pSlave.Close();
+                IodManager pDriver = pSlave.Network.Driver;
+                IOTreeNode pTreeSlave = pDriver.NeedToGetIOTree(1).Children.Single();
+                Assert.Contains(pTreeSlave.Children.SelectMany(p => p.Children),
                     p => pDriver.GetCaption(3, p.ChainOfData, IodManagerBase.CaptionType.eCaptionName).StartsWith("[6401.01] #1 AMI2HT"));
 
-                NodeWrapper pReopened = SaveAndReopen(ref pDriver, ref pRoot);
+                NodeWrapper pReopened = pSlave.SaveAndReopen();
                 Assert.Equal(new ushort[] { AMI2HT, DDO8TT }, ConnectedModules(pReopened));
                 Assert.Equal(new ushort[] { AMI2HT, DDO8TT }, ((ModularDevice)pReopened._pNodeDevice)._lstConnectedModules);
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
             }
         }
 
         [Fact]
         public void LormenexAnalogInputRangeSetInTheModuleDialogReachesTheNodeAndSurvivesSaveAndReopen()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = NewNetwork(out pRoot);
-            try
+            // The second channel of the analog module: 0x2100 sub 2 (its sub-indices start at 1).
+            SecondModuleConfiguredInItsDialog(LORMENEX, DDI8DT, AMI2HT, frm =>
             {
-                NodeWrapper pNode = TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), LORMENEX);
-                ModuleStructureHandler pHandler = OpenStructure(pRoot, pNode);
-                ModularDevice.ErrorInformation pErrors;
-                Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule(DDI8DT, 0, out pErrors));
-                Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule(AMI2HT, 1, out pErrors));
-
-                // The second channel of the analog module: 0x2100 sub 2 (its sub-indices start at 1).
-                Assert.Equal(LORMENEX_Configuration.ConfigureModuleCode.OK, ConfigureModule(pHandler, 2, frm =>
-                {
-                    ((TabControl)Find(frm, "tabSettings")).SelectedTab = (TabPage)Find(frm, "tbpAnalogIN");
-                    ((ComboBox)Find(frm, "cmbChannel")).SelectedIndex = 1;
-                    ((ComboBox)Find(frm, "cmbRange")).SelectedValue = 3; // 0 - 10 V
-                }));
-                Assert.Equal(3m, Value(pNode, 0x2100, 2));
-                Assert.Equal(0m, Value(pNode, 0x2100, 1));
-                CloseStructure(pRoot, pNode);
-
-                NodeWrapper pReopened = SaveAndReopen(ref pDriver, ref pRoot);
-                Assert.Equal(3m, Value(pReopened, 0x2100, 2));
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
-            }
+                ((TabControl)Find(frm, "tabSettings")).SelectedTab = (TabPage)Find(frm, "tbpAnalogIN");
+                ((ComboBox)Find(frm, "cmbChannel")).SelectedIndex = 1;
+                ((ComboBox)Find(frm, "cmbRange")).SelectedValue = 3; // 0 - 10 V
+            }, 0x2100, 3m);
         }
 
         [Fact]
         public void GenericDigitalInputFilterSetInTheModuleDialogReachesTheNodeAndSurvivesSaveAndReopen()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = NewNetwork(out pRoot);
-            try
+            // The filter of the third input of the second module: bit 2 of 0x6003 sub 2.
+            SecondModuleConfiguredInItsDialog(GENERIC, GEN_DI8, GEN_DI8, frm =>
             {
-                NodeWrapper pNode = TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), GENERIC);
-                ModuleStructureHandler pHandler = OpenStructure(pRoot, pNode);
-                ModularDevice.ErrorInformation pErrors;
-                Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule(GEN_DI8, 0, out pErrors));
-                Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule(GEN_DI8, 1, out pErrors));
+                DataGridView grdInput = (DataGridView)Find(frm, "grdInput");
+                grdInput.Rows[2].Cells[2].Value = true;
+            }, 0x6003, 4m);
+        }
 
-                // The filter of the third input of the second module: bit 2 of 0x6003 sub 2.
-                Assert.Equal(LORMENEX_Configuration.ConfigureModuleCode.OK, ConfigureModule(pHandler, 2, frm =>
-                {
-                    DataGridView grdInput = (DataGridView)Find(frm, "grdInput");
-                    grdInput.Rows[2].Cells[2].Value = true;
-                }));
-                Assert.Equal(4m, Value(pNode, 0x6003, 2));
-                Assert.Equal(0m, Value(pNode, 0x6003, 1));
-                CloseStructure(pRoot, pNode);
-
-                NodeWrapper pReopened = SaveAndReopen(ref pDriver, ref pRoot);
-                Assert.Equal(4m, Value(pReopened, 0x6003, 2));
-            }
-            finally
+        /// <summary>
+        /// A slave of strEds gets two modules; in the dialog of the second one the user's part runs
+        /// and OK is clicked. Sub-index 2 of usMain then holds decValue while sub-index 1 stays 0,
+        /// and decValue is there again once the network is saved and reopened.
+        /// </summary>
+        private static void SecondModuleConfiguredInItsDialog(string strEds, ushort usFirst, ushort usSecond, Action<Form> pUser, ushort usMain, decimal decValue)
+        {
+            using (ModularSlave pSlave = new ModularSlave(strEds))
             {
-                pDriver.DisposeDriver();
+                pSlave.Append(usFirst, usSecond);
+                Assert.Equal(LORMENEX_Configuration.ConfigureModuleCode.OK, ConfigureModule(pSlave.Handler, 2, pUser));
+                Assert.Equal(decValue, Value(pSlave.Node, usMain, 2));
+                Assert.Equal(0m, Value(pSlave.Node, usMain, 1));
+                pSlave.Close();
+
+                Assert.Equal(decValue, Value(pSlave.SaveAndReopen(), usMain, 2));
             }
         }
 
         [Fact]
         public void LormenexCouplerTakesAtMostSevenModulesWithinItsInputAndCurrentLimits()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = NewNetwork(out pRoot);
-            try
+            using (ModularSlave pSlave = new ModularSlave(LORMENEX))
             {
-                NodeWrapper pNode = TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), LORMENEX);
-                ModuleStructureHandler pHandler = OpenStructure(pRoot, pNode);
+                ModuleStructureHandler pHandler = pSlave.Handler;
                 ModularDevice.ErrorInformation pErrors;
 
                 // 8 + 8 + 4 analog inputs; 8 more would pass 24.
@@ -169,38 +135,26 @@ namespace norlatia.Tests
 
                 // Seven modules: an eighth is refused whatever it is, and nothing more reached the node.
                 Assert.Equal(ModuleStructureHandler.Code.TooManyModules, pHandler.InsertModule(DDO8TT, 0, out pErrors));
-                Assert.Equal(new ushort[] { ARI8LT, ARI8LT, DMM24DRF, DMM24DRF, DMM24DRF, DMM24DRF, DDO8TT }, ConnectedModules(pNode));
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
+                Assert.Equal(new ushort[] { ARI8LT, ARI8LT, DMM24DRF, DMM24DRF, DMM24DRF, DMM24DRF, DDO8TT }, ConnectedModules(pSlave.Node));
             }
         }
 
         [Fact]
         public void HandlerRefusesModuleZeroAndPositionZeroWhileAGenericHeadTakesMoreThanSevenModules()
         {
-            IOTreeNode pRoot;
-            IodManager pDriver = NewNetwork(out pRoot);
-            try
+            using (ModularSlave pSlave = new ModularSlave(GENERIC))
             {
-                NodeWrapper pNode = TestEnvironment.AddSlave(TestEnvironment.Project(pRoot), GENERIC);
-                ModuleStructureHandler pHandler = OpenStructure(pRoot, pNode);
+                ModuleStructureHandler pHandler = pSlave.Handler;
                 ModularDevice.ErrorInformation pErrors;
 
                 Assert.Equal(ModuleStructureHandler.Code.IllegalID, pHandler.InsertModule(0, 0, out pErrors));
-                for (int i = 0; i < 8; i++)
-                    Assert.Equal(ModuleStructureHandler.Code.OK, pHandler.InsertModule((ushort)(GEN_DI8 + i % 3), (ushort)i, out pErrors));
-                Assert.Equal(8, ConnectedModules(pNode).Length);
+                pSlave.Append(GEN_DI8, GEN_DO8, GEN_AI2, GEN_DI8, GEN_DO8, GEN_AI2, GEN_DI8, GEN_DO8);
+                Assert.Equal(8, ConnectedModules(pSlave.Node).Length);
 
                 // Position 0 is the head itself: it is neither moved nor removed.
                 Assert.Equal(ModuleStructureHandler.Code.IllegalPos, pHandler.MoveModules(0, 2, false, out pErrors));
                 Assert.Equal(ModuleStructureHandler.Code.IllegalPos, pHandler.DeleteModule(0, false, out pErrors));
-                Assert.Equal(new ushort[] { GEN_DI8, GEN_DO8, GEN_AI2, GEN_DI8, GEN_DO8, GEN_AI2, GEN_DI8, GEN_DO8 }, ConnectedModules(pNode));
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
+                Assert.Equal(new ushort[] { GEN_DI8, GEN_DO8, GEN_AI2, GEN_DI8, GEN_DO8, GEN_AI2, GEN_DI8, GEN_DO8 }, ConnectedModules(pSlave.Node));
             }
         }
 
@@ -213,52 +167,63 @@ namespace norlatia.Tests
             return eResult == ModuleStructureHandler.Code.OK || eResult == ModuleStructureHandler.Code.Warnings;
         }
 
-        /// <summary>A new network whose setup page the host has shown, as the overview needs it.</summary>
-        private static IodManager NewNetwork(out IOTreeNode pRoot)
-        {
-            IodManager pDriver = TestEnvironment.NewNetwork(out pRoot);
-            pDriver.ShowDriverSetup(new TabPage(), pRoot);
-            return pDriver;
-        }
-
         /// <summary>
-        /// As the setup page opens the network dialog (backup) and the network dialog a modular
-        /// slave's module dialog.
+        /// A new network whose setup page the host has shown (as the overview needs it), with a
+        /// slave of a modular device whose module dialog is open, as the setup page opens the
+        /// network dialog (backup) and the network dialog the module dialog.
         /// </summary>
-        private static ModuleStructureHandler OpenStructure(IOTreeNode pRoot, NodeWrapper pNode)
+        private sealed class ModularSlave : IDisposable
         {
-            ProjectWrapper pProject = TestEnvironment.Project(pRoot);
-            pProject.Backup();
-            pProject.Push();
-            return new ModuleStructureHandler((ModularDevice)pNode._pNodeDevice);
-        }
+            public readonly TestNetwork Network = new TestNetwork();
+            public readonly NodeWrapper Node;
+            public readonly ModuleStructureHandler Handler;
 
-        /// <summary>
-        /// As the module dialog, the network dialog and the setup page close with OK: the slave's
-        /// PDOs and terminals read again, the network compiled, the host tree rebuilt.
-        /// </summary>
-        private static void CloseStructure(IOTreeNode pRoot, NodeWrapper pNode)
-        {
-            ProjectWrapper pProject = TestEnvironment.Project(pRoot);
-            pNode.RefreshChildren(true);
-            List<IErrorItem> lstErrors = new List<IErrorItem>();
-            Assert.NotEqual(ProjectWrapper.ResultCode.Error, pProject.CalculatePI(lstErrors));
-            Assert.NotEqual(ProjectWrapper.ResultCode.Error, pProject.Generate(lstErrors));
-            pProject.Confirm();
-            pProject.UpdateAllIoTree();
-        }
+            public ModularSlave(string strEds)
+            {
+                try
+                {
+                    Network.Driver.ShowDriverSetup(new TabPage(), Network.Root);
+                    Node = TestEnvironment.AddSlave(Network.Project, strEds);
+                    Network.Project.Backup();
+                    Network.Project.Push();
+                    Handler = new ModuleStructureHandler((ModularDevice)Node._pNodeDevice);
+                }
+                catch
+                {
+                    Network.Dispose();
+                    throw;
+                }
+            }
 
-        /// <summary>Saves as the host does, opens the saved data in a new driver and returns its slave.</summary>
-        private static NodeWrapper SaveAndReopen(ref IodManager pDriver, ref IOTreeNode pRoot)
-        {
-            byte[] aryTree = pDriver.SaveIOTree();
-            byte[] aryConfig = pDriver.GetConfigData();
-            pDriver.DisposeDriver();
-            pDriver = new IodManager();
-            pDriver.SetModel(1);
-            pRoot = pDriver.BuildIOTree(1, aryTree);
-            Assert.True(pDriver.SetConfigData(aryConfig));
-            return TestEnvironment.Project(pRoot)._lstAssignedNodes.Single();
+            /// <summary>Adds the modules one after the other, each after the last, as Add does; each is taken.</summary>
+            public void Append(params ushort[] aryModules)
+            {
+                ModularDevice.ErrorInformation pErrors;
+                for (int i = 0; i < aryModules.Length; i++)
+                    Assert.Equal(ModuleStructureHandler.Code.OK, Handler.InsertModule(aryModules[i], (ushort)i, out pErrors));
+            }
+
+            /// <summary>
+            /// As the module dialog, the network dialog and the setup page close with OK: the slave's
+            /// PDOs and terminals read again, the network compiled, the host tree rebuilt.
+            /// </summary>
+            public void Close()
+            {
+                Node.RefreshChildren(true);
+                TestEnvironment.Confirm(Network.Project);
+            }
+
+            /// <summary>Saves as the host does, opens the saved data in a new driver and returns its slave.</summary>
+            public NodeWrapper SaveAndReopen()
+            {
+                Network.SaveAndReopen();
+                return Network.Project._lstAssignedNodes.Single();
+            }
+
+            public void Dispose()
+            {
+                Network.Dispose();
+            }
         }
 
         /// <summary>The modules that the engine's node holds, in order.</summary>

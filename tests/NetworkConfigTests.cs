@@ -39,8 +39,7 @@ namespace norlatia.Tests
         /// </summary>
         private sealed class Host : IDisposable
         {
-            public readonly IodManager Driver;
-            public readonly IOTreeNode Root;
+            private readonly TestNetwork m_pNetwork;
             private readonly Form m_frmHost = new Form();
             private readonly OverviewPanel m_pnlOverview;
 
@@ -48,15 +47,18 @@ namespace norlatia.Tests
             public readonly List<string> Messages = s_lstMessages;
             private readonly EventHandler m_evtAnswer;
 
+            /// <summary>A host whose catalog holds the devices of the given EDS files of the test data.</summary>
+            public Host(params string[] aryEds) : this(1, aryEds)
+            {
+            }
+
             /// <summary>A host of the PLC model iModel (0x0900: an LT4000).</summary>
-            public Host(int iModel = 1)
+            public Host(int iModel, params string[] aryEds)
             {
                 s_lstMessages.Clear();
                 m_evtAnswer = AnswerMessageBoxes;
                 Application.Idle += m_evtAnswer;
-                Driver = new IodManager();
-                Driver.SetModel(iModel);
-                Root = Driver.BuildIOTree(1, null);
+                m_pNetwork = new TestNetwork(iModel);
                 TabControl tabMain = new TabControl();
                 tabMain.Dock = DockStyle.Fill;
                 tabMain.TabPages.Add(new TabPage());
@@ -64,11 +66,42 @@ namespace norlatia.Tests
                 Assert.True(Driver.ShowDriverSetup(tabMain.TabPages[0], Root));
                 m_frmHost.Show();
                 m_pnlOverview = (OverviewPanel)tabMain.TabPages[0].Controls[0];
+                foreach (string strEds in aryEds)
+                    TestEnvironment.Device(Project, strEds);
+            }
+
+            public IodManager Driver
+            {
+                get { return m_pNetwork.Driver; }
+            }
+
+            public IOTreeNode Root
+            {
+                get { return m_pNetwork.Root; }
             }
 
             public ProjectWrapper Project
             {
-                get { return TestEnvironment.Project(Root); }
+                get { return m_pNetwork.Project; }
+            }
+
+            /// <summary>The concise DCF entries of the configuration data, by node ID.</summary>
+            public Dictionary<int, Dictionary<uint, byte[]>> ConciseDcf()
+            {
+                ProjectInfoCommPar stCommPar;
+                return ConciseDcf(out stCommPar);
+            }
+
+            /// <summary>The same, with the communication parameters saved with them.</summary>
+            public Dictionary<int, Dictionary<uint, byte[]>> ConciseDcf(out ProjectInfoCommPar stCommPar)
+            {
+                return NetworkConfigTests.ConciseDcf(Driver.GetConfigData(), out stCommPar);
+            }
+
+            /// <summary>Saves as the host does: the IO tree and the configuration data.</summary>
+            public void Save(out byte[] aryTree, out byte[] aryConfig)
+            {
+                m_pNetwork.Save(out aryTree, out aryConfig);
             }
 
             /// <summary>The slave grid of the setup page.</summary>
@@ -192,7 +225,6 @@ namespace norlatia.Tests
             btn.PerformClick();
         }
 
-        /// <summary>The dialog's OK button (Enter may belong to another button meanwhile).</summary>
         /// <summary>Chooses strPath in the file dialog that open shows.</summary>
         private static void ChooseFile(string strPath, Action open)
         {
@@ -203,6 +235,7 @@ namespace norlatia.Tests
             }, open, f => f.GetType().Name == "DialogForm");
         }
 
+        /// <summary>The dialog's OK button (Enter may belong to another button meanwhile).</summary>
         private static void Ok(Form frmDialog)
         {
             Click(frmDialog, "m_OK");
@@ -211,6 +244,32 @@ namespace norlatia.Tests
         private static void Cancel(Form frmDialog)
         {
             ((Button)frmDialog.CancelButton).PerformClick();
+        }
+
+        /// <summary>Presses Configure in the network dialog and lets act work in the selected slave's dialog.</summary>
+        private static void Configure(NetworkConfigForm frmNetwork, Action<NodeConfigForm> act)
+        {
+            OnDialog(act, () => Click(frmNetwork, "m_btnConfigure"));
+        }
+
+        /// <summary>Presses Master in the network dialog and lets act work in the master dialog of type T.</summary>
+        private static void Master<T>(NetworkConfigForm frmNetwork, Action<T> act) where T : Form
+        {
+            OnDialog(act, () => Click(frmNetwork, "m_btnMaster"));
+        }
+
+        /// <summary>Exports the DCF of a slave to strPath, as the user does through the file dialog.</summary>
+        private static void ExportDcf(NetworkConfigForm frmNetwork, ushort usNodeID, string strPath)
+        {
+            SelectSlave(frmNetwork, usNodeID);
+            ChooseFile(strPath, () => Click(frmNetwork, "m_btnExportDCF"));
+        }
+
+        /// <summary>Imports the DCF of strPath into a slave, as the user does through the file dialog.</summary>
+        private static void ImportDcf(NetworkConfigForm frmNetwork, ushort usNodeID, string strPath)
+        {
+            SelectSlave(frmNetwork, usNodeID);
+            ChooseFile(strPath, () => Click(frmNetwork, "m_btnImportDCF"));
         }
 
         /// <summary>Selects the catalog devices of the given keys in the network dialog.</summary>
@@ -243,6 +302,37 @@ namespace norlatia.Tests
         {
             TreeView tvMapping = Find<TreeView>(frmNode, "m_PIView");
             tvMapping.SelectedNode = AllNodes(tvMapping.Nodes).First(n => n.Text.StartsWith(strText) && (strParent == null || n.Parent.Text.StartsWith(strParent)));
+        }
+
+        /// <summary>Removes the mapped object whose text starts with strText from its PDO.</summary>
+        private static void Unmap(NodeConfigForm frmNode, string strText, string strParent = null)
+        {
+            SelectInTree(frmNode, strText, strParent);
+            Click(frmNode, "m_RemoveObjectButton");
+        }
+
+        /// <summary>Maps the object found by strKeyword into the PDO strPdo, as the user does.</summary>
+        private static void Map(NodeConfigForm frmNode, string strPdo, string strKeyword)
+        {
+            SelectInTree(frmNode, strPdo);
+            Search(frmNode, strKeyword);
+            Click(frmNode, "m_AddObjectButton");
+        }
+
+        /// <summary>Searches the object list of the node dialog for strKeyword, as the user does.</summary>
+        private static ObjectListPanel Search(NodeConfigForm frmNode, string strKeyword)
+        {
+            ObjectListPanel pnlObjects = Find<ObjectListPanel>(frmNode);
+            pnlObjects.KeywordTextBox.Text = strKeyword;
+            pnlObjects.SearchButton.PerformClick();
+            return pnlObjects;
+        }
+
+        /// <summary>Chooses the baud rate of iValue kbit/s in the master dialog's box.</summary>
+        private static void ChooseBaudrate(Control pParent, int iValue)
+        {
+            ComboBox cmbBaudrate = Find<ComboBox>(pParent, "m_Baudrate");
+            cmbBaudrate.SelectedItem = cmbBaudrate.Items.Cast<norlatia.CoBrickWrappers.Misc.Baudrate>().Single(b => b.Value == iValue);
         }
 
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection colNodes)
@@ -297,12 +387,6 @@ namespace norlatia.Tests
             return dicNodes;
         }
 
-        private static Dictionary<int, Dictionary<uint, byte[]>> ConciseDcf(byte[] aryConfig)
-        {
-            ProjectInfoCommPar stCommPar;
-            return ConciseDcf(aryConfig, out stCommPar);
-        }
-
         private static Dictionary<uint, byte[]> ConciseEntries(byte[] aryDcf)
         {
             Dictionary<uint, byte[]> dicEntries = new Dictionary<uint, byte[]>();
@@ -340,10 +424,8 @@ namespace norlatia.Tests
         [Fact]
         public void SettingsAddsSlavesFromTheCatalogAndOkGeneratesTheirConfiguration()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds", "SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 byte[] aryBefore = pHost.Driver.GetConfigData();
 
                 pHost.Settings(frmNetwork =>
@@ -356,7 +438,7 @@ namespace norlatia.Tests
                 Assert.Equal(new ushort[] { 1, 2 }, pHost.Project._lstChildren.Cast<NodeWrapper>().Select(n => n._usNodeID));
                 Assert.Equal(2, pHost.Root.Children.Count);
                 Assert.NotEqual(aryBefore, pHost.Driver.GetConfigData());
-                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData());
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = pHost.ConciseDcf();
                 Assert.Equal(new[] { 1, 2, 127 }, dicDcf.Keys.OrderBy(i => i));
             }
         }
@@ -365,63 +447,51 @@ namespace norlatia.Tests
         public void MasterSettingsReachTheEngineTheConfigurationAndTheSavedTree()
         {
             byte[] aryTree, aryConfig;
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveIO");
-                    OnDialog<MasterConfigForm>(frmMaster =>
+                    Master<MasterConfigForm>(frmNetwork, frmMaster =>
                     {
                         NMTSettingPanel pnlNMT = Find<NMTSettingPanel>(frmMaster);
-                        ComboBox cmbBaudrate = Find<ComboBox>(pnlNMT, "m_Baudrate");
-                        cmbBaudrate.SelectedItem = cmbBaudrate.Items.Cast<norlatia.CoBrickWrappers.Misc.Baudrate>().Single(b => b.Value == 500);
+                        ChooseBaudrate(pnlNMT, 500);
                         Find<NumericUpDown>(pnlNMT, "m_SYNCPeriod").Value = 20;
                         Click(pnlNMT, "m_GlobalSYNCChange");
                         Find<NumericUpDown>(pnlNMT, "m_GHeartBeat").Value = 300;
                         Click(pnlNMT, "m_SetHeartBeat");
                         Find<RadioButton>(pnlNMT, "m_StopAllNodes").Checked = true;
                         Ok(frmMaster);
-                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    });
                     Ok(frmNetwork);
                 });
 
                 Assert.Equal(500, pHost.Project._stCommPar.wBaudrate);
                 ProjectInfoCommPar stSaved;
-                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData(), out stSaved);
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = pHost.ConciseDcf(out stSaved);
                 Assert.Equal(20u, stSaved.dwSyncPeriod);
                 Assert.Equal(300u, stSaved.dwHeartbeatInterval);
                 Assert.Equal(20000u, Value(dicDcf[127], 0x1006, 0));
                 Assert.Equal(0x40u, Value(dicDcf[127], 0x1F80, 0) & 0x40);
-                aryTree = pHost.Driver.SaveIOTree();
-                aryConfig = pHost.Driver.GetConfigData();
+                pHost.Save(out aryTree, out aryConfig);
             }
 
             // Opened again as the host opens a saved configuration.
-            IodManager pDriver = new IodManager();
-            try
+            using (TestNetwork pOpened = new TestNetwork(aryTree, aryConfig))
             {
-                pDriver.SetModel(1);
-                IOTreeNode pRoot = pDriver.BuildIOTree(1, aryTree);
-                Assert.True(pDriver.SetConfigData(aryConfig));
-                ProjectWrapper pProject = TestEnvironment.Project(pRoot);
+                ProjectWrapper pProject = pOpened.Project;
                 Assert.Equal(500, pProject._pBaudrate.Value);
                 Assert.Equal(500, pProject._stCommPar.wBaudrate);
                 Assert.Equal(20u, pProject._stCommPar.dwSyncPeriod);
                 Assert.Single(pProject._lstChildren);
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
             }
         }
 
         [Fact]
         public void CancelLeavesTheProjectAsItWas()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 TestEnvironment.AddSlave(pHost.Project, "SlaveIO.eds");
                 byte[] aryConfig = pHost.Driver.GetConfigData();
                 byte[] aryTree = pHost.Driver.SaveIOTree();
@@ -431,12 +501,11 @@ namespace norlatia.Tests
                     AddSlaves(frmNetwork, "SlaveAnalog");
                     SelectSlave(frmNetwork, 1);
                     Click(frmNetwork, "m_btnRemove");
-                    OnDialog<MasterConfigForm>(frmMaster =>
+                    Master<MasterConfigForm>(frmNetwork, frmMaster =>
                     {
-                        ComboBox cmbBaudrate = Find<ComboBox>(frmMaster, "m_Baudrate");
-                        cmbBaudrate.SelectedItem = cmbBaudrate.Items.Cast<norlatia.CoBrickWrappers.Misc.Baudrate>().Single(b => b.Value == 125);
+                        ChooseBaudrate(frmMaster, 125);
                         Ok(frmMaster);
-                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    });
                     Cancel(frmNetwork);
                 });
 
@@ -454,9 +523,8 @@ namespace norlatia.Tests
         [Fact]
         public void CopyRenumberAndRemoveSlavesAndTheTreeFollows()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveIO");
@@ -477,21 +545,20 @@ namespace norlatia.Tests
                 Assert.Equal(5, pSlave._usNodeID);
                 Assert.Equal("Door", pSlave._strAliasName);
                 Assert.Equal(5, pHost.Root.Children.Single().Data.ID);
-                Assert.Equal("%IB.1.05.000", pHost.Driver.GetIECAddress(3, pHost.Root.Children[0].Children[0].Children[0].ChainOfData));
-                Assert.Equal(new[] { 5, 127 }, ConciseDcf(pHost.Driver.GetConfigData()).Keys.OrderBy(i => i));
+                Assert.Equal("%IB.1.05.000", pHost.Driver.GetIECAddress(3, TestEnvironment.FirstTerminal(pHost.Root)));
+                Assert.Equal(new[] { 5, 127 }, pHost.ConciseDcf().Keys.OrderBy(i => i));
             }
         }
 
         [Fact]
         public void NodeDialogSetsAPdoTransmissionTypeAndItsMappingInTheConfiguration()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveAnalog");
-                    OnDialog<NodeConfigForm>(frmNode =>
+                    Configure(frmNetwork, frmNode =>
                     {
                         SelectInTree(frmNode, "TPDO1");
                         OnDialog<TPDODialog>(frmPdo =>
@@ -504,12 +571,9 @@ namespace norlatia.Tests
                         }, () => Click(frmNode, "m_Setting"));
 
                         // Analog input 4 moves from TPDO1 to TPDO0, shown there as two bytes.
-                        SelectInTree(frmNode, "[6401.04]", "TPDO1");
-                        Click(frmNode, "m_RemoveObjectButton");
+                        Unmap(frmNode, "[6401.04]", "TPDO1");
                         SelectInTree(frmNode, "TPDO0");
-                        ObjectListPanel pnlObjects = Find<ObjectListPanel>(frmNode);
-                        pnlObjects.KeywordTextBox.Text = "Analog input 4";
-                        pnlObjects.SearchButton.PerformClick();
+                        ObjectListPanel pnlObjects = Search(frmNode, "Analog input 4");
                         Assert.Equal(0x6401, pnlObjects.CurrentObject._pEDSObject._stOBJEDS.dwMainIndex);
                         Assert.Equal(4, pnlObjects.CurrentObject._pEDSObject._stOBJEDS.dwSubIndex);
                         Click(frmNode, "m_AddObjectButton");
@@ -517,11 +581,11 @@ namespace norlatia.Tests
                         cmbPresentation.SelectedIndex = 1;
                         Invoke(Find<MappedObjectSettingPanel>(frmNode), "ValueChanged", cmbPresentation);
                         Ok(frmNode);
-                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    });
                     Ok(frmNetwork);
                 });
 
-                Dictionary<uint, byte[]> dicSlave = ConciseDcf(pHost.Driver.GetConfigData())[1];
+                Dictionary<uint, byte[]> dicSlave = pHost.ConciseDcf()[1];
                 Assert.Equal(3u, Value(dicSlave, 0x1801, 2));
                 Assert.Equal(3u, Value(dicSlave, 0x1A01, 0));
                 Assert.Equal(2u, Value(dicSlave, 0x1A00, 0));
@@ -537,15 +601,13 @@ namespace norlatia.Tests
         public void NodeDialogSetsIdentityCheckRestoreAndErrorControlAndTheyAreSavedAndOpened()
         {
             byte[] aryTree, aryConfig;
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds", "SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveAnalog", "SlaveIO");
                     SelectSlave(frmNetwork, 1);
-                    OnDialog<NodeConfigForm>(frmNode =>
+                    Configure(frmNetwork, frmNode =>
                     {
                         // The node itself is selected in the mapping tree: its identity and restore settings.
                         Find<CheckBox>(frmNode, "m_VendorID").Checked = false;
@@ -557,11 +619,11 @@ namespace norlatia.Tests
                         Find<RadioButton>(frmNode, "m_HBBtn").Checked = true;
                         Assert.True(Type(Find<NumericUpDown>(frmNode, "m_ProdHeartBeatTime"), 300));
                         Ok(frmNode);
-                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    });
                     Ok(frmNetwork);
                 });
 
-                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData());
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = pHost.ConciseDcf();
                 Assert.Equal(0x000F0191u, Value(dicDcf[127], 0x1F84, 1));
                 Assert.Equal(0u, Value(dicDcf[127], 0x1F85, 1, true));
                 Assert.Equal(2u, Value(dicDcf[127], 0x1F86, 1));
@@ -569,40 +631,30 @@ namespace norlatia.Tests
                 // The slave whose dialog was never opened is checked against its whole identity.
                 Assert.Equal(0x123u, Value(dicDcf[127], 0x1F85, 2));
                 Assert.Equal(300u, Value(dicDcf[1], 0x1017, 0));
-                aryTree = pHost.Driver.SaveIOTree();
-                aryConfig = pHost.Driver.GetConfigData();
+                pHost.Save(out aryTree, out aryConfig);
             }
 
-            IodManager pDriver = new IodManager();
-            try
+            using (TestNetwork pOpened = new TestNetwork(aryTree, aryConfig))
             {
-                pDriver.SetModel(1);
-                IOTreeNode pRoot = pDriver.BuildIOTree(1, aryTree);
-                Assert.True(pDriver.SetConfigData(aryConfig));
-                NodeWrapper pAnalog = (NodeWrapper)TestEnvironment.Project(pRoot)._lstChildren[0];
+                NodeWrapper pAnalog = (NodeWrapper)pOpened.Project._lstChildren[0];
                 Assert.Equal(new[] { true, false, true, true }, pAnalog._pNodeSetting._pIdentity.m_aryCheckIdentity);
                 Assert.Equal(2u, pAnalog._pNodeSetting._pRestoreBehavior._uiRestoreSetting);
                 Assert.True(pAnalog._bUseHeartBeat);
                 Assert.Equal(300u, pAnalog._stHeartBeatInfo.dwProducerTime);
-                NodeWrapper pIO = (NodeWrapper)TestEnvironment.Project(pRoot)._lstChildren[1];
+                NodeWrapper pIO = (NodeWrapper)pOpened.Project._lstChildren[1];
                 Assert.Equal(new[] { true, true, true, true }, pIO._pNodeSetting._pIdentity.m_aryCheckIdentity);
-            }
-            finally
-            {
-                pDriver.DisposeDriver();
             }
         }
 
         [Fact]
         public void ObjectListSetsAValueAndADownloadFlagInTheConfiguration()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveAnalog");
-                    OnDialog<NodeConfigForm>(frmNode =>
+                    Configure(frmNetwork, frmNode =>
                     {
                         Find<TabControl>(frmNode, "m_PropPages").SelectedIndex = 2;
                         DataGridView grdObjects = Find<DataGridView>(Find<TabControl>(frmNode, "m_PropPages").TabPages[2], "m_grdObjectList");
@@ -623,12 +675,12 @@ namespace norlatia.Tests
                         Assert.Equal("Fixed", Row(0x1000).Cells["ucForceMode"].FormattedValue);
                         Assert.Equal(new[] { "Yes", "No" }, new[] { Row(0x100D), Row(0x100C) }.Select(r => r.Cells["ucForceMode"].FormattedValue));
                         Ok(frmNode);
-                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    });
                     Ok(frmNetwork);
                 });
 
                 Assert.Empty(pHost.Messages);
-                Dictionary<uint, byte[]> dicSlave = ConciseDcf(pHost.Driver.GetConfigData())[1];
+                Dictionary<uint, byte[]> dicSlave = pHost.ConciseDcf()[1];
                 Assert.Equal(1u, Value(dicSlave, 0x6423, 0));
                 Assert.True(dicSlave.ContainsKey(0x100D00));
                 Assert.False(dicSlave.ContainsKey(0x100C00));
@@ -638,26 +690,24 @@ namespace norlatia.Tests
         [Fact]
         public void DcfExportedEditedAndImportedAgainCarriesItsValues()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 string strDcf = Path.Combine(TestEnvironment.NewFolder(), "analog.dcf");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveAnalog", "SlaveAnalog");
-                    SelectSlave(frmNetwork, 2);
-                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnExportDCF"));
+                    ExportDcf(frmNetwork, 2, strDcf);
                     Assert.Contains("NodeID=0x2", File.ReadAllLines(strDcf));
                     // Edited outside, as a user edits a DCF: the interrupt enable switched on.
                     string strText = File.ReadAllText(strDcf);
                     int iValue = strText.IndexOf("ParameterValue=", strText.IndexOf("[6423]"));
                     File.WriteAllText(strDcf, strText.Substring(0, iValue) + "ParameterValue=1" + strText.Substring(strText.IndexOf('\n', iValue)));
-                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnImportDCF"));
+                    ImportDcf(frmNetwork, 2, strDcf);
                     Ok(frmNetwork);
                 });
 
                 Assert.Empty(pHost.Messages);
-                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData());
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = pHost.ConciseDcf();
                 Assert.Equal(1u, Value(dicDcf[2], 0x6423, 0));
                 Assert.Equal(0u, Value(dicDcf[1], 0x6423, 0, true));
                 Assert.Equal(2, pHost.Root.Children.Count);
@@ -667,13 +717,12 @@ namespace norlatia.Tests
         [Fact]
         public void Lt4000MasterSettingsSwitchSyncOffAndKeepWhatWasTypedAcrossTabs()
         {
-            using (Host pHost = new Host(0x0900))
+            using (Host pHost = new Host(0x0900, "SlaveIO.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveIO");
-                    OnDialog<MasterConfigForm_LT4>(frmMaster =>
+                    Master<MasterConfigForm_LT4>(frmNetwork, frmMaster =>
                     {
                         NMTSettingPanel_LT4 pnlNMT = Find<NMTSettingPanel_LT4>(frmMaster);
                         Assert.DoesNotContain(Find<ComboBox>(pnlNMT, "m_Baudrate").Items.Cast<norlatia.CoBrickWrappers.Misc.Baudrate>(), b => b.Value == 500 || b.Value == 1000);
@@ -683,12 +732,12 @@ namespace norlatia.Tests
                         tabPages.SelectedIndex = 1;
                         tabPages.SelectedIndex = 0;
                         Ok(frmMaster);
-                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    });
                     Ok(frmNetwork);
                 });
 
                 ProjectInfoCommPar stSaved;
-                ConciseDcf(pHost.Driver.GetConfigData(), out stSaved);
+                pHost.ConciseDcf(out stSaved);
                 Assert.Equal(0u, stSaved.dwSyncPeriod);
                 Assert.Equal(300u, stSaved.dwHeartbeatInterval);
             }
@@ -697,34 +746,32 @@ namespace norlatia.Tests
         [Fact]
         public void ASlaveIsWatchedByHeartbeatOrByNodeGuardingNeverBoth()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds", "SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     // New slaves produce heartbeat with the project's interval.
                     AddSlaves(frmNetwork, "SlaveIO", "SlaveAnalog");
                     SelectSlave(frmNetwork, 1);
-                    OnDialog<NodeConfigForm>(frmNode =>
+                    Configure(frmNetwork, frmNode =>
                     {
                         Find<TabControl>(frmNode, "m_PropPages").SelectedIndex = 1;
                         Assert.True(Find<RadioButton>(frmNode, "m_HBBtn").Checked);
                         Find<RadioButton>(frmNode, "m_NGBtn").Checked = true;
                         Ok(frmNode);
-                    }, () => Click(frmNetwork, "m_btnConfigure"));
-                    OnDialog<MasterConfigForm>(frmMaster =>
+                    });
+                    Master<MasterConfigForm>(frmNetwork, frmMaster =>
                     {
                         Find<TabControl>(frmMaster, "m_PropPages").SelectedIndex = 1;
                         DataGridView grdErrorControl = Find<DataGridView>(Find<MasterHBPanel>(frmMaster));
                         Assert.Equal(new[] { "1 Node guarding 200 2", "2 Heartbeat 300 " },
                                      grdErrorControl.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", new[] { 0, 3, 4, 5 }.Select(c => r.Cells[c].Value))));
                         Ok(frmMaster);
-                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    });
                     Ok(frmNetwork);
                 });
 
-                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData());
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = pHost.ConciseDcf();
                 Assert.Equal(200u, Value(dicDcf[1], 0x100C, 0));
                 Assert.Equal(2u, Value(dicDcf[1], 0x100D, 0));
                 Assert.Equal(0u, Value(dicDcf[1], 0x1017, 0, true));
@@ -743,7 +790,7 @@ namespace norlatia.Tests
             {
                 pHost.Settings(frmNetwork =>
                 {
-                    OnDialog<MasterConfigForm>(frmMaster =>
+                    Master<MasterConfigForm>(frmNetwork, frmMaster =>
                     {
                         NumericUpDown numSync = Find<NumericUpDown>(frmMaster, "m_SYNCPeriod");
                         Assert.False(Type(numSync, 2));
@@ -753,12 +800,12 @@ namespace norlatia.Tests
                         Click(frmMaster, "m_GlobalSYNCChange");
                         Assert.Equal(0u, pHost.Project._stCommPar.dwSyncPeriod);
                         Ok(frmMaster);
-                    }, () => Click(frmNetwork, "m_btnMaster"));
+                    });
                     Ok(frmNetwork);
                 });
 
                 ProjectInfoCommPar stSaved;
-                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = ConciseDcf(pHost.Driver.GetConfigData(), out stSaved);
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = pHost.ConciseDcf(out stSaved);
                 Assert.Equal(0u, stSaved.dwSyncPeriod);
                 // The master produces no SYNC (0x1005 bit 30) and has no cycle period (0x1006).
                 Assert.Equal(0u, Value(dicDcf[127], 0x1005, 0, true) & 0x40000000);
@@ -769,33 +816,24 @@ namespace norlatia.Tests
         [Fact]
         public void PdoMappingIsRefusedBeyondEightBytesAndForAnObjectMappedTwice()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveAnalog");
-                    OnDialog<NodeConfigForm>(frmNode =>
+                    Configure(frmNetwork, frmNode =>
                     {
-                        ObjectListPanel pnlObjects = Find<ObjectListPanel>(frmNode);
                         // TPDO1 holds four analog inputs, 8 bytes: the digital inputs do not fit.
-                        SelectInTree(frmNode, "[6000.01]");
-                        Click(frmNode, "m_RemoveObjectButton");
-                        SelectInTree(frmNode, "TPDO1");
-                        pnlObjects.KeywordTextBox.Text = "Inputs 1 to 8";
-                        pnlObjects.SearchButton.PerformClick();
-                        Click(frmNode, "m_AddObjectButton");
+                        Unmap(frmNode, "[6000.01]");
+                        Map(frmNode, "TPDO1", "Inputs 1 to 8");
                         Assert.Equal(new[] { Message("ERMSG_OBJMAP_LEN_EXCEED") }, pHost.Messages);
                         // An analog input already in TPDO1 cannot go into TPDO0 as well.
-                        SelectInTree(frmNode, "TPDO0");
-                        pnlObjects.KeywordTextBox.Text = "Analog input 2";
-                        pnlObjects.SearchButton.PerformClick();
-                        Click(frmNode, "m_AddObjectButton");
+                        Map(frmNode, "TPDO0", "Analog input 2");
                         Assert.Equal(2, pHost.Messages.Count);
                         Assert.Equal(Message("ERMSG_SL_DLG_OBJECT_IS_MAPPED"), pHost.Messages[1]);
                         Assert.Equal(new[] { 0, 4 }, new[] { "TPDO0", "TPDO1" }.Select(p => AllNodes(Find<TreeView>(frmNode, "m_PIView").Nodes).First(n => n.Text == p).Nodes.Count));
                         Cancel(frmNode);
-                    }, () => Click(frmNetwork, "m_btnConfigure"));
+                    });
                     Cancel(frmNetwork);
                 });
             }
@@ -804,9 +842,8 @@ namespace norlatia.Tests
         [Fact]
         public void NodeIdsRunFromOneToSixtyThreeAndAreNeverTakenTwice()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     SelectDevices(frmNetwork, "SlaveIO");
@@ -830,10 +867,8 @@ namespace norlatia.Tests
         [Fact]
         public void SettingsCanBeOpenedAgainAndTheOverviewFollowsOkAndCancel()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds", "SlaveAnalog.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
-                TestEnvironment.Device(pHost.Project, "SlaveAnalog.eds");
                 pHost.Settings(frmNetwork =>
                 {
                     AddSlaves(frmNetwork, "SlaveIO", "SlaveAnalog");
@@ -868,19 +903,16 @@ namespace norlatia.Tests
         [Fact]
         public void OkStaysOpenAndListsTheErrorsWhenTheNetworkDoesNotCompile()
         {
-            using (Host pHost = new Host())
+            using (Host pHost = new Host("SlaveIO.eds"))
             {
-                TestEnvironment.Device(pHost.Project, "SlaveIO.eds");
                 byte[] aryConfig = pHost.Driver.GetConfigData();
                 string strDcf = Path.Combine(TestEnvironment.NewFolder(), "io.dcf");
                 pHost.Settings(frmNetwork =>
                 {
                     // Slave 2 takes over the DCF of slave 1, and with it the COB-IDs of its PDOs.
                     AddSlaves(frmNetwork, "SlaveIO", "SlaveIO");
-                    SelectSlave(frmNetwork, 1);
-                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnExportDCF"));
-                    SelectSlave(frmNetwork, 2);
-                    ChooseFile(strDcf, () => Click(frmNetwork, "m_btnImportDCF"));
+                    ExportDcf(frmNetwork, 1, strDcf);
+                    ImportDcf(frmNetwork, 2, strDcf);
                     Ok(frmNetwork);
                     Application.DoEvents();
                     Assert.True(frmNetwork.Visible);

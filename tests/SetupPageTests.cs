@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using ComSystem.IODriver.Library;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.ConfigGUI;
 using norlatia.CoBrickWrappers.ConfigGUI.Overview;
@@ -17,28 +16,24 @@ namespace norlatia.Tests
     /// <summary>The driver's setup page in the host's tab: overview, alias, monitor, help, About.</summary>
     public class SetupPageTests : IDisposable
     {
-        private readonly IodManager m_pDriver;
-        private readonly IOTreeNode m_pRoot;
+        private readonly TestNetwork m_pNetwork;
         private readonly Form m_frmTab = new Form();
 
         public SetupPageTests()
         {
             TestEnvironment.Init();
-            IOTreeNode pRoot;
-            m_pDriver = TestEnvironment.NewNetwork(out pRoot);
-            m_pRoot = pRoot;
+            m_pNetwork = new TestNetwork();
         }
 
         public void Dispose()
         {
-            m_pDriver.Clear();
-            m_pDriver.DisposeDriver();
+            m_pNetwork.Dispose();
             m_frmTab.Dispose();
         }
 
         private OverviewPanel ShowSetup()
         {
-            Assert.True(m_pDriver.ShowDriverSetup(m_frmTab, m_pRoot));
+            Assert.True(m_pNetwork.Driver.ShowDriverSetup(m_frmTab, m_pNetwork.Root));
             m_frmTab.Show();
             Application.DoEvents();
             return m_frmTab.Controls.OfType<OverviewPanel>().Single();
@@ -52,7 +47,7 @@ namespace norlatia.Tests
         [Fact]
         public void SetupPageShowsTheMasterTheSlavesAndNoErrorList()
         {
-            TestEnvironment.AddSlave(TestEnvironment.Project(m_pRoot), "SlaveIO.eds");
+            TestEnvironment.AddSlave(m_pNetwork.Project, "SlaveIO.eds");
             OverviewPanel pPanel = ShowSetup();
 
             ConfigMasterHeader pHeader = TestEnvironment.Field<ConfigMasterHeader>(pPanel, "ctrlMasterHeader");
@@ -66,7 +61,7 @@ namespace norlatia.Tests
         [Fact]
         public void AliasTypedInTheOverviewGridGoesToTheSlave()
         {
-            NodeWrapper pSlave = TestEnvironment.AddSlave(TestEnvironment.Project(m_pRoot), "SlaveIO.eds");
+            NodeWrapper pSlave = TestEnvironment.AddSlave(m_pNetwork.Project, "SlaveIO.eds");
             DataGridView pGrid = TestEnvironment.Field<DataGridView>(ShowSetup(), "nodeWrapperDataGridView");
 
             pGrid.CurrentCell = pGrid.Rows[0].Cells["dataGridViewTextBoxColumn15"];
@@ -81,7 +76,7 @@ namespace norlatia.Tests
         public void MonitorButtonShowsOnlyWhenAMonitorIsInstalled()
         {
             Assert.False(TestEnvironment.Field<Button>(ShowSetup(), "btnMonitor").Visible);
-            m_pDriver.Clear();
+            m_pNetwork.Driver.Clear();
 
             NORLATIAConfig._strMonitorExecutable = "/bin/true";
             try
@@ -134,7 +129,7 @@ namespace norlatia.Tests
         public void AboutShowsTheProductInformation()
         {
             string strCaption = null;
-            DialogResult eResult = TestEnvironment.WithDialogs(() => m_pDriver.AboutDialog(null), f => { strCaption = f.Text; f.Close(); });
+            DialogResult eResult = TestEnvironment.WithDialogs(() => m_pNetwork.Driver.AboutDialog(null), f => { strCaption = f.Text; f.Close(); });
 
             Assert.Equal(StringTbl.About_Caption, strCaption);
             Assert.NotEqual(DialogResult.None, eResult);

@@ -45,23 +45,16 @@ namespace norlatia.Tests
             return Path.Combine(Path.GetDirectoryName(typeof(TestEnvironment).Assembly.Location), "data", strName);
         }
 
-        /// <summary>
-        /// A driver with a new network, as the host makes it: the driver, its model, and the IO tree
-        /// built through it.
-        /// </summary>
-        public static IodManager NewNetwork(out IOTreeNode pRoot)
-        {
-            IodManager pDriver = new IodManager();
-            pDriver.SetModel(1);
-            pRoot = pDriver.BuildIOTree(1, null);
-            Assert.NotNull(pRoot);
-            return pDriver;
-        }
-
         /// <summary>The driver's project behind the root of its IO tree.</summary>
         public static ProjectWrapper Project(IOTreeNode pRoot)
         {
             return (ProjectWrapper)((IODNodeBase)pRoot.Data)._pConfigToolNode;
+        }
+
+        /// <summary>The chain of data of the first terminal of the first PDO of the first slave.</summary>
+        public static IONodeData[] FirstTerminal(IOTreeNode pRoot)
+        {
+            return pRoot.Children[0].Children[0].Children[0].ChainOfData;
         }
 
         /// <summary>
@@ -73,9 +66,7 @@ namespace norlatia.Tests
             CatalogManagerMain pCatalog = pProject._frmCatManMain;
             CatalogDevice pDevice = pCatalog.GetDevice(Path.GetFileNameWithoutExtension(strEds));
             if (pDevice != null) return pDevice;
-            CatalogManagerMain.ImportState eState;
-            ErrorInfoCoBricks pErrors;
-            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(DataFile(strEds), out pDevice, out eState, out pErrors));
+            Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.AddDevice(DataFile(strEds), out pDevice, out _, out _));
             return pDevice;
         }
 
@@ -90,12 +81,21 @@ namespace norlatia.Tests
             pProject.Push();
             NodeWrapper pNode = pProject.AddNode(pDevice);
             Assert.NotNull(pNode);
+            Confirm(pProject);
+            return pNode;
+        }
+
+        /// <summary>
+        /// As the network dialog and the setup page close with OK: the network compiled, the
+        /// changes kept, the host tree rebuilt.
+        /// </summary>
+        public static void Confirm(ProjectWrapper pProject)
+        {
             List<IErrorItem> lstErrors = new List<IErrorItem>();
             Assert.NotEqual(ProjectWrapper.ResultCode.Error, pProject.CalculatePI(lstErrors));
             Assert.NotEqual(ProjectWrapper.ResultCode.Error, pProject.Generate(lstErrors));
             pProject.Confirm();
             pProject.UpdateAllIoTree();
-            return pNode;
         }
 
         /// <summary>A private field of a form or wrapper, as its own code reads it.</summary>
@@ -138,6 +138,67 @@ namespace norlatia.Tests
             string strPath = Path.Combine(DocumentRoot, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(strPath);
             return strPath;
+        }
+    }
+
+    /// <summary>
+    /// A driver with its network, as the host makes it, for a using block: the driver, its model,
+    /// and the IO tree built through it. Disposing it closes the driver as the host does.
+    /// </summary>
+    internal sealed class TestNetwork : IDisposable
+    {
+        public IodManager Driver { get; private set; }
+        public IOTreeNode Root { get; private set; }
+
+        /// <summary>A new network of the PLC model iModel (0x0900: an LT4000).</summary>
+        public TestNetwork(int iModel = 1)
+        {
+            Open(iModel, null, null);
+        }
+
+        /// <summary>A saved network, opened as the host opens a saved configuration.</summary>
+        public TestNetwork(byte[] aryTree, byte[] aryConfig)
+        {
+            Open(1, aryTree, aryConfig);
+        }
+
+        /// <summary>The driver's project behind the root of its IO tree.</summary>
+        public ProjectWrapper Project
+        {
+            get { return TestEnvironment.Project(Root); }
+        }
+
+        private void Open(int iModel, byte[] aryTree, byte[] aryConfig)
+        {
+            Driver = new IodManager();
+            Driver.SetModel(iModel);
+            Root = Driver.BuildIOTree(1, aryTree);
+            Assert.NotNull(Root);
+            if (aryConfig != null)
+                Assert.True(Driver.SetConfigData(aryConfig));
+        }
+
+        /// <summary>Saves as the host does: the IO tree and the configuration data.</summary>
+        public void Save(out byte[] aryTree, out byte[] aryConfig)
+        {
+            aryTree = Driver.SaveIOTree();
+            aryConfig = Driver.GetConfigData();
+        }
+
+        /// <summary>Saves, closes the driver and opens the saved data in a new driver.</summary>
+        public void SaveAndReopen()
+        {
+            byte[] aryTree, aryConfig;
+            Save(out aryTree, out aryConfig);
+            Driver.DisposeDriver();
+            Open(1, aryTree, aryConfig);
+        }
+
+        /// <summary>As the host closes the driver: its setup page cleared, then the driver disposed.</summary>
+        public void Dispose()
+        {
+            Driver.Clear();
+            Driver.DisposeDriver();
         }
     }
 }
