@@ -77,11 +77,14 @@ namespace norlatia.Tests
         [Fact]
         public void TruncatedConfigurationIsRefusedAndTooShortChainThrows()
         {
-            // Not disposed here: the driver disposes itself when it refuses a configuration.
-            TestNetwork pNetwork = new TestNetwork();
-            byte[] aryConfig = pNetwork.Driver.GetConfigData();
-            Assert.Throws<ApplicationException>(() => pNetwork.Driver.GetIECAddress(3, pNetwork.Root.ChainOfData));
-            Assert.False(pNetwork.Driver.SetConfigData(aryConfig.Take(aryConfig.Length / 2).ToArray()));
+            // The driver disposes itself when it refuses a configuration; the host disposes it
+            // again when it closes.
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                byte[] aryConfig = pNetwork.Driver.GetConfigData();
+                Assert.Throws<ApplicationException>(() => pNetwork.Driver.GetIECAddress(3, pNetwork.Root.ChainOfData));
+                Assert.False(pNetwork.Driver.SetConfigData(aryConfig.Take(aryConfig.Length / 2).ToArray()));
+            }
         }
 
         [Fact]

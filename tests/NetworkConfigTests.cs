@@ -919,6 +919,9 @@ namespace norlatia.Tests
                     Assert.Equal(new[] { Message("ERMSG_NET_COMPILEERROR") }, pHost.Messages);
                     DataGridView grdErrors = Find<DataGridView>(Find<Control>(frmNetwork, "ctrlErrorList"));
                     Assert.NotEmpty(grdErrors.Rows);
+                    // The engine lists the shared COB-IDs under a code the plug-in has no text
+                    // for; the interop layer's text is shown.
+                    Assert.Contains(grdErrors.Rows.Cast<DataGridViewRow>(), r => r.Cells["strMessageDataGridViewTextBoxColumn"].FormattedValue as string == "Two PDOs use the same COB-ID.");
                     Cancel(frmNetwork);
                 });
 

@@ -29,6 +29,8 @@ namespace norlatia.Tests
             DocumentRoot = Path.Combine(Path.GetTempPath(), "norlatia-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DocumentRoot);
             IodManagerBase.DocumentRoot = DocumentRoot;
+            // Mono's file dialogs start in the desktop folder when they remember no other one.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory, Environment.SpecialFolderOption.DoNotVerify));
             // As the host does before it uses the driver: the installation check, which also
             // makes the driver's document folders (it fails here for the engine's own files).
             IodManager._CheckDriver();

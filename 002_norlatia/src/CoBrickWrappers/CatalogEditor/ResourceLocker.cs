@@ -46,6 +46,7 @@ namespace norlatia.CoBrickWrappers.CatalogEditor
                 // The handle is closed after every release, so Lock must run again before the next
                 // use.
                 m_CatalogLock.Close();
+                m_CatalogLock = null;
             }
         }
 

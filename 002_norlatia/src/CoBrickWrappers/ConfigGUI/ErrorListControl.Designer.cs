@@ -81,6 +81,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI
             resources.ApplyResources(this.m_Errors, "m_Errors");
             this.m_Errors.Name = "m_Errors";
             this.m_Errors.ReadOnly = true;
+            this.m_Errors.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.m_Errors_CellFormatting);
             this.m_Errors.RowHeadersVisible = false;
             this.m_Errors.TabStop = false;
             // 
