@@ -711,6 +711,8 @@ namespace norlatia.Tests
                 Assert.Equal(1u, Value(dicDcf[2], 0x6423, 0));
                 Assert.Equal(0u, Value(dicDcf[1], 0x6423, 0, true));
                 Assert.Equal(2, pHost.Root.Children.Count);
+                // The imported slave's PDOs keep their terminals in the host tree.
+                Assert.All(pHost.Root.Children[1].Children, p => Assert.NotEmpty(p.Children));
             }
         }
 
@@ -728,18 +730,19 @@ namespace norlatia.Tests
                         Assert.DoesNotContain(Find<ComboBox>(pnlNMT, "m_Baudrate").Items.Cast<norlatia.CoBrickWrappers.Misc.Baudrate>(), b => b.Value == 500 || b.Value == 1000);
                         Find<CheckBox>(pnlNMT, "m_chkSyncEnabled").Checked = false;
                         Assert.True(Type(Find<NumericUpDown>(pnlNMT, "m_GHeartBeat"), 300));
-                        TabControl tabPages = Find<TabControl>(frmMaster, "m_PropPages");
-                        tabPages.SelectedIndex = 1;
-                        tabPages.SelectedIndex = 0;
+                        Assert.True(Type(Find<NumericUpDown>(pnlNMT, "m_NMTInhibitTime"), 12));
+                        // OK while the error control tab is open.
+                        Find<TabControl>(frmMaster, "m_PropPages").SelectedIndex = 1;
                         Ok(frmMaster);
                     });
                     Ok(frmNetwork);
                 });
 
                 ProjectInfoCommPar stSaved;
-                pHost.ConciseDcf(out stSaved);
+                Dictionary<int, Dictionary<uint, byte[]>> dicDcf = pHost.ConciseDcf(out stSaved);
                 Assert.Equal(0u, stSaved.dwSyncPeriod);
                 Assert.Equal(300u, stSaved.dwHeartbeatInterval);
+                Assert.Equal(12u, Value(dicDcf[127], 0x102A, 0));
             }
         }
 
@@ -814,7 +817,7 @@ namespace norlatia.Tests
         }
 
         [Fact]
-        public void PdoMappingIsRefusedBeyondEightBytesAndForAnObjectMappedTwice()
+        public void PdoMappingIsRefusedBeyondEightBytesAndForAnObjectMappedTwiceAndCancelUndoesIt()
         {
             using (Host pHost = new Host("SlaveAnalog.eds"))
             {
@@ -832,6 +835,12 @@ namespace norlatia.Tests
                         Assert.Equal(2, pHost.Messages.Count);
                         Assert.Equal(Message("ERMSG_SL_DLG_OBJECT_IS_MAPPED"), pHost.Messages[1]);
                         Assert.Equal(new[] { 0, 4 }, new[] { "TPDO0", "TPDO1" }.Select(p => AllNodes(Find<TreeView>(frmNode, "m_PIView").Nodes).First(n => n.Text == p).Nodes.Count));
+                        Cancel(frmNode);
+                    });
+                    // Cancel undid the change: the digital inputs are back in TPDO0.
+                    Configure(frmNetwork, frmNode =>
+                    {
+                        Assert.Single(AllNodes(Find<TreeView>(frmNode, "m_PIView").Nodes).First(n => n.Text == "TPDO0").Nodes);
                         Cancel(frmNode);
                     });
                     Cancel(frmNetwork);
@@ -875,12 +884,12 @@ namespace norlatia.Tests
                     Ok(frmNetwork);
                 });
                 pHost.Paint();
-                // The last slave removed in the dialog, then cancelled.
+                // Every slave removed in the dialog, the one in the last row first, then cancelled.
                 pHost.Settings(frmNetwork =>
                 {
-                    SelectSlave(frmNetwork, 1);
-                    Click(frmNetwork, "m_btnRemove");
                     SelectSlave(frmNetwork, 2);
+                    Click(frmNetwork, "m_btnRemove");
+                    SelectSlave(frmNetwork, 1);
                     Click(frmNetwork, "m_btnRemove");
                     Assert.Empty(Find<DataGridView>(frmNetwork, "m_gridNodes").Rows);
                     Cancel(frmNetwork);
@@ -922,6 +931,7 @@ namespace norlatia.Tests
                     // The engine lists the shared COB-IDs under a code the plug-in has no text
                     // for; the interop layer's text is shown.
                     Assert.Contains(grdErrors.Rows.Cast<DataGridViewRow>(), r => r.Cells["strMessageDataGridViewTextBoxColumn"].FormattedValue as string == "Two PDOs use the same COB-ID.");
+                    Assert.All(grdErrors.Rows.Cast<DataGridViewRow>(), r => Assert.Contains(r.Cells["usNodeIDDataGridViewTextBoxColumn"].FormattedValue as string, new[] { "1", "2" }));
                     Cancel(frmNetwork);
                 });
 

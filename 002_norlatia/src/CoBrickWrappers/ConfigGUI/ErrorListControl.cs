@@ -36,17 +36,6 @@ namespace norlatia.CoBrickWrappers.ConfigGUI
         /// The first list becomes the data source; a later, different list replaces its contents,
         /// so that first instance is kept and changed. The same list again does nothing.
         /// </summary>
-        /// <summary>
-        /// Mono finds a column's property by its place among IErrorItem's properties but reads
-        /// the property at that place of the item's own class; the cell shows the property named.
-        /// </summary>
-        private void m_Errors_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
-        {
-            IErrorItem pItem = m_Errors.Rows[e.RowIndex].DataBoundItem as IErrorItem;
-            if (pItem != null)
-                e.Value = System.ComponentModel.TypeDescriptor.GetProperties(typeof(IErrorItem))[m_Errors.Columns[e.ColumnIndex].DataPropertyName].GetValue(pItem);
-        }
-
         public void SetErrorInformation(List<IErrorItem> lstErrors)
         {
 			if (m_lstErrors == null) {
@@ -58,6 +47,21 @@ namespace norlatia.CoBrickWrappers.ConfigGUI
 				m_lstErrors.AddRange(lstErrors);
 				bndErrors.ResetBindings(false);
 			}
+        }
+
+        /// <summary>
+        /// Mono finds a column's property by its place among IErrorItem's properties but reads
+        /// the property at that place of the item's own class, and formats it with that
+        /// property's converter; the cell gets the text of the property named.
+        /// </summary>
+        private void m_Errors_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            IErrorItem pItem = m_Errors.Rows[e.RowIndex].DataBoundItem as IErrorItem;
+            if (pItem != null)
+            {
+                e.Value = System.Convert.ToString(System.ComponentModel.TypeDescriptor.GetProperties(typeof(IErrorItem))[m_Errors.Columns[e.ColumnIndex].DataPropertyName].GetValue(pItem));
+                e.FormattingApplied = true;
+            }
         }
 
 	}

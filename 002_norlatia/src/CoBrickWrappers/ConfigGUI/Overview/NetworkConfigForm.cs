@@ -82,7 +82,11 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
                 lstNodes.Add(pNode);
             lstNodes.Sort();
 
+            // The grid lets go of the binding meanwhile: Mono's grid keeps its current cell on a
+            // row that the new list may not have.
+            m_gridNodes.DataSource = null;
             nodeBindingSource.DataSource = lstNodes;
+            m_gridNodes.DataSource = nodeBindingSource;
 
             int iPos = (pSelect == null) ? -1 : lstNodes.IndexOf(pSelect);
             if (iPos >= 0)
@@ -383,7 +387,21 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
 
             try
             {
-                frmNode.ShowDialog(this);
+                // The node dialog's changes are undone when it does not end with OK: a copy of the
+                // slave taken with its backup writes its PDOs and values back and takes its place.
+                NodeWrapper pBackup = null;
+                if (frmNode is NodeConfigForm)
+                {
+                    pNode.Backup();
+                    pBackup = (NodeWrapper)pNode.Clone(m_pProject);
+                }
+                if (frmNode.ShowDialog(this) != DialogResult.OK && pBackup != null)
+                {
+                    pBackup.Revert();
+                    pBackup.RefreshChildren(true);
+                    m_pProject._lstChildren[m_pProject._lstChildren.IndexOf(pNode)] = pBackup;
+                    pNode = pBackup;
+                }
 
                 // The module dialog changes modules and PDO mappings in place; the node's PDOs and
                 // terminals are read again. The node dialog does this itself on OK.
@@ -455,8 +473,10 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
                 ErrorInfoCoBricks pErrorInfo = new ErrorInfoCoBricks(pErrors, pNode._str_EDS_Key);
 
                 // The imported values may change the PDOs and their mapping, so the slave's
-                // wrapper is built again from the node, as after loading a project.
+                // wrapper is built again from the node, as after loading a project, with its PDOs'
+                // terminals as when a slave is added.
                 NodeWrapper pNewNode = new NodeWrapper(m_pProject, pNode._usNodeID, true);
+                pNewNode.RefreshChildren(true);
                 pNewNode._strAliasName = pNode._strAliasName;
                 m_pProject._lstChildren[m_pProject._lstChildren.IndexOf(pNode)] = pNewNode;
                 pNode = pNewNode;

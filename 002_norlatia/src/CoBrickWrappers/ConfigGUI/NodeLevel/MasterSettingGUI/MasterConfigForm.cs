@@ -362,9 +362,10 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
                     Cursor preCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
 
-                    INodeConfigPanel pPanel = m_Panels[m_PropPages.SelectedIndex];
+                    // The settings panel (first slot) is confirmed whatever tab is selected,
+                    // so values typed there and not yet applied are kept.
+                    INodeConfigPanel pPanel = m_Panels[0];
 
-                    // Settings are checked here only when their tab is the selected one.
                     if (pPanel is NMTSettingPanel)
                     {
                         try
