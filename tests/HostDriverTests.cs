@@ -100,18 +100,22 @@ namespace norlatia.Tests
                 Assert.Equal(2, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeBit, eIoInOutType.eInput, 0));
                 Assert.Equal(3, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeByte, eIoInOutType.eOutput, 0));
                 Assert.Equal(5, pDriver.CheckError(3, aryInput, eIoVarType.eIoVarTypeByte, eIoInOutType.eInput, 2));
-                Assert.Equal(Messages.ERMSG_ERR_VAR_TYPE_INT, pDriver.GetErrorString(2, CultureInfo.InvariantCulture));
+                Assert.Equal("This terminal needs a bit variable.", pDriver.GetErrorString(1, CultureInfo.InvariantCulture));
+                Assert.Equal("This terminal needs a byte or word variable.", pDriver.GetErrorString(2, CultureInfo.InvariantCulture));
             }
         }
 
         [Fact]
-        public void ModelChangeToTheLT4000AsksFirstAndThenResetsTheBaudRate()
+        public void ModelChangeToTheLT4000AsksFirstAndThenResetsTheBaudRateAlsoInTheHostTree()
         {
             using (TestNetwork pNetwork = new TestNetwork())
             {
                 IodManager pDriver = pNetwork.Driver;
                 ProjectWrapper pProject = pNetwork.Project;
+                pProject.Backup();
+                pProject.Push();
                 pProject._pBaudrate = Baudrates.GetBaudrateOfValue(500);
+                TestEnvironment.Confirm(pProject);
                 Func<bool> pAsk = () => pDriver.CanChangeModel(0x0900, pNetwork.Root.Data, null, CultureInfo.InvariantCulture);
 
                 Assert.False(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.No));
@@ -121,6 +125,7 @@ namespace norlatia.Tests
 
                 Assert.IsType<IODPlatformLT4000>(pDriver.Platform);
                 Assert.Equal(250, pProject._pBaudrate.Value);
+                Assert.Equal(pProject._pBaudrate.Code, ((IODRoot)pNetwork.Root.Data)._pDriverInfo.m_cBaudrate);
             }
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using ComSystem.IODriver.Library;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.ConfigGUI;
 using norlatia.CoBrickWrappers.ConfigGUI.Overview;
@@ -59,17 +60,25 @@ namespace norlatia.Tests
         }
 
         [Fact]
-        public void AliasTypedInTheOverviewGridGoesToTheSlave()
+        public void AliasTypedInTheOverviewGridReachesTheHostTreeAndATooLongOneIsRefusedWithAMessage()
         {
-            NodeWrapper pSlave = TestEnvironment.AddSlave(m_pNetwork.Project, "SlaveIO.eds");
+            TestEnvironment.AddSlave(m_pNetwork.Project, "SlaveIO.eds");
             DataGridView pGrid = TestEnvironment.Field<DataGridView>(ShowSetup(), "nodeWrapperDataGridView");
+            Func<string, bool> pType = strAlias =>
+            {
+                pGrid.CurrentCell = pGrid.Rows[0].Cells["dataGridViewTextBoxColumn15"];
+                pGrid.BeginEdit(true);
+                pGrid.EditingControl.Text = strAlias;
+                return pGrid.EndEdit();
+            };
 
-            pGrid.CurrentCell = pGrid.Rows[0].Cells["dataGridViewTextBoxColumn15"];
-            pGrid.BeginEdit(true);
-            pGrid.EditingControl.Text = "Pump";
-            pGrid.EndEdit();
+            pType("Pump");
+            string strMessage = null;
+            TestEnvironment.WithDialogs(() => pType("AliasOf19BytesLong!"), f => { strMessage = TestEnvironment.Field<string>(f, "msgbox_text"); f.Close(); });
 
-            Assert.Equal("Pump", pSlave._strAliasName);
+            Assert.Equal("SlaveIO 8DI/8DO @ID:1 Pump", m_pNetwork.Driver.GetCaption(1, m_pNetwork.Root.Children[0].ChainOfData, IodManagerBase.CaptionType.CT_NODEID));
+            Assert.Equal(string.Format(Messages.ERMSG_NET_CFG_TOOLONG_ALIAS, Defines.MAX_ALIAS_CHARS), strMessage);
+            Assert.False(pGrid.IsCurrentCellInEditMode);
         }
 
         [Fact]

@@ -239,9 +239,13 @@ namespace norlatia.IOWindowItems
         }
         public override bool OnModelChange ()
         {
-            // After a model change the baud rate is reset to 250, which BaudrateAvailable accepts.
+            // After a model change the baud rate is reset to 250, which BaudrateAvailable accepts,
+            // and handed on to the host's tree root as UpdateAllIoTree does.
             m_ProjectWrapper._pBaudrate =
                 Baudrates.GetBaudrateOfValue(250);
+            IODNodeBase pRoot = m_ProjectWrapper._pIODNodeData;
+            pRoot.InitByConfigToolNode(m_ProjectWrapper);
+            m_IodManager.NeedToUpdateNode(pRoot.ID, 0, new IONodeData[] { pRoot }, pRoot, false, false);
             return true;
         }
         public override int CheckError(int level, IONodeData[] chainOfData, eIoVarType vartype, eIoInOutType iotype, int numberOfArrayElements)

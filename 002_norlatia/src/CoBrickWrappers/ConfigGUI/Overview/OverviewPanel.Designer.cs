@@ -120,6 +120,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
             this.nodeWrapperDataGridView.RowTemplate.Height = 32;
             this.nodeWrapperDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.nodeWrapperDataGridView.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.nodeWrapperDataGridView_CellFormatting);
+            this.nodeWrapperDataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.nodeWrapperDataGridView_CellValueChanged);
+            this.nodeWrapperDataGridView.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.nodeWrapperDataGridView_DataError);
             // 
             // m_btnSettings
             // 

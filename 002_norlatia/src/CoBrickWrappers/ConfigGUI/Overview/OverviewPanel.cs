@@ -40,7 +40,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
         private ProjectWrapper m_pProject;
 
         /// <summary>
-        /// The node of the network (currently unused).
+        /// The root of the host's IO tree, where an alias typed in the grid is handed on.
         /// </summary>
         private IOTreeNode m_pRootNode;
 
@@ -512,6 +512,26 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.Overview
             System.Drawing.Icon pIcon = e.Value as System.Drawing.Icon;
             if (pIcon != null)
                 e.Value = pIcon.ToBitmap();
+        }
+
+        /// <summary>
+        /// An alias typed in the grid goes on to the slave's node in the host's tree.
+        /// </summary>
+        private void nodeWrapperDataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            NodeWrapper pNode = (NodeWrapper)nodeWrapperBindingSource[e.RowIndex];
+            pNode._pIODNodeData.InitByConfigToolNode(pNode);
+            m_pManager.NeedToUpdateNode(m_pRootNode.Data.ID, 1, new IONodeData[] { m_pRootNode.Data, pNode._pIODNodeData }, pNode._pIODNodeData, false, false);
+        }
+
+        /// <summary>
+        /// Only the alias can be edited, and it is refused when longer than 18 UTF-8 bytes.
+        /// </summary>
+        private void nodeWrapperDataGridView_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            nodeWrapperDataGridView.CancelEdit();
+            Utility.ShowErrorMessage(this, string.Format(Messages.ERMSG_NET_CFG_TOOLONG_ALIAS, Defines.MAX_ALIAS_CHARS));
         }
 
         /// <summary>
