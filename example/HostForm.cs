@@ -41,6 +41,7 @@ namespace norlatia.Example
 			tsMain.Items.Add("Save...", null, (s, e) => SaveConfiguration(null));
 			tsMain.Items.Add(new ToolStripSeparator());
 			tsMain.Items.Add("Change model...", null, (s, e) => ChangeModel());
+			tsMain.Items.Add("Next driver ID", null, (s, e) => ChangeDriverID());
 			tsMain.Items.Add(new ToolStripSeparator());
 			m_cmbVarType.DropDownStyle = m_cmbIoType.DropDownStyle = ComboBoxStyle.DropDownList;
 			m_cmbVarType.Items.AddRange(new object[] { eIoVarType.eIoVarTypeBit, eIoVarType.eIoVarTypeByte });
@@ -51,7 +52,7 @@ namespace norlatia.Example
 			tsMain.Items.Add(new ToolStripControlHost(m_cmbIoType));
 			tsMain.Items.Add("Check on terminal", null, (s, e) => CheckVariable());
 			tsMain.Items.Add(new ToolStripSeparator());
-			tsMain.Items.Add("About", null, (s, e) => Log("About: " + m_pDriver.AboutDialog(this)));
+			tsMain.Items.Add("About", null, (s, e) => { if (m_pDriver != null) Log("About: " + m_pDriver.AboutDialog(this)); });
 
 			m_imgTree.ImageSize = new System.Drawing.Size(16, 16);
 			m_tvIOTree.ImageList = m_imgTree;
@@ -123,6 +124,7 @@ namespace norlatia.Example
 
 		private void SaveConfiguration(string strFile)
 		{
+			if (m_pDriver == null || m_pRoot == null) return;
 			if (strFile == null)
 			{
 				using (SaveFileDialog dlg = new SaveFileDialog())
@@ -171,12 +173,16 @@ namespace norlatia.Example
 			}
 			OpenDriver();
 			m_pRoot = m_pDriver.BuildIOTree(DRIVER_ID, aryTree);
-			Log("Opened " + strFile + ": tree " + (m_pRoot != null ? "restored" : "failed") + ", configuration " + (m_pDriver.SetConfigData(aryConfig) ? "loaded" : "refused"));
+			bool bLoaded = m_pDriver.SetConfigData(aryConfig);
+			Log("Opened " + strFile + ": tree " + (m_pRoot != null ? "restored" : "failed") + ", configuration " + (bLoaded ? "loaded" : "refused"));
 			ShowSetup();
+			// A driver that refuses the configuration has disposed itself.
+			if (!bLoaded) CloseDriver();
 		}
 
 		private void ChangeModel()
 		{
+			if (m_pDriver == null || m_pRoot == null) return;
 			int iNewModel = (m_iModel == MODEL_LT4000) ? MODEL_STANDARD : MODEL_LT4000;
 			if (!m_pDriver.CanChangeModel(iNewModel, m_pRoot.Data, this, CultureInfo.CurrentUICulture))
 			{
@@ -188,13 +194,21 @@ namespace norlatia.Example
 			m_pDriver.SetModel(iNewModel);
 			m_iModel = iNewModel;
 			Log(string.Format("Model changed to 0x{0:X4}", iNewModel));
+			ShowSetup();
+		}
+
+		private void ChangeDriverID()
+		{
+			if (m_pDriver == null || m_pRoot == null) return;
+			m_pDriver.UpdateDriverID(m_pRoot.Data.ID + 1);
+			Log("Driver ID changed to " + m_pRoot.Data.ID);
 			FillTree();
 		}
 
 		private void CheckVariable()
 		{
 			IOTreeNode pNode = (m_tvIOTree.SelectedNode != null) ? m_tvIOTree.SelectedNode.Tag as IOTreeNode : null;
-			if (pNode == null) return;
+			if (pNode == null || m_pDriver == null) return;
 			IONodeData[] aryChain = pNode.ChainOfData;
 			int iError = m_pDriver.CheckError(aryChain.Length - 1, aryChain, (eIoVarType)m_cmbVarType.SelectedItem, (eIoInOutType)m_cmbIoType.SelectedItem, 0);
 			string strMessage = m_pDriver.GetErrorString(iError, CultureInfo.CurrentUICulture);
