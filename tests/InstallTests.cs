@@ -48,6 +48,7 @@ namespace norlatia.Tests
         public void InstallationCheckPassesOnACompleteLayoutAndFailsWhenAListedFileIsMissing()
         {
             string strOldDirectory = Environment.CurrentDirectory;
+            string[] aryClsids = { "{B795435A-5308-4D87-9937-4CA9D1C18CF4}", "{25280D3C-1859-4EAA-9AAA-D65CDF68CEDD}", "{1455C0CF-A3E3-4D96-B158-DCDFED4DD0BB}" };
             Environment.CurrentDirectory = TestEnvironment.NewFolder();
             try
             {
@@ -61,7 +62,7 @@ namespace norlatia.Tests
                 {
                     Assert.Equal(0, close(creat(Path.Combine(NORLATIAConfig.p_Sys, strFile), Convert.ToInt32("644", 8))));
                 }
-                foreach (string strClsid in new[] { "{B795435A-5308-4D87-9937-4CA9D1C18CF4}", "{25280D3C-1859-4EAA-9AAA-D65CDF68CEDD}", "{1455C0CF-A3E3-4D96-B158-DCDFED4DD0BB}" })
+                foreach (string strClsid in aryClsids)
                 {
                     Registry.ClassesRoot.CreateSubKey(@"CLSID\" + strClsid).Close();
                 }
@@ -82,6 +83,10 @@ namespace norlatia.Tests
             finally
             {
                 Environment.CurrentDirectory = strOldDirectory;
+                foreach (string strClsid in aryClsids)
+                {
+                    Registry.ClassesRoot.DeleteSubKey(@"CLSID\" + strClsid, false);
+                }
             }
         }
     }

@@ -137,10 +137,12 @@ namespace norlatia.Tests
         [Fact]
         public void AboutShowsTheProductInformation()
         {
-            string strCaption = null;
-            DialogResult eResult = TestEnvironment.WithDialogs(() => m_pNetwork.Driver.AboutDialog(null), f => { strCaption = f.Text; f.Close(); });
+            string strCaption = null, strText = null;
+            DialogResult eResult = TestEnvironment.WithDialogs(() => m_pNetwork.Driver.AboutDialog(null), f => { strCaption = f.Text; strText = TestEnvironment.Field<string>(f, "msgbox_text"); f.Close(); });
 
             Assert.Equal(StringTbl.About_Caption, strCaption);
+            Assert.Contains("Product: norlatia", strText);
+            Assert.Contains("File version: 1.0.0.0", strText);
             Assert.NotEqual(DialogResult.None, eResult);
         }
     }
