@@ -121,6 +121,20 @@ namespace norlatia.Tests
         }
 
         [Fact]
+        public void TextThatIsNoEdsIsRefusedWithTheEdsErrorAndLeavesNothingInTheCatalog()
+        {
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
+                ErrorInfoCoBricks pErrors;
+                Assert.Equal(CatalogManagerMain.ResultCode.EDSError, pCatalog.AddDevice(EdsFile("NotAnEds", Change: t => "Plain text.\r\n"), out _, out _, out pErrors));
+                Assert.Equal("The EDS file contains errors.", Assert.Single(pErrors.GetErrors())._strMessage);
+                Assert.Null(pCatalog.GetDevice("NotAnEds"));
+                Assert.False(File.Exists(Path.Combine(pCatalog._strUserCatalogPath, "NotAnEds.xds")));
+            }
+        }
+
+        [Fact]
         public void DefaultOutsideItsLimitsIsMendedByTheCorrectionAndImportedWithAWarning()
         {
             using (TestNetwork pNetwork = new TestNetwork())

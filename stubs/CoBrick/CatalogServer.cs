@@ -218,8 +218,8 @@ namespace Belrilor.BrickInterop.CanOpen
 
         /// <summary>
         /// Reads the EDS file into the catalog of that kind under the key; the device is written by
-        /// Save. What is wrong in the description comes back in the error list; text that is no
-        /// EDS raises E_EDS.
+        /// Save. What is wrong in the description comes back in the error list, text that is no
+        /// EDS as E_EDS.
         /// </summary>
         public void AddDevice(string edsPath, string catalogKey, CatalogKind kind, out ImportedDevice device, out ErrorList errors)
         {
@@ -245,7 +245,7 @@ namespace Belrilor.BrickInterop.CanOpen
             string strText = null;
             FileWork(delegate { strText = IniText.ReadText(edsPath); }, EngineError.FILE_NOT_FOUND);
             Progress(40);
-            DeviceDescription pDevice = DeviceDescription.Parse(catalogKey, strText);
+            DeviceDescription pDevice = DeviceDescription.Parse(catalogKey, strText, true);
             Progress(80);
             m_dicPending[catalogKey] = new KeyValuePair<bool, string>(bUser, strText);
             device = new ImportedDevice(new DeviceState(pDevice, catalogKey, 0));

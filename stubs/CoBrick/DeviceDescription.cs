@@ -445,12 +445,14 @@ namespace Belrilor.BrickInterop.CanOpen
         public ErrorList Findings = new ErrorList();
 
         /// <summary>
-        /// Reads the description; text without a [DeviceInfo] section is no EDS and raises E_EDS.
+        /// Reads the description; text without a [DeviceInfo] section is no EDS and raises E_EDS,
+        /// or with bList (as AddDevice reads) is listed as E_EDS in Findings, with no objects.
         /// </summary>
-        public static DeviceDescription Parse(string strKey, string strText)
+        public static DeviceDescription Parse(string strKey, string strText, bool bList = false)
         {
             IniText pIni = IniText.Parse(strText);
-            if (pIni["DeviceInfo"] == null)
+            bool bEds = pIni["DeviceInfo"] != null;
+            if (!bEds && !bList)
             {
                 throw EngineError.Fail(EngineError.EDS);
             }
@@ -458,7 +460,14 @@ namespace Belrilor.BrickInterop.CanOpen
             pDevice.Key = strKey;
             pDevice.Text = strText;
             pDevice.Ini = pIni;
-            pDevice.ReadObjects();
+            if (bEds)
+            {
+                pDevice.ReadObjects();
+            }
+            else
+            {
+                pDevice.Findings.Add(EngineError.EDS, EngineError.DeviceKey(0, strKey));
+            }
             pDevice.ReadModules();
             IniText.Section pDummy = pIni["DummyUsage"];
             for (int i = 1; i < 8; i++)
