@@ -191,12 +191,7 @@ namespace norlatia.Tests
                 CatalogDevice pDevice = Import(pCatalog, EdsFile("CatCloneIO"));
                 using (CatalogManagerForm frmCatalog = ShowCatalogForm(pNetwork.Project, pCatalog))
                 {
-                    CatalogManagerControl ctrlManager = TestEnvironment.Field<CatalogManagerControl>(frmCatalog, "ctrlCatalogManagerControl");
-                    DataGridView pGrid = TestEnvironment.Field<DataGridView>(TestEnvironment.Field<CatalogControl>(ctrlManager, "pnlCatalogControl"), "deviceDataGridView");
-                    DataGridViewRow pRow = pGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatCloneIO");
-                    pGrid.ClearSelection();
-                    pGrid.CurrentCell = pRow.Cells["keyDataGridViewTextBoxColumn"];
-                    pRow.Selected = true;
+                    DataGridView pGrid = SelectDevice(frmCatalog, "CatCloneIO");
                     Button btnClone = TestEnvironment.Field<Button>(frmCatalog, "btnClone");
                     Assert.True(btnClone.Visible && btnClone.Enabled);
 
@@ -215,6 +210,37 @@ namespace norlatia.Tests
                     Assert.Contains(pGrid.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == "CatClonedIO");
                     Assert.Equal(CatalogManagerMain.ResultCode.KeyExists, pCatalog.CloneDevice(pDevice, "catclonedio", out pClone));
                     Assert.Equal(CatalogManagerMain.ResultCode.ForbiddenKey, pCatalog.CloneDevice(pDevice, "PFHTB_001E", out pClone));
+                }
+            }
+        }
+
+        [Fact]
+        public void NameBoxStaysOpenOnARefusedNameUntilOneIsAccepted()
+        {
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                CatalogManagerMain pCatalog = OpenCatalog(pNetwork.Project);
+                Import(pCatalog, EdsFile("CatNameBoxIO"));
+                using (CatalogManagerForm frmCatalog = ShowCatalogForm(pNetwork.Project, pCatalog))
+                {
+                    SelectDevice(frmCatalog, "CatNameBoxIO");
+                    TestEnvironment.WithDialogs(() => { TestEnvironment.Field<Button>(frmCatalog, "btnRename").PerformClick(); return true; }, f =>
+                    {
+                        InputBox dlgName = (InputBox)f;
+                        dlgName.m_Input.Text = "";
+                        dlgName.AcceptButton.PerformClick();
+                        // The empty name is refused; a moment later the user types one that is accepted.
+                        Timer tmrUser = new Timer();
+                        tmrUser.Interval = 100;
+                        tmrUser.Tick += (s, e) =>
+                        {
+                            tmrUser.Dispose();
+                            dlgName.m_Input.Text = "CatNamedBoxIO";
+                            dlgName.AcceptButton.PerformClick();
+                        };
+                        tmrUser.Start();
+                    });
+                    Assert.NotNull(pCatalog.GetDevice("CatNamedBoxIO"));
                 }
             }
         }
@@ -329,6 +355,18 @@ namespace norlatia.Tests
             frmCatalog.Show();
             Application.DoEvents();
             return frmCatalog;
+        }
+
+        /// <summary>Selects the device's row in the catalog form's list, as a click on it does; returns the list.</summary>
+        private static DataGridView SelectDevice(CatalogManagerForm frmCatalog, string strKey)
+        {
+            CatalogManagerControl ctrlManager = TestEnvironment.Field<CatalogManagerControl>(frmCatalog, "ctrlCatalogManagerControl");
+            DataGridView pGrid = TestEnvironment.Field<DataGridView>(TestEnvironment.Field<CatalogControl>(ctrlManager, "pnlCatalogControl"), "deviceDataGridView");
+            DataGridViewRow pRow = pGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["keyDataGridViewTextBoxColumn"].Value == strKey);
+            pGrid.ClearSelection();
+            pGrid.CurrentCell = pRow.Cells["keyDataGridViewTextBoxColumn"];
+            pRow.Selected = true;
+            return pGrid;
         }
 
         [Fact]

@@ -36,7 +36,6 @@ namespace norlatia.CatalogManager
             // 
             // m_OK
             // 
-            m_OK.DialogResult = System.Windows.Forms.DialogResult.OK;
             resources.ApplyResources(m_OK, "m_OK");
             m_OK.Name = "m_OK";
             m_OK.UseVisualStyleBackColor = true;

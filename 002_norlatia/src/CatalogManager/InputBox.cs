@@ -29,8 +29,8 @@ namespace norlatia.CatalogManager
         }
 
         /// <summary>
-        /// Resetting DialogResult to None keeps the dialog open, rejecting empty names, the old
-        /// name in any letter case, and invalid file name characters.
+        /// Only an accepted name sets DialogResult to OK and closes the dialog; empty names, the old
+        /// name in any letter case, and invalid file name characters keep it open (None).
         /// </summary>
         private void m_OK_Click(object sender, EventArgs e)
         {             
@@ -47,6 +47,10 @@ namespace norlatia.CatalogManager
             else if (m_Input.Text.IndexOfAny(Path.GetInvalidFileNameChars()) != -1)
             {
                 this.DialogResult = DialogResult.None;
+            }
+            else
+            {
+                this.DialogResult = DialogResult.OK;
             }
         }
     
