@@ -81,6 +81,30 @@ namespace norlatia.Tests
         }
 
         [Fact]
+        public void LormenexCouplerFallbackAndFilterChosenInTheirDropDownsReachTheNode()
+        {
+            using (ModularSlave pSlave = new ModularSlave(LORMENEX))
+            {
+                // Output 1 falls back to "1" (bit 1 of 0x6307), input 3 filters at 15/12,5 Hz (0x2000 sub 4).
+                Assert.Equal(LORMENEX_Configuration.ConfigureModuleCode.OK, ConfigureModule(pSlave.Handler, 0, frm =>
+                {
+                    ((TabControl)Find(frm, "tabLORMENEXControl")).SelectedTab = (TabPage)Find(frm, "tabIO");
+                    foreach (Tuple<string, int, int, string> pChoice in new[] { Tuple.Create("grdOutputSetting", 1, 2, "1"), Tuple.Create("grdInputSetting", 3, 1, "15/12,5 Hz (1x Filter)") })
+                    {
+                        DataGridView grdSetting = (DataGridView)Find(frm, pChoice.Item1);
+                        grdSetting.CurrentCell = grdSetting.Rows[pChoice.Item2].Cells[3];
+                        Assert.True(grdSetting.BeginEdit(false));
+                        ((ComboBox)grdSetting.EditingControl).SelectedIndex = pChoice.Item3;
+                        grdSetting.EndEdit();
+                        Assert.Equal(pChoice.Item4, grdSetting.CurrentCell.FormattedValue);
+                    }
+                }));
+                Assert.Equal(2m, Value(pSlave.Node, 0x6307, 1));
+                Assert.Equal(1m, Value(pSlave.Node, 0x2000, 4));
+            }
+        }
+
+        [Fact]
         public void GenericDigitalInputFilterSetInTheModuleDialogReachesTheNodeAndSurvivesSaveAndReopen()
         {
             // The filter of the third input of the second module: bit 2 of 0x6003 sub 2.

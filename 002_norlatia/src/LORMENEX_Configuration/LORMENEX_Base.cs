@@ -745,6 +745,10 @@ namespace norlatia.LORMENEX_Configuration
             dataGridViewCellStyle3.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             grdOutputSetting.RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
             grdOutputSetting.RowHeadersVisible = false;
+            grdOutputSetting.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.grdSetting_CellFormatting);
+            grdOutputSetting.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.grdSetting_EditingControlShowing);
+            grdOutputSetting.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.grdSetting_CommitEdit);
+            grdOutputSetting.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.grdSetting_CommitEdit);
             // 
             // dataGridViewTextBoxColumn1
             // 
@@ -840,6 +844,10 @@ namespace norlatia.LORMENEX_Configuration
             dataGridViewCellStyle8.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             grdInputSetting.RowHeadersDefaultCellStyle = dataGridViewCellStyle8;
             grdInputSetting.RowHeadersVisible = false;
+            grdInputSetting.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.grdSetting_CellFormatting);
+            grdInputSetting.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.grdSetting_EditingControlShowing);
+            grdInputSetting.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.grdSetting_CommitEdit);
+            grdInputSetting.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.grdSetting_CommitEdit);
             // 
             // dataGridViewTextBoxColumn3
             // 
@@ -1896,6 +1904,45 @@ namespace norlatia.LORMENEX_Configuration
         private void nmDeltaRVFC_EnabledChanged(object sender, EventArgs e)
         {
 
+        }
+
+        /// <summary>
+        /// Mono's combo box cells of the fallback and filter columns would show the enum's own
+        /// name: they show the option's name. Each option list is in the order of the values, so
+        /// a value is the place of its option in the list.
+        /// </summary>
+        private void grdSetting_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.Value is Enum)
+                e.Value = ((BindingSource)((DataGridViewComboBoxColumn)((DataGridView)sender).Columns[e.ColumnIndex]).DataSource)[(int)e.Value].ToString();
+        }
+
+        /// <summary>
+        /// Mono's combo box cell opens its list at the first option: it opens at the cell's own.
+        /// </summary>
+        private void grdSetting_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            if (e.Control is DataGridViewComboBoxEditingControl)
+                ((ComboBox)e.Control).SelectedIndex = (int)((DataGridView)sender).CurrentCell.Value;
+        }
+
+        /// <summary>
+        /// Mono's combo box cell hands the name of the chosen option to the enum's converter, which
+        /// reads "0" and "1" as other values and fails on the other names. Where the cell is then
+        /// validated or fails, the edit is dropped and the row takes the value of the option chosen
+        /// (its place in the list).
+        /// </summary>
+        private void grdSetting_CommitEdit(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            DataGridView grdSetting = (DataGridView)sender;
+            DataGridViewComboBoxEditingControl pCombo = grdSetting.EditingControl as DataGridViewComboBoxEditingControl;
+            if (pCombo != null)
+            {
+                object eValue = Enum.ToObject(grdSetting.CurrentCell.Value.GetType(), pCombo.SelectedIndex);
+                grdSetting.CancelEdit();
+                grdSetting.CurrentCell.Value = eValue;
+                e.Cancel = true;
+            }
         }
     }
 }
