@@ -207,6 +207,24 @@ namespace Belrilor.BrickInterop.CanOpen
             return m_dicPending.ContainsKey(strKey) || File.Exists(FileOf(NeedFolder(bUser), strKey));
         }
 
+        /// <summary>
+        /// The EDS text of a device that is to go under a new key, found as Locate finds it; an
+        /// empty new key or one that its catalog already holds is refused.
+        /// </summary>
+        private string LocateForNewKey(string strKey, string strNewKey, out bool bUser)
+        {
+            string strText = Locate(strKey, out bUser);
+            if (string.IsNullOrEmpty(strNewKey))
+            {
+                throw EngineError.Fail(EngineError.E_INVALIDARG);
+            }
+            if (Exists(strNewKey, bUser))
+            {
+                throw EngineError.Fail(EngineError.REF_ALREADYEXISTS);
+            }
+            return strText;
+        }
+
         private void Progress(byte ucPercent)
         {
             EventHandler<ProgressEventArgs> Handler = AddDeviceProgress;
@@ -364,15 +382,7 @@ namespace Belrilor.BrickInterop.CanOpen
         public void RenameReference(string catalogKey, string newKey)
         {
             bool bUser;
-            string strText = Locate(catalogKey, out bUser);
-            if (string.IsNullOrEmpty(newKey))
-            {
-                throw EngineError.Fail(EngineError.E_INVALIDARG);
-            }
-            if (Exists(newKey, bUser))
-            {
-                throw EngineError.Fail(EngineError.REF_ALREADYEXISTS);
-            }
+            string strText = LocateForNewKey(catalogKey, newKey, out bUser);
             if (m_dicPending.Remove(catalogKey))
             {
                 m_dicPending[newKey] = new KeyValuePair<bool, string>(bUser, strText);
@@ -390,15 +400,7 @@ namespace Belrilor.BrickInterop.CanOpen
         public void CloneReference(string catalogKey, string newKey, out ImportedDevice device)
         {
             bool bUser;
-            string strText = Locate(catalogKey, out bUser);
-            if (string.IsNullOrEmpty(newKey))
-            {
-                throw EngineError.Fail(EngineError.E_INVALIDARG);
-            }
-            if (Exists(newKey, bUser))
-            {
-                throw EngineError.Fail(EngineError.REF_ALREADYEXISTS);
-            }
+            string strText = LocateForNewKey(catalogKey, newKey, out bUser);
             string strFolder = NeedWritableFolder(bUser);
             FileWork(delegate { File.WriteAllText(FileOf(strFolder, newKey), strText, new UTF8Encoding(false)); }, EngineError.SAVED);
             if (bUser)
