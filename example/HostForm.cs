@@ -103,6 +103,7 @@ namespace norlatia.Example
 			m_pDriver.DisposeDriver();
 			m_pDriver = null;
 			m_pRoot = null;
+			m_tvIOTree.Nodes.Clear();
 			Log("Driver closed");
 		}
 

@@ -85,10 +85,17 @@ namespace norlatia.Tests
         {
             using (ModularSlave pSlave = new ModularSlave(LORMENEX))
             {
+                // Input 0's filter holds 5 (0x2000 sub 1), which has no option: it shows and stays as it is.
+                pSlave.Node.GetCANObject(0x2000, 1).SetObjectValue("5");
                 // Output 1 falls back to "1" (bit 1 of 0x6307), input 3 filters at 15/12,5 Hz (0x2000 sub 4).
                 Assert.Equal(LORMENEX_Configuration.ConfigureModuleCode.OK, ConfigureModule(pSlave.Handler, 0, frm =>
                 {
                     ((TabControl)Find(frm, "tabLORMENEXControl")).SelectedTab = (TabPage)Find(frm, "tabIO");
+                    DataGridView grdInputs = (DataGridView)Find(frm, "grdInputSetting");
+                    grdInputs.CurrentCell = grdInputs.Rows[0].Cells[3];
+                    Assert.True(grdInputs.BeginEdit(false));
+                    grdInputs.CancelEdit();
+                    Assert.Equal("5", grdInputs.CurrentCell.FormattedValue);
                     foreach (Tuple<string, int, int, string> pChoice in new[] { Tuple.Create("grdOutputSetting", 1, 2, "1"), Tuple.Create("grdInputSetting", 3, 1, "15/12,5 Hz (1x Filter)") })
                     {
                         DataGridView grdSetting = (DataGridView)Find(frm, pChoice.Item1);
@@ -100,6 +107,7 @@ namespace norlatia.Tests
                     }
                 }));
                 Assert.Equal(2m, Value(pSlave.Node, 0x6307, 1));
+                Assert.Equal(5m, Value(pSlave.Node, 0x2000, 1));
                 Assert.Equal(1m, Value(pSlave.Node, 0x2000, 4));
             }
         }

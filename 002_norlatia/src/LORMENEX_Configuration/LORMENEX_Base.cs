@@ -1909,20 +1909,26 @@ namespace norlatia.LORMENEX_Configuration
         /// <summary>
         /// Mono's combo box cells of the fallback and filter columns would show the enum's own
         /// name: they show the option's name. Each option list is in the order of the values, so
-        /// a value is the place of its option in the list.
+        /// a value is the place of its option in the list. A value that has no place there (a
+        /// stored number other than 0..2) is left as it is.
         /// </summary>
         private void grdSetting_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             if (e.Value is Enum)
-                e.Value = ((BindingSource)((DataGridViewComboBoxColumn)((DataGridView)sender).Columns[e.ColumnIndex]).DataSource)[(int)e.Value].ToString();
+            {
+                BindingSource pOptions = (BindingSource)((DataGridViewComboBoxColumn)((DataGridView)sender).Columns[e.ColumnIndex]).DataSource;
+                if ((int)e.Value < pOptions.Count)
+                    e.Value = pOptions[(int)e.Value].ToString();
+            }
         }
 
         /// <summary>
-        /// Mono's combo box cell opens its list at the first option: it opens at the cell's own.
+        /// Mono's combo box cell opens its list at the first option: it opens at the cell's own,
+        /// where the list has one.
         /// </summary>
         private void grdSetting_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            if (e.Control is DataGridViewComboBoxEditingControl)
+            if (e.Control is DataGridViewComboBoxEditingControl && (int)((DataGridView)sender).CurrentCell.Value < ((ComboBox)e.Control).Items.Count)
                 ((ComboBox)e.Control).SelectedIndex = (int)((DataGridView)sender).CurrentCell.Value;
         }
 
