@@ -51,13 +51,13 @@ namespace Belrilor.BrickInterop.CanOpen
         }
 
         /// <summary>
-        /// Only exactly 1 maps to true; VARIANT_TRUE (-1) and every other nonzero value map to
+        /// Any nonzero value, including VARIANT_TRUE (-1) and 1, maps to true; only 0 maps to
         /// false.
         /// </summary>
         [return:MarshalAs(UnmanagedType.U1)]
         public static bool VariantBoolToManagedBool(short value)
         {
-            return (value == 1);
+            return (value != 0);
         }
 
         /// <summary>
