@@ -63,11 +63,12 @@ namespace norlatia.CatalogManager
     public override void Increment(ObjectInfoEDSSubExtend stObjectInfo) {
       m_iSubIndex += stObjectInfo.bCount;
       m_uiBitOffset += stObjectInfo.bCountBits;
-      // Bits are carried in bytes no matter what the data type is. For example, an offset of 6
-      // plus 4 bits becomes the next sub-index with an offset of 2.
-      if (m_uiBitOffset >= 8) {
-        m_iSubIndex++;
-        m_uiBitOffset %= 8;
+      // Bits are carried in units of the data type's width. For example, with an 8-bit type an
+      // offset of 6 plus 4 bits becomes the next sub-index with an offset of 2.
+      var iBitsLeft = CoBrickWrappers.Misc.CANObjectWrapper.BitSize(stObjectInfo.dwDataType);
+      if (m_uiBitOffset >= iBitsLeft) {
+        m_iSubIndex += m_uiBitOffset / iBitsLeft;
+        m_uiBitOffset %= iBitsLeft;
       }
     }
 
