@@ -190,6 +190,7 @@ namespace norlatia.CatalogManager
             {
                 try
                 {
+                    pStream.Position = 0;
                     Bitmap btMap = new Bitmap(pStream);
                     IntPtr intPtr = btMap.GetHicon();
                     return Icon.FromHandle(intPtr);
@@ -330,11 +331,11 @@ namespace norlatia.CatalogManager
                 // Any entry already under the new key is overwritten.
                 if (m_ImgNames.ContainsKey(newCatalogKey))
                 {
-                    m_ImgNames[newCatalogKey] = newPath;
+                    m_ImgNames[newCatalogKey] = System.IO.Path.GetFileName(newPath);
                 }
                 else
                 {
-                    m_ImgNames.Add(newCatalogKey, newPath);
+                    m_ImgNames.Add(newCatalogKey, System.IO.Path.GetFileName(newPath));
                 }
 
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
