@@ -649,6 +649,7 @@ namespace norlatia.CatalogManager
                 }
                 catch (Exception ex)
                 {
+                    UseWaitCursor = false;
                     Utility.ShowErrorMessage(this, Messages.ERMSG_UNKNOWN_ERROR);
                     ExceptionLogger.WriteException(ex);
                 }
