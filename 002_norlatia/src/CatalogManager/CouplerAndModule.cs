@@ -335,7 +335,7 @@ namespace norlatia.CatalogManager
 				// & 0xF.
 				pObject = m_pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex));
 
-				if( !pObject._bReadOnly && pObject._ulObjValui < UInt32.MaxValue)
+				if( !pObject._bReadOnly && pObject._ulObjValui <= UInt32.MaxValue)
 				{
 					// need open for negative value such as 0x88888888, otherwise exception 
                     dcmInput = pObject._ulObjValui;
@@ -434,7 +434,7 @@ namespace norlatia.CatalogManager
 			if( iTotalBits > 0)
 			{
 				pCANObject = m_pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex));
-				if( !pCANObject._bReadOnly && pCANObject._ulObjValui < UInt32.MaxValue)
+				if( !pCANObject._bReadOnly && pCANObject._ulObjValui <= UInt32.MaxValue)
 				{
 					dcmInput = pCANObject._ulObjValui;
                     uiVal = 0;
