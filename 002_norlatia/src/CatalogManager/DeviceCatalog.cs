@@ -37,10 +37,10 @@ namespace norlatia.CatalogManager
         /// helps at precheck of XDD file to be added to an own catalog (e.g. user catalog)
         /// </summary>
         /// <param name="strPath">absolute physical path of the XDD to be tested for presence in this particular catalog</param>
-        private void AddDevicePreparation(string strPath)
+        /// <param name="strKeyXDD">catalog key that the device is to get</param>
+        private void AddDevicePreparation(string strPath, string strKeyXDD)
         {
             FileInfo fiXDD = new FileInfo(strPath);
-            string strKeyXDD = Path.GetFileNameWithoutExtension(strPath);
 
             DeviceCompare pDevCompX = new DeviceCompare(strKeyXDD);
             // The XDS for a key lies in the catalog folder as key plus "xds", e.g. key "Dev1"
@@ -93,10 +93,9 @@ namespace norlatia.CatalogManager
             using (CoBrickCatalogServer pCoBrickDevices = this._pCoBrickCatalogServer)
             {
                 pCoBrickDevices.Instance.AddDeviceProgress += m_evtHook;
-                // The loop runs at most once, so the "continue" after a ghost-reference cleanup
-                // does not trigger a retry; if AddDevice or Save throws, control still falls
-                // through to the error check with whatever error list was set.
-                for (int i = 0; i < 1; i++)
+                // The loop runs at most twice, so the "continue" after a ghost-reference cleanup
+                // retries the add once; any other COM error from AddDevice or Save is thrown.
+                for (int i = 0; i < 2; i++)
                 {
                     try
                     {
@@ -117,9 +116,8 @@ namespace norlatia.CatalogManager
                             pNewDevice = null;
                         }
                         
-                        // Other COM errors are swallowed here, and the outcome depends only on the
-                        // error list below.
-                        if ((uint)e.ErrorCode == ERRNO_GHOST_XDS)
+                        // Other COM errors, or a ghost reference on the retry, are thrown.
+                        if ((uint)e.ErrorCode == ERRNO_GHOST_XDS && i == 0)
                         {
                             try
                             {
@@ -129,6 +127,10 @@ namespace norlatia.CatalogManager
                             {
                                 throw new CatalogException(CatalogException.Code.CleanGhostEntry,ex);
                             }
+                        }
+                        else
+                        {
+                            throw new CatalogException(CatalogException.Code.Unknown, e);
                         }
                         continue;
                         
@@ -392,7 +394,7 @@ namespace norlatia.CatalogManager
         {         
             // Throws on a missing or empty source, a duplicate key, or an undeletable stale XDS
             // before CoBrick is touched.
-            AddDevicePreparation(strPath);
+            AddDevicePreparation(strPath, strCatalogKey);
 
             if (AddDeviceToCoBrick(strPath, strCatalogKey, out pCoBrickErrors))
             {
