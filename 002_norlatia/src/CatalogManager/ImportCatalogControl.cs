@@ -158,6 +158,12 @@ namespace norlatia.CatalogManager
             DeviceRow pDeviceRow = (DeviceRow)((DataRowView)
                 (deviceDataGridView.Rows[e.RowIndex].DataBoundItem)).Row;
             CatalogDevice ci = this.m_dicDevices[pDeviceRow.Key];
+            // Ticking is decided by the state check in CellContentClick; a pushed tick that
+            // it did not accept is not taken.
+            if ((bool)e.Value && !this.m_SelectionList[ci])
+            {
+                return;
+            }
             this.m_SelectionList[ci] = (bool)e.Value;
         }
 
