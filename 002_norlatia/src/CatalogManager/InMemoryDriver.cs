@@ -187,10 +187,10 @@ namespace norlatia.CatalogManager
                     if (dicObjectCache.ContainsKey(pIndex))
                     {
                         dicObjectCache[pIndex].RemoveMappingSelf();
+                        pMappedObjects.Remove(dicObjectCache[pIndex]);
                         // The cache entry is dropped so a later enable builds or fetches a fresh
                         // object.
                         dicObjectCache.Remove(pIndex);
-                        pMappedObjects.Remove(m_pMappedObject);
                     }
                 }
 
@@ -872,7 +872,10 @@ namespace norlatia.CatalogManager
                         m_iBitCountInLastAggregate = (int)(this.m_uiCount - iTotalBitCount);
                     }
 
-                    m_iBitOffsetInFirstAggregate = 0;
+                    if (aggregateIOffset == 0)
+                    {
+                        m_iBitOffsetInFirstAggregate = 0;
+                    }
                     pPoints.Add(pAggregate);
                     iTotalBitCount += zLength;
                 }
@@ -970,7 +973,8 @@ namespace norlatia.CatalogManager
                         }
                         else
                         {
-                            for (int iIndex = 0; iIndex < m_iBitCountInLastAggregate && iIndex < pParent._pMappedObject._lstChildren.Count; ++iIndex)
+                            iBitCount = (m_iBitCountInLastAggregate != 0) ? m_iBitCountInLastAggregate : pParent._iBitSize;
+                            for (int iIndex = 0; iIndex < iBitCount && iIndex < pParent._pMappedObject._lstChildren.Count; ++iIndex)
                             {
                                 m_lstTerminals.Add(pParent._pMappedObject._lstChildren[iIndex]);
                             }
