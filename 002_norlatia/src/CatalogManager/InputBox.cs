@@ -40,7 +40,7 @@ namespace norlatia.CatalogManager
             {
                 this.DialogResult = DialogResult.None;
             }
-            else if (strOldName.Equals(m_Input.Text, StringComparison.OrdinalIgnoreCase) )
+            else if (String.Equals(strOldName, m_Input.Text, StringComparison.OrdinalIgnoreCase) )
             {
                 this.DialogResult = DialogResult.None;
             }
