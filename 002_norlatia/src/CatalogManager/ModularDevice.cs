@@ -606,10 +606,13 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
             foreach(ConnectedModule pModule in m_lstConnectedModules)
                 pModule.ClearObjectValues(m_dicSupportedModules, m_pOwnerNode);
             
-            // Values were already saved and cleared above; if the device call fails, the method
-            // returns before they are loaded again.
+            // Values were already saved and cleared above; if the device call fails, they are
+            // loaded again before the method returns.
             if (base.InsertModule(usModuleID, usPosition1basedInsertAfter) == LORMENEX_Configuration.InsertModuleCode.CoBrickError)
+            {
+                RestoreAfterFailedInsert();
                 return LORMENEX_Configuration.InsertModuleCode.CoBrickError;
+            }
 
             // A copy of the list taken before the change, so ClearModuleMapping can still reach
             // the IO points of modules that have moved or gone.
@@ -680,9 +683,13 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
             m_lstConnectedModules.Remove(pMod);
 
             // On this early return the module has already been deleted from the device and from
-            // m_lstConnectedModules, and it is not put back here.
+            // m_lstConnectedModules, so it is put back at its old place and the values reloaded.
             if (base.InsertModule(pMod._usModuleID, usTo) == LORMENEX_Configuration.InsertModuleCode.CoBrickError)
+            {
+                m_lstConnectedModules.Insert(usModIndex, pMod);
+                RestoreAfterFailedInsert();
                 return LORMENEX_Configuration.InsertModuleCode.CoBrickError;
+            }
 
 
             m_lstConnectedModules.Insert(usTo, pMod);
@@ -739,6 +746,24 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
                 pMapped.SetIOPoint(pIn);
                 pIn.Mapped(pMapped, true);
             }
+        }
+
+        /// <summary>
+        /// A failed base.InsertModule may have put the ID into m_lstConnectedModuleIDs and taken the
+        /// modules after the insert position off the device; both go back to m_lstConnectedModules,
+        /// whose offsets m_pOffsetCalculator still holds, and the saved values are loaded again.
+        /// </summary>
+        private void RestoreAfterFailedInsert()
+        {
+            object varResult;
+            using (norlatia.CoBrickWrappers.ThreadGuarding.IEditDevice pCoBrick = m_pOwnerNode.GetCoBrickInterface())
+                pCoBrick.GetModuleList(ModuleListKind.mlConnected, out varResult);
+            RecoverPreviousStructure(new List<ushort>((ushort[])varResult));
+            m_lstConnectedModuleIDs.Clear();
+            foreach (ConnectedModule pModule in m_lstConnectedModules)
+                m_lstConnectedModuleIDs.Add(pModule._usModuleID);
+            for (int k = 0; k < m_lstConnectedModules.Count; ++k)
+                m_lstConnectedModules[k].LoadValues(m_pOffsetCalculator._lstOffsetsPerModule[k], m_dicSupportedModules, m_pOwnerNode);
         }
 
         /// <summary>
