@@ -266,15 +266,14 @@ namespace norlatia.CatalogManager
 
         enum Query : int { Type, Cycle, Event, Inhibit, Length };
         /// <summary>
-        /// Reads the value from the first member only, so the null return for members that differ
-        /// is never reached; a query of Type or Length returns null.
+        /// Reads the value from every member and returns null when members differ; a query of
+        /// Type or Length returns null.
         /// </summary>
         Int32? GetValue(Query eQuery)
         {
             Int32? iCycle = null;
-            if (Count > 0)
+            foreach (PDOWrapper pPDO in this)
             {
-                PDOWrapper pPDO = this[0];
                 int iValue = 0;
                 switch (eQuery)
                 {
