@@ -91,15 +91,15 @@ namespace norlatia.CoBrickWrappers.CoBrickNode {
           // Index i is at most 3 inside this loop, so the default branch can never be reached.
           switch (i) {                                                  // Deviceinfo has only 1-3 (no h/w revision)
             case 1:
-              // Vendor, product and revision are taken from the default values, not the current
-              // ones, unlike the device type above.
-              stDeviceInfoBootupDirective.dwExpectedVendor = (uint)(m_aryCheckIdentity[i] ? m_aryDefaultIdentity[i] : 0);
+              // Vendor, product and revision are taken from the current values, like the device
+              // type above; a current 0 (unchecked when saved) gives the default again.
+              stDeviceInfoBootupDirective.dwExpectedVendor = (uint)(m_aryCheckIdentity[i] ? (m_aryCurrentIdentity[i] != 0 ? m_aryCurrentIdentity[i] : m_aryDefaultIdentity[i]) : 0);
               break;
             case 2:
-              stDeviceInfoBootupDirective.dwExpectedProduct = (uint)(m_aryCheckIdentity[i] ? m_aryDefaultIdentity[i] : 0);
+              stDeviceInfoBootupDirective.dwExpectedProduct = (uint)(m_aryCheckIdentity[i] ? (m_aryCurrentIdentity[i] != 0 ? m_aryCurrentIdentity[i] : m_aryDefaultIdentity[i]) : 0);
               break;
             case 3:
-              stDeviceInfoBootupDirective.dwExpectedRevision = (uint)(m_aryCheckIdentity[i] ? m_aryDefaultIdentity[i] : 0);
+              stDeviceInfoBootupDirective.dwExpectedRevision = (uint)(m_aryCheckIdentity[i] ? (m_aryCurrentIdentity[i] != 0 ? m_aryCurrentIdentity[i] : m_aryDefaultIdentity[i]) : 0);
               break;
             default: 
               throw new ArgumentException();
