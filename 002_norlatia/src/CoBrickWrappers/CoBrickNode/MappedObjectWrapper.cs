@@ -485,8 +485,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 m_lstChildren.Add(pTerminal);
             }
 
-            // This returns the count, not the next index; RefreshChildren stores it as its next
-            // index and then renumbers anyway.
+            // This returns the count, not the next index; RefreshChildren ignores it and
+            // renumbers anyway.
             return usTerminalCount;
         }
         public void ChangeID(int iNewID)
@@ -570,7 +570,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 (m_bChanged))               //mapped object changed!
             {
                 //create a new terminal structure according to presentation style!
-                usNextTermIdx = CreateTerminals(usNextTermIdx);
+                CreateTerminals(usNextTermIdx);
                 // Reset only after the rebuild, so _bIsVarAssigned stays false until terminals
                 // exist again.
                 m_bChanged = false;
