@@ -337,6 +337,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				}
 				catch( System.Runtime.InteropServices.COMException )
 				{
+					m_lstMappedObjects.RemoveRange( m_lstMappedObjects.Count - lstObjectCandidates.Count, lstObjectCandidates.Count );
 					lstObjectCandidates.RemoveAt( lstObjectCandidates.Count - 1 );
 				}
 			}
@@ -795,13 +796,14 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				throw e;
 			}
 
+			bool bWasEnabled = m_stPdoInfo.bIsEnabled;
 			// A PDO left with no mapped objects is disabled.
 			if( m_lstMappedObjects.Count == 0 )
 			{
 				this.EnablePDO( false );
 			}
 
-			if( m_stPdoInfo.bIsEnabled )
+			if( bWasEnabled )
 			{
 				foreach( CoBrickWrapperNode pWrapper in pMappedObj._lstChildren )
 				{
@@ -907,10 +909,10 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				MappedObjectWrapper pMapObject = m_lstMappedObjects[ i ];
 				if( m_pParent.IfObjectAlreadyMapped( pMapObject ) )
 				{
-					// When a duplicate is found, subindex 0 is written as the current count plus
-					// one before returning true.
+					// When a duplicate is found, subindex 0 is written back to the current count
+					// before returning true.
 					m_CanObject.SetObjectValueUint32( 
-						(uint)( m_iCurrentNumObject + 1 ) );
+						(uint)( m_iCurrentNumObject ) );
 				            
 					return true;
 				}
