@@ -1010,6 +1010,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             }
             catch (COMException) 
             {
+                return ResultCode.Error;
             }
 
 
@@ -1076,11 +1077,12 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             }
             catch (COMException ex)
             {
-                // Any other COM error falls through with pErrors possibly null.
+                // Any other COM error is reported as Error.
                 if (READONLY_ERRORCODE == (uint)ex.ErrorCode)
                 {
                     return ResultCode.Readonly;
                 }
+                return ResultCode.Error;
             }
             catch (Exception)
             {
