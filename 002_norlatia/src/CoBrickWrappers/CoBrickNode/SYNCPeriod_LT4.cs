@@ -108,18 +108,18 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                         if (!gotItRight)
                         {
                             // use max value if fixed value > max slave value
-                            if (pConstraint.MaxInDecimal < decCalculatedVal)
+                            if (pConstraint.MaxInDecimal / 1000 < decCalculatedVal)
                             {
                                 // If the new global value is above the device maximum, the whole
                                 // change aborts before anything is written.
-                                if (uiNewVal > pConstraint.MaxInDecimal)
+                                if (uiNewVal > pConstraint.MaxInDecimal / 1000)
                                     throw new ApplicationException(string.Format(StringTbl.MT_DLG_SYNC_ENABLE_LT4, N._usNodeID));
 
                                 // use max value instead
                                 lstAppliedSlaves.Add(N);
-                                // The maximum is stored unscaled, and it is not checked against
+                                // The maximum is converted to device units, and it is not checked against
                                 // the constraint again.
-                                lstSlaveList.Add(new SlaveAndSyncAssoc(N, (uint)pConstraint.MaxInDecimal));
+                                lstSlaveList.Add(new SlaveAndSyncAssoc(N, (uint)(pConstraint.MaxInDecimal / 1000)));
                             }
                         }
                         else
