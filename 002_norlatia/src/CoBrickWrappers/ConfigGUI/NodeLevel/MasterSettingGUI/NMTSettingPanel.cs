@@ -162,11 +162,13 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
             }
             catch (System.Runtime.InteropServices.COMException)
             {
-                // On a failed write the sender's check state is flipped back. This raises
-                // CheckedChanged again with m_Updating false, so the handler runs once more.
+                // On a failed write the sender's check state is flipped back. m_Updating is set
+                // meanwhile, so the resulting CheckedChanged does not write again.
                 RadioButton pTemp = sender as RadioButton;
 
+                m_Updating = true;
                 pTemp.Checked = !pTemp.Checked;
+                m_Updating = false;
             }
         }
 
@@ -788,6 +790,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
                         Utility.ShowInfoMessage(this, Messages.ERMSG_MT_WRN_HB_SETTING);
                 }
 
+                m_CommPar = m_Project._stCommPar;
                 m_GlobalHBChanged = false;
                 return true;
             }
