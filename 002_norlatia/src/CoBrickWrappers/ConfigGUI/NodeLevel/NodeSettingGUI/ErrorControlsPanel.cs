@@ -62,7 +62,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
             else
             {
                 
-                m_HBBtn.Checked=false;
+                m_HBBtn.Checked=m_HBPanel.Visible=false;
 
                 if(m_Owner._bHasNodeGuarding)
                 {
@@ -83,8 +83,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
         }
 
         /// <summary>
-        /// Pushes the edits of whichever method is selected into the node. COM errors are swallowed
-        /// and the result is always true.
+        /// Pushes the edits of whichever method is selected into the node. Returns false if a COM
+        /// error occurs while writing.
         /// </summary>
         public bool ConfirmChange()
         {
@@ -100,6 +100,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
             }
             catch(COMException)
             {
+                return false;
 			}
             return true;
         }
