@@ -314,6 +314,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
 				if (m_PDOInfo.bHasStaticTransmissionType) {
 					foreach(RadioButton rb in arButtons)
 						rb.Enabled = false; 
+					m_TransmissionType = (byte) transmissionTypeValue;
+					m_TTResult.Text = m_TransmissionType.ToString();
 					return;
 				} else {	
 
@@ -393,7 +395,9 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
 					if (m_PDO._pPdoConstraint._bHasTransmissionLimits) {
 						// The limits are applied after Value is set; shrinking the range of a
 						// NumericUpDown moves Value inside it.
+						m_Updating = true;
 						SetNumericUpDownMinMax(c, m_SyncCycle);
+						m_Updating = false;
 					}
 
 				}
