@@ -166,6 +166,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
                     {
                         rb.Enabled = false;
                     }
+                    m_TransmissionType = (byte)cur;
+                    m_TTResult.Text = m_TransmissionType.ToString();
                 }
                 else // not static                        
                 {
@@ -269,7 +271,15 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
                     {
                         // Limits are applied after the value is set; NumericUpDown pulls Value
                         // into the new range when Maximum or Minimum moves past it.
-                        SetNumericUpDownMinMax(cst, m_SyncCycle);
+                        m_Updating = true;
+                        try
+                        {
+                            SetNumericUpDownMinMax(cst, m_SyncCycle);
+                        }
+                        finally
+                        {
+                            m_Updating = false;
+                        }
                     }
                 }
             }
