@@ -1536,7 +1536,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       this.m_grdObjectList.CancelEdit();
 
       e.Cancel = true;
-      e.ThrowException = true;
+      e.ThrowException = false;
     }
 
     /// <summary>
