@@ -22,8 +22,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI {
         }
 
         protected override void OnValidating(CancelEventArgs e) {
-            // Start from the current Value so val holds a number even when parsing throws.
-            decimal val = this.Value;
+            // val is taken from the raw text only; reading Value here would commit and clamp the edit text.
+            decimal val;
 
             try {
                 val = decimal.Parse(this.Text);
