@@ -1400,7 +1400,7 @@ namespace norlatia.CoBrickWrappers.Misc
 			if (! this._bReadOnly )
 			{
 				if (this._bIsNumeric)
-					m_pOwnerNode.SetObjectValui(this._stIndex, (uint)this.m_decCurrentDecValue.Value);
+					m_pOwnerNode.SetObjectValue(this._stIndex, this.m_decCurrentDecValue.Value.ToString());
 				else
 					m_pOwnerNode.SetObjectValue(this._stIndex, this.m_strCurrentValue);
 			}
