@@ -145,7 +145,7 @@ namespace norlatia.CoBrickWrappers.Misc
             get
             {
                 if (m_bHexEntered && m_decMinimum >= 0)
-                    return @"0x" + Convert.ToInt64(m_decMaximum).ToString(@"x");
+                    return @"0x" + (m_decMaximum > long.MaxValue ? Convert.ToUInt64(m_decMaximum).ToString(@"x") : Convert.ToInt64(m_decMaximum).ToString(@"x"));
                 else
                     return m_decMaximum.ToString();
             }
