@@ -54,15 +54,14 @@ namespace norlatia.CoBrickWrappers.Misc
 						case 0xA0005392:
 							continue;
 
-						// Invalid data type errors are skipped for every node, the master at node
-						// 127 included, because both branches continue.
+						// Invalid data type errors are skipped only for the master at node 127.
 						case E_GEN_INVALIDDATATYPE:
 							if (((ErrorContext)pContext).dwNodeID == 127)
 							{
 								//Do not report wrong device type error of the master device
 								continue;
 							}
-							continue;
+							break;
 
 						default:
 							break;
