@@ -126,7 +126,7 @@ namespace norlatia.CoBrickWrappers.Misc
 
 				case CANObjectWrapper.ObjectConsistency.IllegalRange:
 					m_strMessage = Messages.IMP_INVALID_RANGE;
-					m_usErrorCode = 1660;
+					m_usErrorCode = 1060;
 					bAutoCorrectable = true;
 					break;
 
