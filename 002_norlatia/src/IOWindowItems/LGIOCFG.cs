@@ -185,7 +185,7 @@ namespace norlatia.IOWindowItems
                     Int32 COBR_LEN = pReader.ReadInt32();
                     pLGIOCFG_DATA.SetCobrXML(pReader.ReadBytes(COBR_LEN));
                 }
-                else
+                else if (!bJFF_Type)
                 {
                     //見えているのはCDCFだけなので、警告をセット
                     if (ms.Length > 60000)
