@@ -229,8 +229,8 @@ namespace norlatia.IOWindowItems
                  MessageBoxButtons.YesNo,
                  MessageBoxIcon.Question))
             {
-                // The sync periods are captured before the change, so OnSave compares against the
-                // pre-change values rather than the adapted ones.
+                // The sync periods are captured before the change; OnSave refreshes them from the
+                // nodes before comparing, so adapted and edited values are used.
                 StoreObject1006Values();
                 return true;
             }
@@ -304,10 +304,12 @@ namespace norlatia.IOWindowItems
             if (!scanMode)
             {
                 scantime = ObtainScantime();
-                // The snapshot taken when the model change was confirmed is preferred. Live node
-                // values are used only when no snapshot exists.
+                // The snapshot taken when the model change was confirmed is refreshed from the
+                // current node values before use. Live node values are read directly when no
+                // snapshot exists.
                 if (m_Object1006Values.Count != 0)
                 {
+                    StoreObject1006Values();
                     if (m_Object1006Values.ContainsKey(nodeID) 
                         && m_Object1006Values[nodeID] != 0
                         && m_Object1006Values[nodeID] < scantime)
