@@ -786,6 +786,7 @@ namespace norlatia
 		public override bool CanChangeModel( int baseboardID, IONodeData rootNode, IWin32Window owner, CultureInfo ci)
 		{
 			bool bHasCaution = false;
+			m_TemporaryPlatform = null;
 			// This uses the same low-16-bit mask as SetModel, so both methods classify a model the
 			// same way.
 			int modelID = baseboardID & 0xffff;
