@@ -353,7 +353,7 @@ namespace norlatia.LORMENEX_Configuration
                         usCompare = (ushort)GetTriggerBit(kvp.Key);
                         // A box is checked when any bit of its mask is set. The decimal value is
                         // truncated to ushort first, so bits above 15 are ignored.
-                        m_dicTriggerValues[kvp.Key].Checked = !((usCompare & (ushort)lValues) == 0);
+                        m_dicTriggerValues[kvp.Key].Checked = !((usCompare & (ushort)((long)lValues & 0xFFFF)) == 0);
                     }
                 }
             }
@@ -375,7 +375,8 @@ namespace norlatia.LORMENEX_Configuration
             // value keep their value. Nothing is stored when the channel has no Trigger item.
             if (m_dicObjectValues[m_ucSelectedChannel].ContainsKey(ConfigureItems.Trigger))
             {
-                ushort usValues= (ushort)m_dicObjectValues[m_ucSelectedChannel][ConfigureItems.Trigger];
+                long lTrigger = (long)m_dicObjectValues[m_ucSelectedChannel][ConfigureItems.Trigger];
+                ushort usValues= (ushort)(lTrigger & 0xFFFF);
                 ushort usCompare;
                 foreach (KeyValuePair<CheckBoxItems, CheckBox> kvp in m_dicTriggerValues)
                 {
@@ -386,7 +387,7 @@ namespace norlatia.LORMENEX_Configuration
                         usValues &= (ushort)~usCompare;
                 }
                 m_dicObjectValues[m_ucSelectedChannel].Remove(ConfigureItems.Trigger);
-                m_dicObjectValues[m_ucSelectedChannel].Add(ConfigureItems.Trigger,usValues);
+                m_dicObjectValues[m_ucSelectedChannel].Add(ConfigureItems.Trigger,(lTrigger & ~0xFFFFL) | usValues);
             }
         }
         #endregion
