@@ -49,9 +49,9 @@ namespace norlatia.LORMENEX_Configuration
         }
         private void ModeChanged(object sender, EventArgs e)
         {
-            // Only a change from the index saved when the drop-down opened can be cancelled. Any
+            // Only a change away from the current size can be cancelled. Any
             // change is still passed on as changed.
-            if (m_evtSelectedIndexChanging != null && m_iPrevIndex != m_cmbSizeMode.SelectedIndex)
+            if (m_evtSelectedIndexChanging != null && m_bIs16bit != (m_cmbSizeMode.SelectedIndex == 0))
             {
                 System.ComponentModel.CancelEventArgs cea = new System.ComponentModel.CancelEventArgs();
                 m_evtSelectedIndexChanging(sender, cea);
