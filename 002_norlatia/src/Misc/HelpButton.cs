@@ -494,6 +494,7 @@ namespace norlatia.Misc
                 {
                     // A malformed existing file is overwritten with the newly built English-only
                     // document.
+                    dstDoc = CreateXML();
                     using (XmlTextWriter Writer = new XmlTextWriter(strPath, System.Text.Encoding.UTF8))
                     {
                         Writer.Formatting = System.Xml.Formatting.Indented;
