@@ -124,7 +124,6 @@ namespace norlatia.Properties {
   <string>gif</string>
   <string>jpeg</string>
 </ArrayOfString>")]
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public global::System.Collections.Specialized.StringCollection IconExtention {
             get {
