@@ -296,6 +296,8 @@ namespace ModuleDialog
                 InsertModuleCode mover = m_pCurrentDevice.MoveModules(usFrom, usTo, out pErrors);
                 if (mover == norlatia.LORMENEX_Configuration.InsertModuleCode.Warnings)
                     ret = Code.Warnings;
+                else if (mover == norlatia.LORMENEX_Configuration.InsertModuleCode.CoBrickError)
+                    ret = Code.CoBrickError;
                 else
                     ret = Code.OK;
             }
