@@ -80,6 +80,10 @@ namespace norlatia.Tests
                 Assert.Contains(pPlainDevice, pCatalog._lstUserDevices);
                 Assert.True(pCatalog.HasIcon(pIconDevice));
                 Assert.False(pCatalog.HasIcon(pPlainDevice));
+
+                // A key that the catalog's index still names, without its file, is taken all the same.
+                File.AppendAllText(Path.Combine(pCatalog._strUserCatalogPath, "CATAUSER.FBC"), "\r\nCatGhostIO=CatGhostIO.xds\r\n");
+                Assert.Contains(Import(pCatalog, EdsFile("CatGhostIO")), pCatalog._lstUserDevices);
             }
 
             // A new project reads the catalog from its folders again, the icons from the image

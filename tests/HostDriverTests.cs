@@ -119,8 +119,14 @@ namespace norlatia.Tests
                 Func<bool> pAsk = () => pDriver.CanChangeModel(0x0900, pNetwork.Root.Data, null, CultureInfo.InvariantCulture);
 
                 Assert.False(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.No));
-                Assert.True(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.Yes));
+                // The refused LT4000 is not what a later change to another model brings.
                 IONodeData pNewRoot;
+                Assert.True(pDriver.CanChangeModel(2, pNetwork.Root.Data, null, CultureInfo.InvariantCulture));
+                Assert.True(pDriver.ChangeModel(2, pNetwork.Root.Data, out pNewRoot));
+                Assert.IsType<IODPlatform>(pDriver.Platform);
+                Assert.Equal(500, pProject._pBaudrate.Value);
+
+                Assert.True(TestEnvironment.WithDialogs(pAsk, f => f.DialogResult = DialogResult.Yes));
                 Assert.True(pDriver.ChangeModel(0x0900, pNetwork.Root.Data, out pNewRoot));
 
                 Assert.IsType<IODPlatformLT4000>(pDriver.Platform);

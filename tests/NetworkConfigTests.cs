@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Belrilor.BrickInterop.CanOpen;
 using ComSystem.IODriver.Library;
@@ -594,6 +595,28 @@ namespace norlatia.Tests
                 Assert.Equal(new[] { "[6000.01] Inputs 1 to 8: Byte 0", "[6401.04] Analog input 4: Byte 0", "[6401.04] Analog input 4: Byte 1" },
                              pTPDO0.Children.Select(t => pHost.Driver.GetCaption(3, t.ChainOfData, IodManagerBase.CaptionType.eCaptionName)));
                 Assert.Equal(3, pHost.Root.Children[0].Children[1].Children.Count);
+            }
+
+            // A transmission type that the device fixes (read-only) is shown and kept when the PDO dialogs close with OK.
+            string strStatic = Path.Combine(TestEnvironment.NewFolder(), "SlaveStaticIO.eds");
+            File.WriteAllText(strStatic, Regex.Replace(File.ReadAllText(TestEnvironment.DataFile("SlaveIO.eds")), @"(\[1[48]00sub2\][^\[]*AccessType=)rw", "${1}ro"));
+            using (Host pHost = new Host(strStatic))
+            {
+                pHost.Settings(frmNetwork =>
+                {
+                    AddSlaves(frmNetwork, "SlaveStaticIO");
+                    Configure(frmNetwork, frmNode =>
+                    {
+                        Action<Form> pKept = frmPdo => { Assert.Equal("255", Find<Label>(frmPdo, "m_TTResult").Text); Ok(frmPdo); };
+                        SelectInTree(frmNode, "TPDO0");
+                        OnDialog<TPDODialog>(pKept, () => Click(frmNode, "m_Setting"));
+                        SelectInTree(frmNode, "RPDO0");
+                        OnDialog<RPDODialog>(pKept, () => Click(frmNode, "m_Setting"));
+                        Ok(frmNode);
+                    });
+                    Ok(frmNetwork);
+                });
+                Assert.Empty(pHost.Messages);
             }
         }
 

@@ -127,6 +127,12 @@ namespace norlatia.Tests
                 pMap.Load(strMap);
                 Assert.NotNull(pMap.SelectSingleNode("/manual/language[@code='en']/form[@name='OverviewPanel']//component[@name='btnHelp']"));
                 Assert.NotNull(pMap.SelectSingleNode("/manual/language[@code='en']/form[@name='NetworkConfigForm']"));
+
+                // A map that is no whole XML document is written anew, with the topics of the page.
+                File.WriteAllText(strMap, "<manual><language code='en'>");
+                pExtract.Invoke(pHelp, null);
+                pMap.Load(strMap);
+                Assert.NotNull(pMap.SelectSingleNode("/manual/language[@code='en']/form[@name='OverviewPanel']//component[@name='btnHelp']"));
             }
             finally
             {
