@@ -610,12 +610,12 @@ namespace norlatia
 
 		public bool CurrentModelIsThunderLightning { 
 			get {
-				return (currentModelID == 198912)
-					|| (currentModelID == 133376)
-					|| (currentModelID == 67307776)
-					|| (currentModelID == 67242240)
-					|| (currentModelID == 201525504)
-					|| (currentModelID == 201459968);
+				return (currentModelID == Defines.MODEL_ID_LT4201TAM)
+					|| (currentModelID == Defines.MODEL_ID_LT4201TDM)
+					|| (currentModelID == Defines.MODEL_ID_LT4301TAM)
+					|| (currentModelID == Defines.MODEL_ID_LT4301TDM)
+					|| (currentModelID == Defines.MODEL_ID_LT4000TAM)
+					|| (currentModelID == Defines.MODEL_ID_LT4000TDM);
             }
         }
 

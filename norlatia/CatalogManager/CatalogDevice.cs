@@ -532,7 +532,7 @@ namespace norlatia.CatalogManager
 				foreach (ushort uElement in arrSupportModules)
 				{
 					//DoDel5000010: WORKAROUND: loading modul produces error
-					if ((m_stDeviceInfoEDS.bstrDeviceCatalogKey == "PFHTB_001E") && (20 == uElement))
+					if ((m_stDeviceInfoEDS.bstrDeviceCatalogKey == "PFHTB_001E") && (Defines.LEGACY_LORMENEX_MODULE_ID == uElement))
 					{
 						continue;
 					}

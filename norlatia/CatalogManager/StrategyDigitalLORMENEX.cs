@@ -189,7 +189,7 @@ namespace norlatia.CatalogManager
 				// For input and output types, the narrowest index that fits is chosen, with the
 				// object count rounded up. For example, 12 channels use the 16-bit entry with 1
 				// object, and 20 channels use the 32-bit entry with 1 object.
-				if( eType == 0 || eType == Profile_401.IO_TYPE.DOUT)
+				if( eType == Profile_401.IO_TYPE.DIN || eType == Profile_401.IO_TYPE.DOUT)
 				{
 					iNumPoints = m_pSpAttribute[eType];
 					if( iNumPoints <= 8)

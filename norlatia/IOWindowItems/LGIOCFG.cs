@@ -276,7 +276,7 @@ namespace norlatia.IOWindowItems
             // The master is inserted at index 0 with node ID 127, so the array always has one more
             // element than the parsed entries.
             vart.bstrDeviceCatalogKey = NORLATIAConfig.p_MasterName;
-            vart.dwNodeID = 127;
+            vart.dwNodeID = Defines.MASTER_NODE_ID;
             vList.Insert(0, vart);
             m_KeyNodeIDs = (CatalogKeyToNodeId[])vList.ToArray(typeof(CatalogKeyToNodeId));
             return true;
@@ -299,7 +299,7 @@ namespace norlatia.IOWindowItems
             {
                 CatalogKeyToNodeId vart;
                 vart.bstrDeviceCatalogKey = NORLATIAConfig.p_MasterName;
-                vart.dwNodeID = 127;
+                vart.dwNodeID = Defines.MASTER_NODE_ID;
                 pData[0] = vart;
             }
 
@@ -427,7 +427,7 @@ namespace norlatia.IOWindowItems
 
                 // m_lLastDCFSize is set before the check so callers can report the size. On
                 // DCF_TOOLARGE, m_CfgData keeps its previous contents.
-                if (m_lLastDCFSize > 65023)
+                if (m_lLastDCFSize > Defines.LGIOCFG_MAX_SIZE)
                     return LGIOCFG.Result.DCF_TOOLARGE;
             }
             finally

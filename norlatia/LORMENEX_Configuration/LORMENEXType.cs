@@ -29,8 +29,7 @@ namespace norlatia.LORMENEX_Configuration
         /// </summary>
         public static StructureResultLORMENEX CheckStructure(List<ushort> lstLORMENEXModules, Dictionary<ushort, Module> lstSupported)
         {
-            // Uses the literal 7, the same value as m_iMaxUnit.
-            if (lstLORMENEXModules.Count > 7)
+            if (lstLORMENEXModules.Count > m_iMaxUnit)
             {
                 return StructureResultLORMENEX.TooManyModules;
             }
@@ -51,11 +50,11 @@ namespace norlatia.LORMENEX_Configuration
                 iInputChannels += lstSupported[usModuleID].AIN_Size / 0x10;
                 iOutputChannels += lstSupported[usModuleID].AOUT_Size / 0x10;
             }
-            if (iInputChannels > 0x18)
+            if (iInputChannels > m_iMaxInputChannels)
             {
                 return StructureResultLORMENEX.TooManyInput;
             }
-            if (iOutputChannels > 14)
+            if (iOutputChannels > m_iMaxOutputChannels)
             {
                 return StructureResultLORMENEX.TooManyOutput;
             }
@@ -64,7 +63,7 @@ namespace norlatia.LORMENEX_Configuration
                 iTotalCons += type.m_iCurrentCons;
             }
             // Example: seven ARI8LT modules at 90 each total 630, over the 450 limit.
-            if (iTotalCons > 450)
+            if (iTotalCons > m_iMaxConsumption)
             {
                 return StructureResultLORMENEX.TooMuchConsumption;
             }
