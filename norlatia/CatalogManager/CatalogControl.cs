@@ -293,7 +293,7 @@ namespace norlatia.CatalogManager
             pRow.OrderCode = pDevice.bstrOrderCode;
             pRow.ProductName = pDevice.bstrProductName;
             // The cast keeps only the low 16 bits in the default unchecked context, e.g. 70000
-            // becomes 4464. The vendor number at 568 behaves the same way.
+            // becomes 4464. The vendor number below behaves the same way.
             pRow.ProductNumber = (UInt16)pDevice.dwProductNumber;
             pRow.RevisionNumber = pDevice._strRevision;
             pRow.Vendor = pDevice.bstrVendorName;
@@ -371,8 +371,8 @@ namespace norlatia.CatalogManager
         /// </summary>
         public void UpdateDevice(CatalogDevice pDevice, string strOldname)
         {
-            // strOldname is the catalog key the row had before; it must exist, or the indexer at
-            // 635 fails with -1.
+            // strOldname is the catalog key the row had before; it must exist, or the indexer below
+            // fails with -1.
             int index = this.deviceBindingSource.Find(this.catalogTable.Device.KeyColumn.ColumnName, strOldname);
             CatalogTable.DeviceRow row = (CatalogTable.DeviceRow)((System.Data.DataRowView)(this.deviceBindingSource[index])).Row;
             // Only the key is rewritten; the other columns keep the values from when the row was

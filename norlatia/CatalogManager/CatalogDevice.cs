@@ -201,7 +201,7 @@ namespace norlatia.CatalogManager
 
 
 		/// <summary>
-		/// DoAnsw1000010: returns the encapsulation of the CoBrick2 ImpDevice
+		/// returns the encapsulation of the CoBrick2 ImpDevice
 		/// </summary>
 		/// <returns></returns>
 		public IImportedDeviceEx GetCoBrickInterface()
@@ -216,7 +216,7 @@ namespace norlatia.CatalogManager
 		}
 
 		/// <summary>
-		/// DoAnsw1000011: returns the encapsulation of the CoBrick2 ImpDevice
+		/// returns the encapsulation of the CoBrick2 ImpDevice
 		/// </summary>
 		/// <param name="pImpDevice"></param>
 		/// <returns></returns>
@@ -229,7 +229,6 @@ namespace norlatia.CatalogManager
 
 		#region device creation and loading information
 
-		//DoMic5000002(fertig!): deleted overloaded CheckObjectValidity()
 		/// <summary>
 		/// checks whether a specific object is valid to be integrated into the object list
 		/// </summary>
@@ -304,7 +303,6 @@ namespace norlatia.CatalogManager
 			}
 		}
 
-		//DoMic5000002(fertig!): übergabeparameter und rückgabewert geändert
 		/// <summary>
 		/// creates a certain module according to its module ID passed
 		/// </summary>
@@ -490,7 +488,6 @@ namespace norlatia.CatalogManager
 		/// </summary>
 		/// <param name="pImpDevice"></param>
 		/// <param name="pErrorCoBrick"></param>
-		//DoMic5000002: dictionary and list have been replaced + method extracted
 		protected void LoadDeviceInfo(ImportedDevice pImpDevice, ErrorInfoCoBricks pErrorCoBrick)
 		{
 			object pResult;
@@ -514,7 +511,7 @@ namespace norlatia.CatalogManager
 
 			//get all supported module ids
 			pImpDevice.GetModuleList(ModuleListKind.mlSupported, out pResult);
-			//DoAnsw4000002: Damit man nicht Byte-Konfusion hat, array von Array abgeleitet und
+			//Damit man nicht Byte-Konfusion hat, array von Array abgeleitet und
 			//nicht von Byte type
 			Array arrSupportModules = pResult as Array;
 
@@ -523,7 +520,7 @@ namespace norlatia.CatalogManager
 			m_stFileInfoEDS = (FileInfoEDS)pResult;
 
 			//loading all module EDS-information....
-			//DoAnsw() aware: just for the case that someone would have read this data before we can set
+			//just for the case that someone would have read this data before we can set
 			//this value from outside after construction
 			if (0 == m_dicSupportedModules.Count)
 			{
@@ -531,13 +528,13 @@ namespace norlatia.CatalogManager
 
 				foreach (ushort uElement in arrSupportModules)
 				{
-					//DoDel5000010: WORKAROUND: loading modul produces error
+					//WORKAROUND: loading modul produces error
 					if ((m_stDeviceInfoEDS.bstrDeviceCatalogKey == "PFHTB_001E") && (Defines.LEGACY_LORMENEX_MODULE_ID == uElement))
 					{
 						continue;
 					}
 
-					//DoAnsw5000001(allgemein): das problem war, dass die ImportedDevice-Klasse nicht sofort merkt wenn ein svc aufruf auf einem objekt
+					//das problem war, dass die ImportedDevice-Klasse nicht sofort merkt wenn ein svc aufruf auf einem objekt
 					//scheitert sondern sie immer so tut als ym da sie den call EINMAL erfolgreich ausgeführt hat... in diesem fall HELFEN NUR
 					//TRY-CATCH blöcke......
 					ModuleErrorCode pErrorCode;
@@ -564,7 +561,7 @@ namespace norlatia.CatalogManager
 								break;
 						}
 					}
-					//DoDisAnsw5000001: do we have a problem with some modules, or are object definitions not correct in some modules
+					//do we have a problem with some modules, or are object definitions not correct in some modules
 					//then we cant work with the device at all
 					catch (System.Runtime.InteropServices.COMException)
 					{
@@ -576,11 +573,11 @@ namespace norlatia.CatalogManager
 				}
 			}
 
-			//DoDisAnsw5000001: erkenne von überdoppelt angelegten ModuleInfoEdsSubextends
+			//erkenne von überdoppelt angelegten ModuleInfoEdsSubextends
 			//pro objektindex matched im aggregierten modul sollte es also höchstens ein objekt geben
 			foreach (MainIdxModuleID stElement in m_lstMainIdxModuleID)
 			{
-				//DoDel5000010: WORKAROUND: mindestens ein gerät hat fixed objekte die nicht 2fach definiert sind...
+				//WORKAROUND: mindestens ein gerät hat fixed objekte die nicht 2fach definiert sind...
 				if ((m_lstMainSubExtends.ContainsKey(stElement.m_usMainIdx))
 					&& (m_stDeviceInfoEDS.bstrDeviceCatalogKey != "PFHTB_001E"))
 				{
@@ -836,7 +833,6 @@ namespace norlatia.CatalogManager
 		/// <param name="pTimeStamp"></param>
 		/// <param name="pCatalogUser"></param>
 		/// <param name="pErrorCoBrick"></param>
-		//DoMic5000002: übergabeparameter zu reference type geändert
 		public CatalogDevice(Icon pIcon, string strKey, DateTime pTimeStamp, CoBrickCatalogUser pCatalogUser, ErrorInfoCoBricks pErrorCoBrick)
 		{
 			m_strKey = strKey;
