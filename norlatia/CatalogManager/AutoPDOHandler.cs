@@ -344,8 +344,8 @@ namespace norlatia.CatalogManager
         public PDOWrapper GetNextPDO(IOPoint pObject)
         {
             Profile_401.IO_TYPE ucObjType = pObject._eIO_TYPE;
-            // Despite the name, this holds the size in bytes: a 16-bit object gives 2.
-            int iObjBitSize = pObject._iBitSize / 8;
+            // Size in bytes: a 16-bit object gives 2.
+            int iObjByteSize = pObject._iBitSize / 8;
             PDOGroup pPDOGroup;
 
             bool boIsIn = false;
@@ -384,7 +384,7 @@ namespace norlatia.CatalogManager
             {
                 // A PDO holds 8 bytes, so an object fits when its byte size is no larger than 8
                 // minus _iMapLength; for example 2 bytes fit when _iMapLength is at most 6.
-                if (iObjBitSize <= (8 - pPDO._iMapLength) && pPDO._stPDOInfo.bHasStaticMapping == false)
+                if (iObjByteSize <= (8 - pPDO._iMapLength) && pPDO._stPDOInfo.bHasStaticMapping == false)
                 {
                     return pPDO;
                 }

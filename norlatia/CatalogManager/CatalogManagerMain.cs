@@ -255,11 +255,11 @@ namespace norlatia.CatalogManager
 
                     m_lstCoreDevices.AddRange(m_pCoreCatalog._lstDevices);
 
-                    List<CatalogDevice> lstCoreShit = CheckForbiddenKeys(m_lstForbiddenKeys, m_lstRegisteredDevices);
+                    List<CatalogDevice> lstUserDevicesWithCoreKeys = CheckForbiddenKeys(m_lstForbiddenKeys, m_lstRegisteredDevices);
 
                     // Any user device whose key matches a core key is deleted from the user
                     // catalog, so a core key can never be shadowed by a user entry.
-                    foreach (CatalogDevice pDevice in lstCoreShit)
+                    foreach (CatalogDevice pDevice in lstUserDevicesWithCoreKeys)
                     {
                         m_pUserCatalog.DeleteDevice(pDevice);
                     }

@@ -214,9 +214,9 @@ namespace norlatia.CatalogManager
         /// </summary>
         public ObjectData GetObject(ushort usMain, byte ucChannel)
         {
-            int byID = this.m_pUnit.GetOffset(usMain);
+            int iSubOffset = this.m_pUnit.GetOffset(usMain);
 
-            return m_dicObjects[usMain][(byte)(ucChannel - 1 + byID)];
+            return m_dicObjects[usMain][(byte)(ucChannel - 1 + iSubOffset)];
 
         }
 
@@ -226,9 +226,9 @@ namespace norlatia.CatalogManager
         /// </summary>
         public void SetObject(ushort usMain, byte ucChannel, decimal lValue)
         {
-            int byID = this.m_pUnit.GetOffset(usMain);
+            int iSubOffset = this.m_pUnit.GetOffset(usMain);
 
-            m_dicObjects[usMain][(byte)(ucChannel - 1 + byID)].m_lCurrentValue = lValue;
+            m_dicObjects[usMain][(byte)(ucChannel - 1 + iSubOffset)].m_lCurrentValue = lValue;
 
         }
 
@@ -237,9 +237,9 @@ namespace norlatia.CatalogManager
         /// </summary>
         public void ResetObject(ushort usMain, byte ucChannel)
         {
-            int byID = this.m_pUnit.GetOffset(usMain);
+            int iSubOffset = this.m_pUnit.GetOffset(usMain);
 
-            m_dicObjects[usMain][(byte)(ucChannel - 1 + byID)].m_lCurrentValue = m_dicObjects[usMain][(byte)(ucChannel - 1 + byID)].m_lDefault;
+            m_dicObjects[usMain][(byte)(ucChannel - 1 + iSubOffset)].m_lCurrentValue = m_dicObjects[usMain][(byte)(ucChannel - 1 + iSubOffset)].m_lDefault;
 
         }
 

@@ -310,7 +310,7 @@ namespace norlatia.CatalogManager
 	/// Snapshots the writable values under the current offsets so LoadValues can write them back at
 	/// new offsets. Read-only objects are skipped, so a list may be shorter than the object count.
 	/// </summary>
-	public void SaveValues(Dictionary<UInt16, Module> pdicSupportedModules, NodeWrapper m_pOwnerNode)
+	public void SaveValues(Dictionary<UInt16, Module> pdicSupportedModules, NodeWrapper pOwnerNode)
 	{
 		m_dicPreviousValues = new Dictionary<ushort, List< Decimal> >();
 		List<Decimal> pList;
@@ -333,7 +333,7 @@ namespace norlatia.CatalogManager
 				// The bit-wise case reads one object at the offset's sub-index and keeps only this
 				// module's field. For example, with 4 bits at bit offset 8, it keeps (value >> 8)
 				// & 0xF.
-				pObject = m_pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex));
+				pObject = pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex));
 
 				if( !pObject._bReadOnly && pObject._ulObjValui <= UInt32.MaxValue)
 				{
@@ -355,7 +355,7 @@ namespace norlatia.CatalogManager
 			{
 				for( iEach = 0; iEach < iTotalObject; iEach++)
 				{
-					pCANObject = m_pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex+iEach));
+					pCANObject = pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex+iEach));
 					if( !pCANObject._bReadOnly )
 					{
 						pList.Add( pCANObject._ulObjValui);
@@ -373,7 +373,7 @@ namespace norlatia.CatalogManager
 	/// Resets each writable object of every offset block to its default. A bit-wise block covers
 	/// only the single object at its sub-index.
 	/// </summary>
-	public void ClearObjectValues(Dictionary<UInt16, Module> pdicSupportedModules, NodeWrapper m_pOwnerNode)
+	public void ClearObjectValues(Dictionary<UInt16, Module> pdicSupportedModules, NodeWrapper pOwnerNode)
 	{
 		int iTotalObject;
 
@@ -392,7 +392,7 @@ namespace norlatia.CatalogManager
 			}
             for (iEachObj = 0; iEachObj < iTotalObject; iEachObj++)
             {
-                pCANObject = m_pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex + iEachObj));
+                pCANObject = pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex + iEachObj));
                 if (!pCANObject._bReadOnly)
                 {
                     pCANObject.SetDefault();
@@ -407,7 +407,7 @@ namespace norlatia.CatalogManager
 	/// pOffsets must have the same keys as the offsets used in SaveValues. A missing key throws at
 	/// m_dicPreviousValues.
 	/// </summary>
-	public void LoadValues(Dictionary<UInt16, Offset> pOffsets, Dictionary<UInt16, Module> pdicSupportedModules, NodeWrapper m_pOwnerNode)
+	public void LoadValues(Dictionary<UInt16, Offset> pOffsets, Dictionary<UInt16, Module> pdicSupportedModules, NodeWrapper pOwnerNode)
 	{
 		// do not clear old values, coz offset block is the same.
 		if( m_dicPreviousValues == null)
@@ -433,7 +433,7 @@ namespace norlatia.CatalogManager
 
 			if( iTotalBits > 0)
 			{
-				pCANObject = m_pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex));
+				pCANObject = pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex));
 				if( !pCANObject._bReadOnly && pCANObject._ulObjValui <= UInt32.MaxValue)
 				{
 					dcmInput = pCANObject._ulObjValui;
@@ -461,7 +461,7 @@ namespace norlatia.CatalogManager
 				// while saving shifts the following values onto earlier sub-indices.
 				for( int iEach = 0; iEach < pList.Count ; iEach++)
 				{
-					pCANObject = m_pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex+iEach));
+					pCANObject = pOwnerNode.GetCANObject(pkvpEach.Key, (Byte)(pkvpEach.Value._iSubIndex+iEach));
 					if( !pCANObject._bReadOnly)
 					{
                         // Negative values are written as text, because the uint cast in the else

@@ -218,7 +218,7 @@ namespace norlatia.CatalogManager
         {
             get
             {
-                List<CatalogDevice> CatalogDevice = new List<CatalogDevice>();
+                List<CatalogDevice> lstSelected = new List<CatalogDevice>();
 
                 // Only the flat view is read; otherwise the list comes back empty.
                 if (m_bIsFlatView)
@@ -234,11 +234,11 @@ namespace norlatia.CatalogManager
                         if (pIsChecked)
                         {
                             pDeviceRow = (DeviceRow)((DataRowView)row.DataBoundItem).Row;
-                            CatalogDevice.Add(m_dicDevices[pDeviceRow.Key]);
+                            lstSelected.Add(m_dicDevices[pDeviceRow.Key]);
                         }
                     }
                 }
-                return CatalogDevice;
+                return lstSelected;
             }
         }
         #endregion

@@ -480,20 +480,20 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
                 // before adding a module, check wheter this is allowed:
 
             // get all objects that are affected:
-			List<ObjectIndexEx> lstAffectedObjects;
-            List<ObjectIndexEx> emptyLst;
+			List<ObjectIndexEx> lstAddedObjects;
+            List<ObjectIndexEx> lstRemovedObjects;
 			bool bMemoryStaggering;
 
             // 1. calculate the new memory location
             m_pDeviceInformation.GetDifferences(m_pOffsetCalculator._lstAccumulativeOffsets,
-                lstConnectedModuleIDs, out lstAffectedObjects, out emptyLst, out bMemoryStaggering);
+                lstConnectedModuleIDs, out lstAddedObjects, out lstRemovedObjects, out bMemoryStaggering);
 
 
             if (bMemoryStaggering)
                 return LORMENEX_Configuration.InsertModuleCode.AddressGap;
 
             // 2. check that the subindices are not too many
-            foreach (ObjectIndexEx ox in lstAffectedObjects)
+            foreach (ObjectIndexEx ox in lstAddedObjects)
                 if (ox._ucSub >= 0xFF)
                     return LORMENEX_Configuration.InsertModuleCode.TooManySubIndex;
 
@@ -501,7 +501,7 @@ public override LORMENEX_Configuration.InsertModuleCode CheckInserting(ushort us
             if (pConnectedModule != null)
                 
             // 3. check that the objects will only move when they don't have any variables assigned
-                foreach (ObjectIndexEx ox in emptyLst)
+                foreach (ObjectIndexEx ox in lstRemovedObjects)
                 {
                     IOPointByte pOverlappedPoint = m_pIOPoints.Lookup(ox._usMain, (byte)ox._ucSub);
                     if (pOverlappedPoint != null)

@@ -126,13 +126,13 @@ namespace norlatia.CatalogManager
         {
             Dictionary<UInt16, Offset> dicNewOffsets = new Dictionary<ushort, Offset>();
 
-            Module dicModule = m_dicSupportedModules[usModuleID];
+            Module pModule = m_dicSupportedModules[usModuleID];
 
-            foreach (UInt16 usKey in dicModule._dicExtendObjects.Keys)
+            foreach (UInt16 usKey in pModule._dicExtendObjects.Keys)
             {
                 bool bGapFound = false;
                 // Add new module types here with gaps!
-                if (!dicModule._dicFixedObjects.ContainsKey(usKey))
+                if (!pModule._dicFixedObjects.ContainsKey(usKey))
                 {
                     if (!dicOffsetsForNextModule.ContainsKey(usKey))
                     {
@@ -145,22 +145,22 @@ namespace norlatia.CatalogManager
                         {
                             iBaseOffset = bGapFound ? 0 : 1;
                         }
-                        dicNewOffsets.Add(usKey, new GapOffset(iBaseOffset, 0, dicModule._dicExtendObjects[usKey]));
+                        dicNewOffsets.Add(usKey, new GapOffset(iBaseOffset, 0, pModule._dicExtendObjects[usKey]));
                         // The running offset for the next module starts past this module's count,
                         // e.g. base 1 with count 4 gives 5.
-                        dicOffsetsForNextModule.Add(usKey, new GapOffset(dicModule._dicExtendObjects[usKey].bCount + iBaseOffset
-                                                                    , dicModule._dicExtendObjects[usKey].bCountBits
-                                                                    , dicModule._dicExtendObjects[usKey]));
+                        dicOffsetsForNextModule.Add(usKey, new GapOffset(pModule._dicExtendObjects[usKey].bCount + iBaseOffset
+                                                                    , pModule._dicExtendObjects[usKey].bCountBits
+                                                                    , pModule._dicExtendObjects[usKey]));
                     }
                     else
                     {
                         Offset cloneOffset = dicOffsetsForNextModule[usKey].Clone();
-                        bool bRoundUp = cloneOffset.RoundUp(dicModule._dicExtendObjects[usKey]);
+                        bool bRoundUp = cloneOffset.RoundUp(pModule._dicExtendObjects[usKey]);
                         bGapExists |= (!bRoundUp);
                         dicNewOffsets.Add(usKey, cloneOffset);
                         // The clone is taken before Increment so this module keeps its start
                         // offset.
-                        dicOffsetsForNextModule[usKey].Increment(dicModule._dicExtendObjects[usKey]);
+                        dicOffsetsForNextModule[usKey].Increment(pModule._dicExtendObjects[usKey]);
                     }
                 }
             }

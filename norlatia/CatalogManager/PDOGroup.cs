@@ -173,7 +173,7 @@ namespace norlatia.CatalogManager
 				}
 			}
         }
-        private void GetBool()
+        private void MergeMemberFlags()
         {
             foreach (PDOWrapper pPDO in this)
             {
@@ -260,7 +260,7 @@ namespace norlatia.CatalogManager
                 {
                     m_stPdoInfo.wPDOTransmissionType = this[0]._stPDOInfo.wPDOTransmissionType;
                 }
-                GetBool();
+                MergeMemberFlags();
             }
         }
 
@@ -271,7 +271,7 @@ namespace norlatia.CatalogManager
         /// </summary>
         Int32? GetValue(Query eQuery)
         {
-            Int32? iCycle = null;
+            Int32? iCommonValue = null;
             foreach (PDOWrapper pPDO in this)
             {
                 int iValue = 0;
@@ -289,23 +289,23 @@ namespace norlatia.CatalogManager
                     default:
                         return null;
                 }
-                if (iCycle == null)
+                if (iCommonValue == null)
                 {
-                    iCycle = iValue;
+                    iCommonValue = iValue;
                 }
-                else if (iCycle != iValue)
+                else if (iCommonValue != iValue)
                 {
                     return null;
                 }
             }
-            return iCycle;
+            return iCommonValue;
         }
         public PDOGroup(DeviceInformation pDeviceInformation)
         {
             m_pDeviceInformation = pDeviceInformation;
         }
         /// <summary>
-        /// Values are loaded before the constraints, and GetBool has to run before the getters'
+        /// Values are loaded before the constraints, and MergeMemberFlags has to run before the getters'
         /// flag checks mean anything.
         /// </summary>
         public void Load()

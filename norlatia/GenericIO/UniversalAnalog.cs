@@ -35,12 +35,12 @@ namespace norlatia.GenericIO
         /// Maps a width to the I/O index list: input uses 0x6401, output uses 0x6411. Any other
         /// mode throws.
         /// </summary>
-        protected static ushort GetIndexForSizeMode(SizeMode eMode, bool m_bIsInNotOut)
+        protected static ushort GetIndexForSizeMode(SizeMode eMode, bool bIsInNotOut)
         {
             switch (eMode)
             {
                 case SizeMode._16Bit:
-                    return (ushort)(m_bIsInNotOut ? 0x6401 : 0x6411);
+                    return (ushort)(bIsInNotOut ? 0x6401 : 0x6411);
                 default: throw new NotSupportedException();
             }
         }

@@ -231,27 +231,27 @@ namespace norlatia.IOWindowItems
 
             try
             {
-                int intent;
+                int iNodeCount;
                 UInt32 dwNodeID;
 
                 string[] str = sr.ReadLine().Split(':');
                 // A line without ':' or with a non-numeric count throws instead of returning
                 // false; the reader is still closed in the finally.
-                int counter = int.Parse(str[1]);
+                int iKeyCount = int.Parse(str[1]);
                 // Both the line count and each per-key count are limited to 0..63.
-                if (counter < 0 || counter > 63) { return false; }
+                if (iKeyCount < 0 || iKeyCount > 63) { return false; }
 
-                for (int i = 0; i < counter; i++)
+                for (int i = 0; i < iKeyCount; i++)
                 {
                     if (sr.EndOfStream) { return false; }
                     str = sr.ReadLine().Split(':');
                     if (str.GetLength(0) < 2) { return false; }
-                    intent = int.Parse(str[1]);
+                    iNodeCount = int.Parse(str[1]);
 
-                    if (intent < 0 || intent > 63) { return false; }
+                    if (iNodeCount < 0 || iNodeCount > 63) { return false; }
                     // A line needs count + 2 fields, so "K:2:3" is rejected.
-                    if (intent + 2 > str.GetLength(0)) { return false; }
-                    for (int ii = 0; ii < intent; ii++)
+                    if (iNodeCount + 2 > str.GetLength(0)) { return false; }
+                    for (int ii = 0; ii < iNodeCount; ii++)
                     {
                         dwNodeID = uint.Parse(str[ii + 2]);
                         CatalogKeyToNodeId keyNodeId = new CatalogKeyToNodeId();

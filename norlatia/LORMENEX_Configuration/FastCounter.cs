@@ -150,11 +150,10 @@ namespace norlatia.LORMENEX_Configuration
             for( byte ucChannelNo = 0; ucChannelNo < 2; ucChannelNo++ )
             {
                 // 選択されているサイズの変従をチャンネルのチェック状態に合わせて設定
-                ushort u16bit = ( ushort )( m_ary16bit[ucChannelNo] ? 0x2300u : 0x2350u );
-                // Despite its name, u32bit is the point for the size that is not selected.
-                ushort u32bit = ( ushort )( !m_ary16bit[ucChannelNo] ? 0x2300u : 0x2350u );
+                ushort usSelectedSizeIndex = ( ushort )( m_ary16bit[ucChannelNo] ? 0x2300u : 0x2350u );
+                ushort usOtherSizeIndex = ( ushort )( !m_ary16bit[ucChannelNo] ? 0x2300u : 0x2350u );
                 List<ushort> l = new List<ushort>( m_aryMapIdxCommon );
-                l.Add( u16bit );
+                l.Add( usSelectedSizeIndex );
                 foreach( ushort idx in l )
                 {
                     List<IOPoint> lst = dicIO[idx];
@@ -169,7 +168,7 @@ namespace norlatia.LORMENEX_Configuration
                 // 無効になったチャンネル、またはサイズが変更されたチャンネルのもう一方のサイズの変従情報を無効に設定
                 if( m_lbxChannelComboBox.GetItemCheckState( ucChannelNo ) == System.Windows.Forms.CheckState.Unchecked || m_arySizeEverChanged[ucChannelNo] )
                 {
-                    List<IOPoint> lst = dicIO[u32bit];
+                    List<IOPoint> lst = dicIO[usOtherSizeIndex];
                     IOPoint io = lst[ucChannelNo];
                     io._bEnabled = false;
                     io._eIO_TYPE = Profile_401.IO_TYPE.Other;

@@ -366,8 +366,8 @@ namespace norlatia.LORMENEX_Configuration
         }
 
         protected void SaveToObjectDictionary() {
-            UInt16 usInvertInput = 0;
-            UInt16 usInvertOutput = 0;
+            UInt16 usOutputInvertMask = 0;
+            UInt16 usInputInvertMask = 0;
             UInt16 usFallBackModeBitMask = 0;
             UInt16 usFallBackValueBitMask = 0;
             UInt16 usFallBackMask = 0;
@@ -376,15 +376,13 @@ namespace norlatia.LORMENEX_Configuration
             // This loop runs before any SetObject call. If an output holds a fallback value
             // outside the enum, GetFallBackMode throws here and nothing is written.
             for (int x = 0; x < NUM_OUTPUT; x++) {
-                // This variable collects the outputs' invert bits and is written to 0x6302.
-                // usInvertOutput below collects the inputs' bits and goes to 0x6102.
-                usInvertInput |= (UInt16)((m_aryOutSettings[x]._bInvert ? 1 : 0) << x);
+                usOutputInvertMask |= (UInt16)((m_aryOutSettings[x]._bInvert ? 1 : 0) << x);
                 usFallBackModeBitMask |= (UInt16)((m_aryOutSettings[x].GetFallBackMode() ? 1 : 0) << x);
                 usFallBackValueBitMask |= (UInt16)((m_aryOutSettings[x].GetFallBackValue() ? 1 : 0) << x);
                 usFallBackMask |= (UInt16)((m_aryOutSettings[x]._bMasked ? 1 : 0) << x);
             }
             for (int x = 0; x < NUM_INPUT; x++) {
-                usInvertOutput |= (UInt16)((m_aryInSettings[x]._bInvert ? 1 : 0) << x);
+                usInputInvertMask |= (UInt16)((m_aryInSettings[x]._bInvert ? 1 : 0) << x);
                 usMaskMask |= (UInt16)((m_aryInSettings[x]._bMasked ? 1 : 0) << x);
                 // Filters are written one sub-index at a time during the loop. The bit-mask
                 // objects are written only after both loops finish.
@@ -392,11 +390,11 @@ namespace norlatia.LORMENEX_Configuration
             }
 
 
-            m_pObjectDictionary.SetObject(0x6302, 0x01, usInvertInput);
+            m_pObjectDictionary.SetObject(0x6302, 0x01, usOutputInvertMask);
             m_pObjectDictionary.SetObject(0x6306, 0x01, usFallBackModeBitMask);
             m_pObjectDictionary.SetObject(0x6307, 0x01, usFallBackValueBitMask);
             m_pObjectDictionary.SetObject(0x6308, 0x01, usFallBackMask);
-            m_pObjectDictionary.SetObject(0x6102, 0x01, usInvertOutput);
+            m_pObjectDictionary.SetObject(0x6102, 0x01, usInputInvertMask);
             m_pObjectDictionary.SetObject(0x6103, 0x01, usMaskMask);
         }
 

@@ -425,7 +425,7 @@ namespace norlatia.Misc
         /// <summary>
         /// manualファイルのパスを返します
         /// </summary>
-        private static string GetManualXMLPath(bool flag)
+        private static string GetManualXMLPath(bool bDataFile)
         {
             String strPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
             strPath = System.IO.Path.GetDirectoryName(strPath);
@@ -433,7 +433,7 @@ namespace norlatia.Misc
             strPath = System.IO.Path.Combine(strPath, "manual");
             // ChangeExtension adds the extension to the final "manual" segment, e.g.
             // "...\NORLATIA\manual.xml".
-            strPath = System.IO.Path.ChangeExtension(strPath, (flag ? "dat" : "xml"));
+            strPath = System.IO.Path.ChangeExtension(strPath, (bDataFile ? "dat" : "xml"));
             return strPath;
         }
         private static string GetManualCHMPath(string strPath)

@@ -277,33 +277,33 @@ namespace ModuleDialog
         /// <summary>
         /// Method returns a comma separated list of position of modules
         /// </summary>
-        private string GetNodeIDListingText(List<IModularUnit> lstModules)
+        private string GetPositionListingText(List<IModularUnit> lstModules)
         {
             StringBuilder pStringBuilder = new StringBuilder();
 
-            foreach (IModularUnit sNodeID in lstModules)
+            foreach (IModularUnit pModule in lstModules)
             {
                 if (pStringBuilder.Length != 0)
                 {
                     pStringBuilder.Append(',');
                 }
-                pStringBuilder.Append((sNodeID._iPosition).ToString());
+                pStringBuilder.Append((pModule._iPosition).ToString());
             }
 
             return pStringBuilder.ToString();
         }
 
-        private string GetNodeIDListingText(List<int> lstModules)
+        private string GetPositionListingText(List<int> lstModules)
         {
             StringBuilder pStringBuilder = new StringBuilder();
 
-            foreach (int sNodeID in lstModules)
+            foreach (int iPosition in lstModules)
             {
                 if (pStringBuilder.Length != 0)
                 {
                     pStringBuilder.Append(',');
                 }
-                pStringBuilder.Append(sNodeID.ToString());
+                pStringBuilder.Append(iPosition.ToString());
             }
 
             return pStringBuilder.ToString();
@@ -335,7 +335,7 @@ namespace ModuleDialog
 
                     case InsertModuleCode.ForceEnabled:
 
-                        Utility.ShowWarningMessage(this, String.Format(Messages.ERMSG_FORCE_ENABLED_MODULES, GetNodeIDListingText(pErrors.m_lstForceEnabledModules)));
+                        Utility.ShowWarningMessage(this, String.Format(Messages.ERMSG_FORCE_ENABLED_MODULES, GetPositionListingText(pErrors.m_lstForceEnabledModules)));
 
                         break;
 
@@ -687,13 +687,13 @@ namespace ModuleDialog
         /// Output groups pass true and open RPDODialog; input groups pass false and open
         /// TPDODialog.
         /// </summary>
-        private void OpenPDOdialog(bool bIsIn, PDOSettingHolder pPDO_Settings) // true = RxPDO, false = TxPDO
+        private void OpenPDOdialog(bool bIsRxPDO, PDOSettingHolder pPDO_Settings) // true = RxPDO, false = TxPDO
         {
             try
             {
                 Form pDlg;
 
-                if (!bIsIn)
+                if (!bIsRxPDO)
                 {
                     pDlg = new TPDODialog(pPDO_Settings);
                 }
