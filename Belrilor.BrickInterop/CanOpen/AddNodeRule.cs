@@ -15,6 +15,6 @@ namespace Belrilor.BrickInterop.CanOpen
         /// <summary>
         /// This is the only rule defined; callers pass 0 when they want no rules.
         /// </summary>
-        arAllowEmptyDevice = (int) (0x40000)
+        arAllowEmptyDevice = 0x40000
     }
 }

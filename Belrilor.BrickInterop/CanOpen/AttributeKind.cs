@@ -17,18 +17,18 @@ namespace Belrilor.BrickInterop.CanOpen
         /// The high flags (0x10000 and up) are separate from the access and mapping flags in the
         /// low byte.
         /// </summary>
-        akAutoCreate = (int)(0x200000),
-        akArtificial = (int)(0x100000),
-        akForceWrite = (int)(0x80000),
-        akExcludeWrite = (int)(0x40000),
-        akChanged = (int)(0x20000),
-        akUnChanged = (int)(0x10000),
-        akWriteOnly = (int)(0x40),
-        akReadOnly = (int)(0x20),
-        akReadWrite = (int)(0x10),
-        akMappedActive = (int)(0x8),
-        akMapped = (int)(0x4),
-        akMappable = (int)(0x2),
-        akNotMappable = (int)(0x1)
+        akAutoCreate = 0x200000,
+        akArtificial = 0x100000,
+        akForceWrite = 0x80000,
+        akExcludeWrite = 0x40000,
+        akChanged = 0x20000,
+        akUnChanged = 0x10000,
+        akWriteOnly = 0x40,
+        akReadOnly = 0x20,
+        akReadWrite = 0x10,
+        akMappedActive = 0x8,
+        akMapped = 0x4,
+        akMappable = 0x2,
+        akNotMappable = 0x1
     }
 }

@@ -19,33 +19,33 @@ namespace Belrilor.BrickInterop.CanOpen
         /// Write the calculation log beside the project file, named after the project with the
         /// extension fbr.
         /// </summary>
-        crLogFile = (int) (0x400000),
+        crLogFile = 0x400000,
 
         /// <summary>
         /// Fill write-only object <i>Synchronization Time Factor (1006<sub>h:01</sub>)</i>
         /// with value 128. This corresponds to setting the bit6 of device profile entity
         /// <see cref="ModuleObject"/>.
         /// </summary>
-        crFillISlaveAssign = (int) (0x200000),
+        crFillISlaveAssign = 0x200000,
 
         /// <summary>
         /// Fill write-only object <i>Device Life Time Factor (1016<sub>h:01</sub>)</i>
         /// with value 128. This corresponds to setting the bit20 of device profile entity
         /// <see cref="ModuleObject"/>.
         /// </summary>
-        crFillInConsHeartbeat = (int) (0x100000),
+        crFillInConsHeartbeat = 0x100000,
 
         /// <summary>
         /// Clear all PDO mapping tables that are actually not referenced by a PDO. This means that
         /// the subindex 0 of PDO mapping tables referenced by mapping parameters will not change.
         /// </summary>
-        crClearAllUnusedPDOs = (int) (0x20000),
+        crClearAllUnusedPDOs = 0x20000,
 
         /// <summary>
         /// Clear all PDO mapping tables that are actually not referenced by at least one TPDO or RPDO. 
         /// This means that the subindex 0 of these mapping tables will not change.
         /// </summary>
-        crClearUnusedPDOs = (int) (0x10000),
+        crClearUnusedPDOs = 0x10000,
 
         /// <summary>
         /// Used to control to the content of the mapping parameter objects.

@@ -587,8 +587,7 @@ namespace norlatia.CatalogManager
             }
             catch (CatalogException eE)
             {
-                CatalogException.Code eCode = eE._eErrno;
-                switch (eCode)
+                switch (eE._eErrno)
                 {
                     case CatalogException.Code.NotWritable:
                         return ResultCode.NotWritable;
@@ -616,8 +615,7 @@ namespace norlatia.CatalogManager
             catch (CatalogException eE)
             {
                 lstErrors = null;
-                CatalogException.Code eCode = eE._eErrno;
-                switch (eCode)
+                switch (eE._eErrno)
                 {
                     case CatalogException.Code.NotWritable:
                         return ResultCode.NotWritable;
@@ -654,8 +652,7 @@ namespace norlatia.CatalogManager
             catch (CatalogException eE)
             {
                 lstErrors = null;
-                CatalogException.Code eCode = eE._eErrno;
-                switch (eCode)
+                switch (eE._eErrno)
                 {
                     case CatalogException.Code.NotWritable:
                         return ResultCode.NotWritable;

@@ -138,8 +138,7 @@ namespace norlatia.CatalogManager
 			{
 				// The list is rebuilt on every read by walking all descendant leaves, so it
 				// reflects later additions and removals.
-				var L_lstRet = ((DeviceTreeBranch)pNode.Tag)._lstDevicesInThisCategory;
-				return L_lstRet;
+				return ((DeviceTreeBranch)pNode.Tag)._lstDevicesInThisCategory;
 			}
 		}
 

@@ -366,9 +366,7 @@ namespace norlatia.CatalogManager
 
             List<IOPointByte> lstErrorPoints = m_pDevice.MapAndRemove(pErrorinfo);
 
-            ConfigurationError ret = new ConfigurationError(dicErrorObject, lstErrorPoints);
-
-            return ret;
+            return new ConfigurationError(dicErrorObject, lstErrorPoints);
         }
 
 

@@ -49,7 +49,7 @@ namespace norlatia.CatalogManager
                     }
 					
 					usMain = pCANObjEach._stIndex.dwMainIndex;
-					ucSub  = (Byte)pCANObjEach._stIndex.dwSubIndex;
+					ucSub  = pCANObjEach._stIndex.dwSubIndex;
                     iBits = pCANObjEach._cBitSize;
 
 					pPoint = new IOPointBaseModule( usMain, ucSub, iBits, this, m_pStrategy);

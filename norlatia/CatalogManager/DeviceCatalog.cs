@@ -636,13 +636,12 @@ namespace norlatia.CatalogManager
                         Archive.ImageArchive.Item pImgItem = pCatalog._Archive[pDevice.bstrDeviceCatalogKey];
                         if (pImgItem != null)
                         {
-                            IconCatalog pIconCata = this.m_pIconCatalog; 
                             // The icon is created outside the try, so a CreateIcon failure aborts
                             // the whole import instead of being logged.
                             Icon pIcon = m_pIconCatalog.CreateIcon(pImgItem._pData);
                             try
                             {
-                                pIconCata.RegisterIcon(pImgItem._strName, pDevice.bstrDeviceCatalogKey, pIcon);
+                                m_pIconCatalog.RegisterIcon(pImgItem._strName, pDevice.bstrDeviceCatalogKey, pIcon);
                             }
                             catch(Exception ex)
                             {

@@ -31,7 +31,7 @@ namespace norlatia.CatalogManager
 			int iBitNo = iTerminalNo * GetBitWidth( ePresentation);
 			IModularUnit pModule = m_pPoint.GetConnectedModule( iBitNo);
 			UInt16 usMain = m_pObject._pEDSObject._stOBJEDS.dwMainIndex;
-			byte ucSub = (byte)m_pObject._pEDSObject._stOBJEDS.dwSubIndex;
+			byte ucSub = m_pObject._pEDSObject._stOBJEDS.dwSubIndex;
 
 			if( pModule == null)
 			{

@@ -139,9 +139,7 @@ namespace	norlatia.IOWindowItems
 		public override IONodeData		Clone()
 		{
 			// The alias struct is copied by value; reference fields are shared with the original.
-			IODSlave	retObj = base.MemberwiseClone() as IODSlave;
-
-			return	retObj;
+			return	base.MemberwiseClone() as IODSlave;
 		}
 
 		/// <summary>

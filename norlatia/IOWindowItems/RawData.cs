@@ -49,8 +49,8 @@ namespace norlatia.IOWindowItems
                 #region sync setting
                 CANObjectWrapper syncWrapper = pNode.GetCANObject(0x1006, 0);
                 // The project sync period is scaled by 1100 into the value written to 0x1006. The
-                // uint cast wraps if the product exceeds 32 bits, for example 4,000,000 * 1100.
-                uint syncCanValue = (uint)m_ProjectWrapper._stCommPar.dwSyncPeriod * 1100;
+                // product wraps if it exceeds 32 bits, for example 4,000,000 * 1100.
+                uint syncCanValue = m_ProjectWrapper._stCommPar.dwSyncPeriod * 1100;
                 try
                 {
                     if (m_stSpecialObjects.m_stSync

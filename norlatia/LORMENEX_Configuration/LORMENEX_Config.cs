@@ -31,9 +31,7 @@ namespace norlatia.LORMENEX_Configuration
 
             lstModified.Insert(iPosition, usModuleID);
 
-            StructureResultLORMENEX    eCheckResult    = LORMENEXType.CheckStructure(lstModified, lstSupported);
-
-            return eCheckResult;
+            return LORMENEXType.CheckStructure(lstModified, lstSupported);
         }
 
         /// <summary>
@@ -47,16 +45,15 @@ namespace norlatia.LORMENEX_Configuration
         /// </returns>
         public ConfigureModuleCode OpenModuleConfig(ConfigurationData pConfData, bool bShowHeaderIcon)
         {
-            ConfigurationData   pConfigTmp  = pConfData;
             Form                frmModuleGUI;
 
             // Base couplers get the base dialog; every other unit gets the I/O dialog. Both
             // receive the same configuration object, not a copy, and bShowHeaderIcon is not used
             // here.
             if (pConfData._pUnit is BaseCoupler)
-                frmModuleGUI = new LORMENEX_Configuration.LORMENEX_Base(pConfigTmp, pConfData, pConfData._bmpBitmap, pConfData._pUnit);
+                frmModuleGUI = new LORMENEX_Configuration.LORMENEX_Base(pConfData, pConfData, pConfData._bmpBitmap, pConfData._pUnit);
             else
-                frmModuleGUI = new LORMENEX_Configuration.LORMENEX_IOGUI(pConfigTmp);
+                frmModuleGUI = new LORMENEX_Configuration.LORMENEX_IOGUI(pConfData);
 
             //モジュールダイアログの表示
             if (frmModuleGUI.ShowDialog() == DialogResult.OK)

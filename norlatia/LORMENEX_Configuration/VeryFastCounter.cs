@@ -166,8 +166,8 @@ namespace norlatia.LORMENEX_Configuration
         /// </summary>
         protected void SetMinMaxOnSizeChanged()
         {
-            m_numThresholdH.Maximum = (UInt32)((m_ary16bit[m_ucSelectedChannel] == true) ? 0xFFFF : (UInt32)0xFFFFFFFF);
-            m_numThresholdL.Maximum = Math.Min(m_numThresholdH.Value, (UInt32)((m_ary16bit[m_ucSelectedChannel] == true) ? 0xFFFF : (UInt32)0xFFFFFFFF)); 
+            m_numThresholdH.Maximum = ((m_ary16bit[m_ucSelectedChannel] == true) ? 0xFFFF : 0xFFFFFFFF);
+            m_numThresholdL.Maximum = Math.Min(m_numThresholdH.Value, ((m_ary16bit[m_ucSelectedChannel] == true) ? 0xFFFF : 0xFFFFFFFF)); 
         }
         protected override void ChannelChanged(object sender, EventArgs e)
         {
@@ -358,7 +358,7 @@ namespace norlatia.LORMENEX_Configuration
             UInt16 usFlags = (UInt16)m_dicObjectValues[m_ucSelectedChannel][ModularConfigHandler.ConfigureItems.Aux];
             foreach(var x in m_dicAuxValues)
             {
-                m_dicAuxValues[x.Key].Checked = ((((System.Int32)1 << (int)x.Key) & usFlags) != 0);
+                m_dicAuxValues[x.Key].Checked = (((1 << (int)x.Key) & usFlags) != 0);
             }
 
 
@@ -392,9 +392,9 @@ namespace norlatia.LORMENEX_Configuration
             foreach (var x in m_dicAuxValues)
             {
                 if (x.Value.Checked == true)
-                    usFlags |= (UInt16)((System.Int32)1 << (int)x.Key);
+                    usFlags |= (UInt16)(1 << (int)x.Key);
                 else
-                    usFlags &= (UInt16)~((System.Int32)1 << (int)x.Key);
+                    usFlags &= (UInt16)~(1 << (int)x.Key);
             }
 
             // Bit 2 is clear only when the second time-base button is checked; otherwise it is

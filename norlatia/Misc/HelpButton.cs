@@ -286,7 +286,6 @@ namespace norlatia.Misc
         /// </summary>
         private XmlDocument CreateXML()
         {
-            XmlNode pCurrent = null;
             XmlDocument xmlDoc = new XmlDocument();
             XmlNode manual = xmlDoc.CreateElement("manual");
             xmlDoc.AppendChild(manual);
@@ -294,8 +293,7 @@ namespace norlatia.Misc
             manual.Attributes.Append(xmlDoc.CreateAttribute("code")).Value = "en";
             manual = manual.AppendChild(xmlDoc.CreateElement("form"));
             CreateAttributes(manual, m_ctrlRoot.Name, true);
-            pCurrent = manual;
-            CreateChild(m_ctrlRoot, pCurrent);
+            CreateChild(m_ctrlRoot, manual);
             return xmlDoc;
         }
         #endregion
