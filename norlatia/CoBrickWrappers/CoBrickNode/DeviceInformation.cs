@@ -437,7 +437,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 		{
 			SortedDictionary<ushort, List<ObjectIndexEx>> dicMapping = new SortedDictionary<ushort, List<ObjectIndexEx>>();
 
-			bool bIsRPDO = true;
+			bool bIsTPDO = true;
 			try
 			{
 				DeviceInfoEventArg e = new DeviceInfoEventArg(DeviceInfoEventArg.State.ScanPDO, 1024, this.m_delEventHandler);
@@ -450,13 +450,13 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				while (true)
 				{
 					// The outer loop runs twice, so each pass covers 0x200 indices and the whole
-					// scan is 1024 steps, matching the progress maximum. Although named bIsRPDO,
+					// scan is 1024 steps, matching the progress maximum. With bIsTPDO set,
 					// the first pass reads 0x1A00-0x1BFF (TPDO mapping) and the second
 					// 0x1600-0x17FF (RPDO mapping).
 					for (ushort i = 0; i < 0x200; i++)/* 512 * 2*/
 					{
 						CANObjectWrapper oWrapper;
-						ushort usIdx = (ushort)(i + (bIsRPDO ? 0x1A00 : 0x1600));
+						ushort usIdx = (ushort)(i + (bIsTPDO ? 0x1A00 : 0x1600));
 						idx._usMain = usIdx;
 
 						if (m_dicAllObjects.TryGetValue(idx, out oWrapper))
@@ -521,8 +521,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 					}
 					// The second pass ends the loop; the first pass switches the range and
 					// repeats.
-					if (!bIsRPDO) break;
-					bIsRPDO = false;
+					if (!bIsTPDO) break;
+					bIsTPDO = false;
 				}
 
 				/*コアエウラが判定を歪さないように、元の値に戻す*/

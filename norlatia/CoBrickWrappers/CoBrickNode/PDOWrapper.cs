@@ -302,14 +302,14 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			List<MappedObjectWrapper> lstObjectCandidates =
 				new List<MappedObjectWrapper>();
 
-			// Despite its name, this sums byte lengths. Leading objects are taken while the total
+			// This sums byte lengths. Leading objects are taken while the total
 			// stays within 8 bytes. For example, lengths 4, 2 and 4 take the first two (6 bytes),
 			// because the third would make 10.
-			Int32 iNumBits = 0;
+			Int32 iNumBytes = 0;
 			foreach( MappedObjectWrapper pObject in lstObjects )
 			{
-				iNumBits += pObject._sByteLengthFromEDS;
-				if( iNumBits > 8 ) break;
+				iNumBytes += pObject._sByteLengthFromEDS;
+				if( iNumBytes > 8 ) break;
 				pObject.ChangeID( lstObjectCandidates.Count );
 				pObject.SetParentPDO( this );
 				lstObjectCandidates.Add( pObject );
@@ -586,25 +586,25 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			PdoInfo stPdoInfo = GetPdoInfo();
 			// The flag stays true only while every field matches the device. SetPdo is called only
 			// when at least one field differs.
-			bool bIsDifferent = true;
-			bIsDifferent &= ( stPdoInfo.bIsEnabled == m_stPdoInfo.bIsEnabled );
+			bool bIsSame = true;
+			bIsSame &= ( stPdoInfo.bIsEnabled == m_stPdoInfo.bIsEnabled );
 			PdoCommPar stPDOCommPar;
 			stPDOCommPar.bIsEnabled = m_stPdoInfo.bIsEnabled;
 
-			bIsDifferent &= ( stPdoInfo.bIsInNotOut == m_stPdoInfo.bIsInNotOut );
+			bIsSame &= ( stPdoInfo.bIsInNotOut == m_stPdoInfo.bIsInNotOut );
 			stPDOCommPar.bIsInNotOut = m_stPdoInfo.bIsInNotOut;
 
-			bIsDifferent &= ( stPdoInfo.wEventTimer == m_stPdoInfo.wEventTimer );
+			bIsSame &= ( stPdoInfo.wEventTimer == m_stPdoInfo.wEventTimer );
 			stPDOCommPar.wEventTimer = m_stPdoInfo.wEventTimer;
 
-			bIsDifferent &= ( stPdoInfo.wInhibitTime == m_stPdoInfo.wInhibitTime );
+			bIsSame &= ( stPdoInfo.wInhibitTime == m_stPdoInfo.wInhibitTime );
 			stPDOCommPar.wInhibitTime = m_stPdoInfo.wInhibitTime;
 
-			bIsDifferent &= ( stPdoInfo.wPDOTransmissionType == m_stPdoInfo.wPDOTransmissionType );
+			bIsSame &= ( stPdoInfo.wPDOTransmissionType == m_stPdoInfo.wPDOTransmissionType );
 			stPDOCommPar.wPDOTransmissionType = m_stPdoInfo.wPDOTransmissionType;
 			stPDOCommPar.wPDOno = m_stPdoInfo.wPDOno;
 
-			if( !bIsDifferent )
+			if( !bIsSame )
 			{
 				m_pParent.SetPdo( stPDOCommPar );
 				stPdoInfo = GetPdoInfo();

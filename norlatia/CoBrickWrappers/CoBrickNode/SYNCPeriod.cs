@@ -171,16 +171,16 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         /// </summary>
         public RangeCheckCode CheckSlaveSyncRange(NodeWrapper pNode, uint uiNewVal)
         {
-            var projError = new ProjectInfoSync()
+            var stSyncPar = new ProjectInfoSync()
             {
                 dwMinCycletime = 0, // reset to default
                 dwSyncPeriod = m_pProject._stCommPar.dwSyncPeriod // read old value
             };
-            if (projError.dwSyncPeriod == 0 && uiNewVal != 0)
+            if (stSyncPar.dwSyncPeriod == 0 && uiNewVal != 0)
                 return RangeCheckCode.GlobalSyncOff;
 
 
-            if (uiNewVal >= projError.dwSyncPeriod * 1000 || uiNewVal == 0)
+            if (uiNewVal >= stSyncPar.dwSyncPeriod * 1000 || uiNewVal == 0)
                 return RangeCheckCode.OK;
 
             return RangeCheckCode.TooSmall;
@@ -192,23 +192,23 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         /// </summary>
         public virtual void SetSlaveSyncPeriod(NodeWrapper pNode, uint uiNewVal)
         {
-            var projError = new ProjectInfoSync()
+            var stSyncPar = new ProjectInfoSync()
             {
                 dwMinCycletime = 0, // reset to default
                 dwSyncPeriod = m_pProject._stCommPar.dwSyncPeriod // read old value
             };
-            if (projError.dwSyncPeriod == 0 && uiNewVal != 0)
+            if (stSyncPar.dwSyncPeriod == 0 && uiNewVal != 0)
                 throw new ApplicationException(Messages.ERMSG_OBLIST_SLAVE_G_SYNC_OFF);
 
 
             // Here the value is compared with the global period itself, without the factor of
             // 1000.
-            if (uiNewVal >= projError.dwSyncPeriod || uiNewVal == 0)
+            if (uiNewVal >= stSyncPar.dwSyncPeriod || uiNewVal == 0)
             {
-                var ValErrControlField = pNode._stSyncPeriod;
-                ValErrControlField.dwSyncPeriod = uiNewVal;
-                pNode._stSyncPeriod = ValErrControlField;
-                ValErrControlField = pNode._stSyncPeriod;
+                var stSyncPeriod = pNode._stSyncPeriod;
+                stSyncPeriod.dwSyncPeriod = uiNewVal;
+                pNode._stSyncPeriod = stSyncPeriod;
+                stSyncPeriod = pNode._stSyncPeriod;
             }
             else
             {

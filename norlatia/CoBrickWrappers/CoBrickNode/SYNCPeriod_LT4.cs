@@ -26,22 +26,22 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         /// </summary>
         public override void SetSlaveSyncPeriod(NodeWrapper pNode, uint pNewVal)
         {
-            var projError = new ProjectInfoSync()
+            var stSyncPar = new ProjectInfoSync()
             {
                 dwMinCycletime = 0, // reset to default
                 dwSyncPeriod = m_pProject._stCommPar.dwSyncPeriod // read old value
             };
-            if (projError.dwSyncPeriod == 0 && pNewVal != 0)
+            if (stSyncPar.dwSyncPeriod == 0 && pNewVal != 0)
                 throw new ApplicationException(Messages.ERMSG_OBLIST_SLAVE_G_SYNC_OFF);
 
 
             // Unlike the base class, a too small value is silently ignored instead of thrown.
-            if (pNewVal >= projError.dwSyncPeriod || pNewVal == 0)
+            if (pNewVal >= stSyncPar.dwSyncPeriod || pNewVal == 0)
             {
-                var ValErrControlField = pNode._stSyncPeriod;
-                ValErrControlField.dwSyncPeriod = pNewVal;
-                pNode._stSyncPeriod = ValErrControlField;
-                ValErrControlField = pNode._stSyncPeriod;
+                var stSyncPeriod = pNode._stSyncPeriod;
+                stSyncPeriod.dwSyncPeriod = pNewVal;
+                pNode._stSyncPeriod = stSyncPeriod;
+                stSyncPeriod = pNode._stSyncPeriod;
             }
         }
 
@@ -52,7 +52,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
         public override NMTSettingPanel.GlobalSettingResult GlobalSYNC_Change(uint uiNewVal)
         {
-            var ProjectInfoSync = new ProjectInfoSync()
+            var stSyncPar = new ProjectInfoSync()
             {
                 dwMinCycletime = 0, // reset to default
                 dwSyncPeriod = m_pProject._stCommPar.dwSyncPeriod // read old value
@@ -147,8 +147,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             }
 
             // The project setting is updated after the device writes, even if some of them failed.
-            ProjectInfoSync.dwSyncPeriod = uiNewVal;
-            m_pProject._stSyncPar = ProjectInfoSync;
+            stSyncPar.dwSyncPeriod = uiNewVal;
+            m_pProject._stSyncPar = stSyncPar;
             return new NMTSettingPanel.GlobalSettingResult(lstErroredSlaves, lstAppliedSlaves);
         }
     }

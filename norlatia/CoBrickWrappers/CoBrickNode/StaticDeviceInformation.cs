@@ -119,11 +119,11 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 		}
 
 		/// <summary>
-		/// This returns true when the object is a plain value, despite the method name. It returns
+		/// This returns true when the object is a plain value. It returns
 		/// false for arrays, records and void-typed objects, so callers store the result as "no
 		/// array".
 		/// </summary>
-		public static bool CheckIfArray(IImportedDeviceEx pDevice, ushort usMainIdx)
+		public static bool CheckIfNoArray(IImportedDeviceEx pDevice, ushort usMainIdx)
 		{
 			// See if this is an array
 			object pItemDetails;
@@ -158,7 +158,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				// wrapper's default _bNoArray.
 				if (stEach.dwSubIndex == 0)
 				{
-					pObjInfo._bNoArray = CheckIfArray(pDevice, stEach.dwMainIndex);
+					pObjInfo._bNoArray = CheckIfNoArray(pDevice, stEach.dwMainIndex);
 				}
 
 				// Add throws on a duplicate key. This relies on the device list having each

@@ -98,64 +98,64 @@ namespace norlatia.CoBrickWrappers.Misc
 		/// range, default value and COB-ID problems are correctable.
 		/// </summary>
 		static protected void TranslateErrorCode( CANObjectWrapper.ObjectConsistency eConsistency,
-			out string m_strMessage, out ushort m_usErrorCode, out bool bAutoCorrectable )
+			out string strMessage, out ushort usErrorCode, out bool bAutoCorrectable )
 		{
 			bAutoCorrectable = false;
 
 			switch( eConsistency )
 			{
 				case CANObjectWrapper.ObjectConsistency.UnknownObjectType:
-                    m_strMessage = Messages.IMP_INVALID_OBJECTTYPE;
-                    m_usErrorCode = 1061;
+                    strMessage = Messages.IMP_INVALID_OBJECTTYPE;
+                    usErrorCode = 1061;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.UnknownDataType:
-                    m_strMessage = Messages.IMP_INVALID_DATA_TYPE;
-                    m_usErrorCode = 1064;
+                    strMessage = Messages.IMP_INVALID_DATA_TYPE;
+                    usErrorCode = 1064;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.UnknownAccessType:
-                    m_strMessage = Messages.IMP_INVALID_ACC_TYPE;
-                    m_usErrorCode = 1063;
+                    strMessage = Messages.IMP_INVALID_ACC_TYPE;
+                    usErrorCode = 1063;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.UnclearAccessTypeMapObject:
-                    m_strMessage = Messages.IMP_INVALID_PDO_ACC_TYPE;
-                    m_usErrorCode = 1065;
+                    strMessage = Messages.IMP_INVALID_PDO_ACC_TYPE;
+                    usErrorCode = 1065;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.IllegalRange:
-					m_strMessage = Messages.IMP_INVALID_RANGE;
-					m_usErrorCode = 1060;
+					strMessage = Messages.IMP_INVALID_RANGE;
+					usErrorCode = 1060;
 					bAutoCorrectable = true;
 					break;
 
 				// RemotE 1.6.6 compatibility
 				case CANObjectWrapper.ObjectConsistency.IllegalDefaultValue:
-                    m_strMessage = Messages.IMP_INVALID_DEF_VALUE;
-                    m_usErrorCode = 1062;
+                    strMessage = Messages.IMP_INVALID_DEF_VALUE;
+                    usErrorCode = 1062;
 					bAutoCorrectable = true;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.NullObject:
-					m_strMessage = Messages.IMP_NULL_OBJECT;
-                    m_usErrorCode = 1066;
+					strMessage = Messages.IMP_NULL_OBJECT;
+                    usErrorCode = 1066;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.MissingDefinition:
-					m_strMessage = Messages.IMP_MISSING_DEF;
-                    m_usErrorCode = 1067;
+					strMessage = Messages.IMP_MISSING_DEF;
+                    usErrorCode = 1067;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.IllegalCOBID:
 					bAutoCorrectable = true;
-					m_strMessage = Messages.IMP_INVALID_COB_DEFAULT;
-                    m_usErrorCode = 1068;
+					strMessage = Messages.IMP_INVALID_COB_DEFAULT;
+                    usErrorCode = 1068;
 					break;
 
 				case CANObjectWrapper.ObjectConsistency.DuplicateFixed:
-					m_strMessage = Messages.IMP_DUP_FIXEDOBJECT;
-					m_usErrorCode = 1080;
+					strMessage = Messages.IMP_DUP_FIXEDOBJECT;
+					usErrorCode = 1080;
 					break;	
 
 				// Unlisted kinds throw, so the constructor of a subclass fails for them.

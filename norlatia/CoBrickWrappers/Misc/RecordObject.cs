@@ -30,7 +30,7 @@ namespace norlatia.CoBrickWrappers.Misc
 		/// <summary>
 		/// EDS情報のみを問い合わせる。
 		/// </summary>
-		protected void GetEDSInfo( norlatia.CoBrickWrappers.CoBrickNode.NodeWrapper m_pOwnerNode )
+		protected void GetEDSInfo( norlatia.CoBrickWrappers.CoBrickNode.NodeWrapper pOwnerNode )
 		{
 			try
 			{
@@ -40,7 +40,7 @@ namespace norlatia.CoBrickWrappers.Misc
 				// The query always uses the record's main index with sub-index 255.
 				objIDX.dwSubIndex = 255;
 
-				m_pOwnerNode.GetObjectInfo( objIDX, default( ObjectInfoKind ), out objINFO );
+				pOwnerNode.GetObjectInfo( objIDX, default( ObjectInfoKind ), out objINFO );
 
 				// This cast throws InvalidCastException if the result is not an ObjectInfoEDS.
 				// Only COMException is caught below, so that exception reaches the caller.

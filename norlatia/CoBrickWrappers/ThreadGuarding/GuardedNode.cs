@@ -14,7 +14,7 @@ namespace norlatia.CoBrickWrappers.ThreadGuarding
 
         private eEventKind m_EventKind;
 
-        private EventHandler<ProgressEventArgs> cr;
+        private EventHandler<ProgressEventArgs> m_GetObjectListProgress;
 
         public eEventKind EventKind { get { return m_EventKind; } }
 
@@ -33,12 +33,12 @@ namespace norlatia.CoBrickWrappers.ThreadGuarding
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                cr = (EventHandler<ProgressEventArgs>)Delegate.Combine(cr, value);
+                m_GetObjectListProgress = (EventHandler<ProgressEventArgs>)Delegate.Combine(m_GetObjectListProgress, value);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                cr = (EventHandler<ProgressEventArgs>)Delegate.Remove(cr, value);
+                m_GetObjectListProgress = (EventHandler<ProgressEventArgs>)Delegate.Remove(m_GetObjectListProgress, value);
             }
         }
 
@@ -49,7 +49,7 @@ namespace norlatia.CoBrickWrappers.ThreadGuarding
             m_EventKind = eEventKind.ObjectList;
             // The null-conditional call means progress reports are simply dropped while no handler
             // is subscribed.
-            cr?.Invoke(this, e);
+            m_GetObjectListProgress?.Invoke(this, e);
         }
 
         public void Dispose()

@@ -140,19 +140,19 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       }
     }
 
-    private ObjectListProcEvent ds = null;
+    private ObjectListProcEvent m_ObjectListProcHandlers = null;
 
     private event ObjectListProcEvent m_evtObjectListProcEvent
     {
       add
       {
-        this.ds = (ObjectListProcEvent)Delegate.Combine(this.ds,
+        this.m_ObjectListProcHandlers = (ObjectListProcEvent)Delegate.Combine(this.m_ObjectListProcHandlers,
           value);
       }
 
       remove
       {
-        this.ds = (ObjectListProcEvent)Delegate.Remove(this.ds,
+        this.m_ObjectListProcHandlers = (ObjectListProcEvent)Delegate.Remove(this.m_ObjectListProcHandlers,
           value);
       }
     }
@@ -161,12 +161,12 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
     {
       add
       {
-        this.ds = (ObjectListProcEvent)Delegate.Combine(this.ds,
+        this.m_ObjectListProcHandlers = (ObjectListProcEvent)Delegate.Combine(this.m_ObjectListProcHandlers,
           value);
       }
       remove
       {
-        this.ds = (ObjectListProcEvent)Delegate.Remove(this.ds,
+        this.m_ObjectListProcHandlers = (ObjectListProcEvent)Delegate.Remove(this.m_ObjectListProcHandlers,
           value);
       }
     }
@@ -333,7 +333,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
       // = Begin Data Load
       this.m_CurrentTable.BeginLoadData();
       this.m_iLoader.AddObjects(this.dstObjectDictionary.ObjectConfigTable,
-        this.ds);
+        this.m_ObjectListProcHandlers);
 
       this.m_CurrentSearchRowIndex = 0;
       // Loaded rows must become Unchanged. RejectChanges on a row still in the Added state would
@@ -597,8 +597,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
 
     public ObjectListPanel(): base()
     {
-      // The placeholder subscriber means ds is never null when the loaders raise it.
-      this.ds += new ObjectListProcEvent(this.DummyEvent);
+      // The placeholder subscriber means m_ObjectListProcHandlers is never null when the loaders raise it.
+      this.m_ObjectListProcHandlers += new ObjectListProcEvent(this.DummyEvent);
       this.InitializeComponent();
       if (!this.DesignMode)
       {

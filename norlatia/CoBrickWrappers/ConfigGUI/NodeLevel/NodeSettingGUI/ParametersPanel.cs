@@ -68,17 +68,17 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
       pNodeNode.Name = m_Owner._strNodeName;
       pNodeNode.Tag = m_Owner;
 
-      TreeNode pNodeNotes = (TreeNode)m_pTemplateNodes[1].Clone ();
-      pNodeNotes.Text = pNodeNotes.Name = StringTbl.SL_DLG_Output;
+      TreeNode pNodeOutput = (TreeNode)m_pTemplateNodes[1].Clone ();
+      pNodeOutput.Text = pNodeOutput.Name = StringTbl.SL_DLG_Output;
 
-      TreeNode pNodeOut = (TreeNode)m_pTemplateNodes[1].Clone ();
-      pNodeOut.Text = pNodeOut.Name = StringTbl.SL_DLG_Input;
+      TreeNode pNodeInput = (TreeNode)m_pTemplateNodes[1].Clone ();
+      pNodeInput.Text = pNodeInput.Name = StringTbl.SL_DLG_Input;
 
-      pNodeNotes.Tag =NODE_OUTPUT;
-      pNodeOut.Tag = NODE_INPUT;
+      pNodeOutput.Tag =NODE_OUTPUT;
+      pNodeInput.Tag = NODE_INPUT;
       pNodeNode.Tag = m_Owner;
-      pNodeNotes.Nodes.Clear ();
-      pNodeOut.Nodes.Clear ();
+      pNodeOutput.Nodes.Clear ();
+      pNodeInput.Nodes.Clear ();
 
       // PDOs whose bIsInNotOut is true go under the node labelled and tagged as output; all others
       // go under input.
@@ -95,23 +95,23 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
         stPDO._pTreeNode = subNode;
         stPDO.InitTreeNode ( this );
 
-        ( stPDO._stPDOInfo.bIsInNotOut ? pNodeNotes : pNodeOut ).Nodes.Add ( subNode );
+        ( stPDO._stPDOInfo.bIsInNotOut ? pNodeOutput : pNodeInput ).Nodes.Add ( subNode );
       }
 
       m_Owner._pTreeNode = pNodeNode;
       m_Owner.InitTreeNode ( this );
       // Input is added before output, so it is listed first.
-      pNodeNode.Nodes.Add ( pNodeOut );
-      pNodeNode.Nodes.Add ( pNodeNotes );
+      pNodeNode.Nodes.Add ( pNodeInput );
+      pNodeNode.Nodes.Add ( pNodeOutput );
       m_PIView.Nodes.Add ( pNodeNode );
     }
 
     public void InitTreeNode ( MappedObjectWrapper pMappedObject ) {
 
       string strPresentation = String.Empty;
-      // This holds the EDS length in bytes, despite the name. Each case below converts it to a
+      // This holds the EDS length in bytes. Each case below converts it to a
       // count of units, rounding up.
-      short bitsLength = pMappedObject._sByteLengthFromEDS;
+      short sByteLength = pMappedObject._sByteLengthFromEDS;
 
       TreeNode pTree = pMappedObject._pTreeNode;
       pMappedObject._pTreeNode = pTree;
@@ -125,23 +125,23 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
           case ObjectPresentation.eULONG:
             // Example for a length of 5: ULONG 5/8 = 0, plus 1 = 1; DWORD 2; WORD 3; BYTE 5; BIT
             // 40.
-            strPresentation = String.Format ( StringTbl.OBJ_ULONG, bitsLength / 8 + ( bitsLength % 8 == 0 ? 0 : 1 ) );
+            strPresentation = String.Format ( StringTbl.OBJ_ULONG, sByteLength / 8 + ( sByteLength % 8 == 0 ? 0 : 1 ) );
             break;
 
           case ObjectPresentation.eDWord:
-            strPresentation = String.Format ( StringTbl.OBJ_DWORD, bitsLength / 4 + ( bitsLength % 4 == 0 ? 0 : 1 ) );
+            strPresentation = String.Format ( StringTbl.OBJ_DWORD, sByteLength / 4 + ( sByteLength % 4 == 0 ? 0 : 1 ) );
             break;
 
           case ObjectPresentation.eWord:
-            strPresentation = String.Format ( StringTbl.OBJ_WORD, bitsLength / 2 + ( bitsLength % 2 == 0 ? 0 : 1 ) );
+            strPresentation = String.Format ( StringTbl.OBJ_WORD, sByteLength / 2 + ( sByteLength % 2 == 0 ? 0 : 1 ) );
             break;
 
           case ObjectPresentation.eByte:
-            strPresentation = String.Format ( StringTbl.OBJ_BYTE, bitsLength );
+            strPresentation = String.Format ( StringTbl.OBJ_BYTE, sByteLength );
             break;
 
           case ObjectPresentation.eBit:
-            strPresentation = String.Format ( StringTbl.OBJ_BIT, bitsLength * 8 );
+            strPresentation = String.Format ( StringTbl.OBJ_BIT, sByteLength * 8 );
             break;
 
           case ObjectPresentation.eUnAssigned:
