@@ -34,7 +34,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             get
             {
                 // Fixed size of this node's record.
-                return 18;
+                return Defines.LGIOINF_LV3_SIZE;
             }
         }
 

@@ -624,9 +624,9 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 					RecordObject recordObject = new RecordObject((ObjectInfoEDS)oObjectInfo);
 
 					// initiate 
-					if (recordObject._stOBJEDS.dwObjectType == 0x08u /* ARRAY */ ||
-						recordObject._stOBJEDS.dwObjectType == 0x09u /* RECORD */ ||
-						recordObject._stOBJEDS.dwDataType == 0x00u)
+					if (recordObject._stOBJEDS.dwObjectType == (uint)eOBJECT_TYPE.ARRAY ||
+						recordObject._stOBJEDS.dwObjectType == (uint)eOBJECT_TYPE.RECORD ||
+						recordObject._stOBJEDS.dwDataType == (uint)eDATATYPE.DT_UNKNOWN)
 					{
 						// Add RecordObject
 						dicRecordObjects.Add(idxSearch.dwMainIndex, recordObject);

@@ -396,7 +396,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 {
                     int iDiff = checkedOffset._iLastSubIndex - iLastSubIndex;
                     bool isDeleted = iDiff < 0;
-                    for (int i = 0; i < System.Math.Abs((int)iDiff); i++)
+                    for (int i = 0; i < System.Math.Abs(iDiff); i++)
                     {
                         ObjectIndexEx stIndex = new ObjectIndexEx();
                         stIndex._usMain = pairCurrent.Key;

@@ -34,7 +34,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode {
       }
 
       for (byte i = 1; i < 4; i++) {
-        can = m_pNode.GetCANObject(0x1018, (byte)i);
+        can = m_pNode.GetCANObject(0x1018, i);
         if (can._bIsValid) {
           m_aryCurrentIdentity[(int)i] = m_aryDefaultIdentity[(int)i] = (uint)can._ulDefaultObjValueDecimal.Value;
           m_aryCheckIdentity[(int)i] = m_aryHasIdentity[(int)i] = m_aryDefaultIdentity[(int)i] != 0;
@@ -44,16 +44,16 @@ namespace norlatia.CoBrickWrappers.CoBrickNode {
 
     private ObjectIndex GetIndex(int iMainIdxOffset, int iNodeID) {
       ObjectIndex idx;
-      // 8068 is 0x1F84; indices 0x1F84 to 0x1F87 on the master are read with the node ID as the
+      // Indices 0x1F84 to 0x1F87 on the master are read with the node ID as the
       // sub-index.
-      idx.dwMainIndex = (ushort)(8068 + iMainIdxOffset);
+      idx.dwMainIndex = (ushort)(Defines.DEVICE_IDENT_MASTER_INDEX + iMainIdxOffset);
       idx.dwSubIndex = (byte)iNodeID;
       return idx;
     }
 
     public void AfterUpload(MasterNodeWrapper pMaster) {
       for (byte i = 0; i <= 3; i++) {
-        CANObjectWrapper pObject = pMaster.GetCANObject((ushort)(8068 + i), (byte)m_pNode._usNodeID);
+        CANObjectWrapper pObject = pMaster.GetCANObject((ushort)(Defines.DEVICE_IDENT_MASTER_INDEX + i), (byte)m_pNode._usNodeID);
         if (pObject._bIsValid) {
           m_aryCurrentIdentity[i] = (uint)pObject._ulObjValui;
           // After an upload, only the check flag follows the master's value; the has flag keeps

@@ -32,7 +32,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                     dicAllObjectsIndex = (Array)oList;
                     // Sorting keeps the objects in ObjectComparer order before they are added to
                     // the owner.
-                    Array.Sort((Array)dicAllObjectsIndex, new ObjectComparer());
+                    Array.Sort(dicAllObjectsIndex, new ObjectComparer());
                 }
 
                 try

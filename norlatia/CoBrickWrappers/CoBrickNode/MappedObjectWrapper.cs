@@ -313,7 +313,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             m_pCanObject = pObject;
             m_uiDataType = pObject._pEDSObject._stOBJEDS.dwDataType;
             m_usMainIndex = pObject._pEDSObject._stOBJEDS.dwMainIndex;
-            m_ucSubIndex = (byte)pObject._pEDSObject._stOBJEDS.dwSubIndex;
+            m_ucSubIndex = pObject._pEDSObject._stOBJEDS.dwSubIndex;
             m_usNodeID = UInt16.MaxValue;
             m_pParent = pParentPDO;
             // Needs m_uiDataType set first, since the default presentation depends on the byte
@@ -340,7 +340,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             m_pCanObject = pObject;
             m_uiDataType = pObject._pEDSObject._stOBJEDS.dwDataType;
             m_usMainIndex = pObject._pEDSObject._stOBJEDS.dwMainIndex;
-            m_ucSubIndex = (byte)pObject._pEDSObject._stOBJEDS.dwSubIndex;
+            m_ucSubIndex = pObject._pEDSObject._stOBJEDS.dwSubIndex;
             m_usNodeID = UInt16.MaxValue;
             m_bExists = true; //default is true
             m_pCaption = new DefaultCaption(pObject);

@@ -72,7 +72,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         public void InitializeObject1F80()
         {
             ObjectIndex stIndex;
-            stIndex.dwMainIndex = 0x1F80;
+            stIndex.dwMainIndex = Defines.NMT_MASTER_INDEX;
             stIndex.dwSubIndex = 0;
             string strVal = null;
             using(ThreadGuarding.IEditDevice pCoBrick = GetCoBrickInterface())
@@ -89,7 +89,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
                 // The parsed value is overwritten, so 0x1F80 always ends up as 0x7 whether or not
                 // parsing succeeds.
-                ulVal = 0x7;
+                ulVal = Defines.NMT_MASTER_INIT_VALUE;
 
                 using (ThreadGuarding.IEditDevice pCoBrick = GetCoBrickInterface())
                     pCoBrick.SetObjectValui(stIndex, ulVal);
@@ -97,7 +97,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
             catch (Exception)
             {
                 using (ThreadGuarding.IEditDevice pCoBrick = GetCoBrickInterface())
-                    pCoBrick.SetObjectValui(stIndex, 0x7);
+                    pCoBrick.SetObjectValui(stIndex, Defines.NMT_MASTER_INIT_VALUE);
             }
         }
 

@@ -193,7 +193,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
 		public override Int32 _usSizeInLGIOInf
 		{
-			get { return 24; }
+			get { return Defines.LGIOINF_LV1_SIZE; }
 		}
 
 		public bool _bUseHeartBeat
@@ -456,7 +456,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				}
 				// The alias is limited to 18 UTF-8 bytes, not 18 characters. Example: "é" counts
 				// as 2. A null alias is stored as empty.
-				if (pEncoding.GetByteCount(value) > 18)
+				if (pEncoding.GetByteCount(value) > Defines.MAX_ALIAS_CHARS)
 				{
 					throw new AliasError(value);
 				}
@@ -562,10 +562,10 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                 {
                     CANObjectWrapper stEntry;
                     /// Guard time
-                    stEntry = GetCANObject(0x100C, 0);
+                    stEntry = GetCANObject(Defines.GUARD_TIME, 0);
 
                     /// not in range
-                    if (!m_stSpecialObjects.m_stGuardTime.CheckValueInRange(200))
+                    if (!m_stSpecialObjects.m_stGuardTime.CheckValueInRange(Defines.GUARDTIME_DEFAULT))
                     {
                         /// Can't fix the error
                         if (m_stSpecialObjects.m_stGuardTime.m_decHighlimit < 50)
@@ -574,11 +574,11 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                             return false;
                         }
                         /// Fix the error
-                        if (m_stSpecialObjects.m_stGuardTime.m_decLowlimit > 200)
+                        if (m_stSpecialObjects.m_stGuardTime.m_decLowlimit > Defines.GUARDTIME_DEFAULT)
                         {
                             stEntry.SetObjectValueUint32((UInt32)m_stSpecialObjects.m_stGuardTime.m_decLowlimit);
                         }
-                        else if (m_stSpecialObjects.m_stGuardTime.m_decHighlimit < 200)
+                        else if (m_stSpecialObjects.m_stGuardTime.m_decHighlimit < Defines.GUARDTIME_DEFAULT)
                         {
                             stEntry.SetObjectValueUint32((UInt32)m_stSpecialObjects.m_stGuardTime.m_decHighlimit);
                         }
@@ -590,7 +590,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                     }
 
                     /// Life time
-                    stEntry = GetCANObject(0x100D, 0);
+                    stEntry = GetCANObject(Defines.LIFETIME_FACTOR, 0);
                     // Life time (0x100D) is optional. GetCANObject returns a NonExistentObject
                     // instead of null when the object is absent, so this check does not tell
                     // whether the entry exists.
@@ -598,9 +598,9 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
                     {
                         // 2 is the preferred life time factor. Example: with limits 3 to 10 the
                         // value is set to 3, and with 0 to 1 it is set to 1.
-                        if (!m_stSpecialObjects.m_stLifeTime.CheckValueInRange(2))
+                        if (!m_stSpecialObjects.m_stLifeTime.CheckValueInRange(Defines.LIFETIME_FACTOR_DEFAULT))
                         {
-                            if (m_stSpecialObjects.m_stLifeTime.m_decLowlimit > 2)
+                            if (m_stSpecialObjects.m_stLifeTime.m_decLowlimit > Defines.LIFETIME_FACTOR_DEFAULT)
                             {
                                 stEntry.SetObjectValueUint32((UInt32)m_stSpecialObjects.m_stLifeTime.m_decLowlimit);
                             }
@@ -744,7 +744,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
          // The sub index is still 0 from the previous step. Only the main index changes for
          // 0x100C, 0x100D and 0x1006.
-         stObjectIndex.dwMainIndex = 0x100C;
+         stObjectIndex.dwMainIndex = Defines.GUARD_TIME;
          m_bSupportNodeGuard = m_pNodeDevice.CheckObjectExistense(stObjectIndex);
          if (m_bSupportNodeGuard)
          {
@@ -760,7 +760,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
          }
 
 
-         stObjectIndex.dwMainIndex = 0x100D;
+         stObjectIndex.dwMainIndex = Defines.LIFETIME_FACTOR;
          if (m_pNodeDevice.CheckObjectExistense(stObjectIndex))
          {
              Constraint stConstraint;
@@ -799,7 +799,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				// Object 0x1016 sub 0 holds the number of consumer heartbeat entries. When it is
 				// absent the count is 0. If heartbeat is unsupported, the count keeps its earlier
 				// value.
-				stNumOfHBEntryIndex.dwMainIndex = 0x1017 - 1;
+				stNumOfHBEntryIndex.dwMainIndex = Defines.CONSUMER_HB_INDEX;
 				stNumOfHBEntryIndex.dwSubIndex = 0;
 				if (m_pNodeDevice.CheckObjectExistense(stNumOfHBEntryIndex))
 				{
@@ -1043,7 +1043,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 					object pObjects;
 					pGuarded.GetModuleList(ModuleListKind.mlConnected, out pObjects);
 					Array objectList = (Array)pObjects;
-					if ((objectList.GetLength(0) == 1) && ((UInt16)objectList.GetValue(0) == 20))
+					if ((objectList.GetLength(0) == 1) && ((UInt16)objectList.GetValue(0) == Defines.LEGACY_LORMENEX_MODULE_ID))
 						return true;
 					else
 						return false;

@@ -186,7 +186,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
 		public override int _usSizeInLGIOInf
 		{
-			get { return 4; }
+			get { return Defines.LGIOINF_LV2_SIZE; }
 		}
 
 		public override LvlInfo _stLvlInfo
@@ -272,7 +272,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			for( Int32 i = 0; i < m_lstMappedObjects.Count; i++ )
 			{
 				MappedObjectWrapper pMapObject =
-					(MappedObjectWrapper)m_lstMappedObjects[ i ];
+					m_lstMappedObjects[ i ];
 				arrObjectIndex[ i ] = pMapObject._stObjectIndex;
 			}
 
@@ -392,7 +392,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				
 				for( int i = 0; i < lstObjectIndeces.Count; i++ )
 				{
-					ObjectIndexEx stIndex = (ObjectIndexEx)lstObjectIndeces[ i ];
+					ObjectIndexEx stIndex = lstObjectIndeces[ i ];
 					if( pDevInfoHandler.CheckObjectExistense( stIndex._stIndex ) )
 					{
 
@@ -472,7 +472,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 
 		private void CheckCANobjectOfThisPDO( DeviceInfoHandler pDevInfoHandler )
 		{
-			DeviceInformation pDevInformation = (DeviceInformation)pDevInfoHandler._pDeviceInformation;
+			DeviceInformation pDevInformation = pDevInfoHandler._pDeviceInformation;
 
 			Boolean bIsLocalReadOnlySTatic = false;
 			// Subindex 0 of the mapping parameter holds the number of mapped objects. Its

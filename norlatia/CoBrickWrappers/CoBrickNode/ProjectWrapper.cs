@@ -165,7 +165,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         {
             get
             {
-                return 6;
+                return Defines.LGIOINF_LV0_SIZE;
             }
         }
 
@@ -604,7 +604,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
         {
             int size = GetTotalSizeInLGIOInf();
 
-            return (size < 32768);
+            return (size < Defines.MAX_LGIOINF_SIZE);
         }
 
         /// <summary>

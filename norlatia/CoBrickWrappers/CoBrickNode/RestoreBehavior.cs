@@ -153,7 +153,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				if (hObject._bIsValid)
 				{
 					SubIndex stIndex;
-					stIndex.m_uiIndex = (uint)uiSubIndex;
+					stIndex.m_uiIndex = uiSubIndex;
 					stIndex.m_strName = hObject._strParameterName;
 					m_lstSubIndices.Add(stIndex);
 				}

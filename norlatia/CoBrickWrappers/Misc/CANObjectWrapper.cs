@@ -1291,9 +1291,7 @@ namespace norlatia.CoBrickWrappers.Misc
 							{
 								// The cast to decimal throws for infinity, NaN, or values beyond
 								// the decimal range, so those give null.
-								decimal fO = (decimal)fNum;
-
-								return fO;
+								return (decimal)fNum;
 							}
 							catch (OverflowException)
 							{
@@ -1668,14 +1666,12 @@ namespace norlatia.CoBrickWrappers.Misc
 		{
 			bool bInHex;
 
-			Constraint pConstraint = Constraint.GetConstraint( 
+			return Constraint.GetConstraint( 
 					usMainIdx,
 					eDataType,
 					Parse(strHighLimit, usNodeID, eDataType, out bInHex),
 					Parse(strLowLimit, usNodeID, eDataType, out bInHex),
 					pNode);
-
-			return pConstraint;
 		}
 
 		/// <summary>

@@ -133,7 +133,7 @@ namespace norlatia.CoBrickWrappers.Misc
 			get
 			{
 				// 判定前に NULL 引き当て判定
-				if ( m_stOBJEDS.dwDataType == 0 )
+				if ( m_stOBJEDS.dwDataType == (uint)eDATATYPE.DT_UNKNOWN )
 				{
 					// Data type 0 is treated as "no such entry" and reported read-only before the
 					// access type is consulted.

@@ -62,7 +62,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.MainWindow
 		{
 			set
 			{
-				NodeWrapper aNode = (NodeWrapper)value;
+				NodeWrapper aNode = value;
 
 				picBox.Image = aNode._pIcon.ToBitmap();
 				m_Vendor.Text = string.Format(StringTbl.HEADER_Vendor, aNode._stEDS.bstrVendorName);

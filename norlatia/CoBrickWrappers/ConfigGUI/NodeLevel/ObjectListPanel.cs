@@ -964,12 +964,12 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel
           if (aList == sender && e != null)
           {
             // ItemCheck fires before the checked state changes, so the pending change is applied
-            // to the snapshot by hand. CheckState.Unchecked is 0.
-            if ((0 == e.NewValue) && (CheckState.Checked == e.CurrentValue))
+            // to the snapshot by hand.
+            if ((CheckState.Unchecked == e.NewValue) && (CheckState.Checked == e.CurrentValue))
             {
               lstCheckedItems.Remove(aList.Items[e.Index]);
             }
-            else if ((CheckState.Checked == e.NewValue) && (0 == e.CurrentValue))
+            else if ((CheckState.Checked == e.NewValue) && (CheckState.Unchecked == e.CurrentValue))
             {
               lstCheckedItems.Add(aList.Items[e.Index]);
             }

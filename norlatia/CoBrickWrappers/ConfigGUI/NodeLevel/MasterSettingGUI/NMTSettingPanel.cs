@@ -89,7 +89,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
 
             m_Baudrate.SelectedItem = m_Project._pBaudrate;
 
-            CANObjectWrapper pObject = m_Node.GetCANObject(0x1F80, 0);
+            CANObjectWrapper pObject = m_Node.GetCANObject(Defines.NMT_MASTER_INDEX, 0);
             if (pObject._bIsValid)
             {
                 uint uiValue = (uint)pObject._ulObjValui;
@@ -114,7 +114,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
                 m_TreatIndividual.Enabled = false;
             }
 
-            pObject = m_Project._pMaster.GetCANObject(0x102A, 0);
+            pObject = m_Project._pMaster.GetCANObject(Defines.NMT_INHIBIT_INDEX, 0);
             if (pObject._bIsValid)
             {
                 m_NMTInhibitTime.Enabled = true;
@@ -140,7 +140,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
             if (m_Updating)
                 return;
 
-            CANObjectWrapper pObject = m_Node.GetCANObject(0x1F80, 0);
+            CANObjectWrapper pObject = m_Node.GetCANObject(Defines.NMT_MASTER_INDEX, 0);
 
             uint uValue = (uint)pObject._ulObjValui;
 
@@ -619,7 +619,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
 
         private bool ChangeNMTInhibit()
         {
-            CANObjectWrapper pObject = m_Project._pMaster.GetCANObject(0x102A, 0);
+            CANObjectWrapper pObject = m_Project._pMaster.GetCANObject(Defines.NMT_INHIBIT_INDEX, 0);
 
             // Returns false without clearing m_NMTChanged when 0x102A is invalid.
             if (!pObject._bIsValid)
@@ -716,8 +716,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
                     // minimum (clamped to at least 0) or above its maximum (the interval clamped
                     // to 65535). Example: constraint 100..1000 and a new value of 50 puts the
                     // slave on the list.
-                    if (Math.Max((decimal)pCon.MinInDecimal, 0) > m_GHeartBeat.Value
-                        || Math.Min(m_GHeartBeat.Value, 65535) > (decimal)pCon.MaxInDecimal)
+                    if (Math.Max(pCon.MinInDecimal, 0) > m_GHeartBeat.Value
+                        || Math.Min(m_GHeartBeat.Value, 65535) > pCon.MaxInDecimal)
                         lstOutOfRangeSlaves.Add(pChild);
                 }
 

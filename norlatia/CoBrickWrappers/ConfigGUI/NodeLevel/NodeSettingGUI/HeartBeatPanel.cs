@@ -86,7 +86,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 
       // Get and set the producer time
 
-      Misc.CANObjectWrapper heartBeatObj = m_Owner.GetCANObject(4119, 0);
+      Misc.CANObjectWrapper heartBeatObj = m_Owner.GetCANObject(Defines.PRODUCER_HB_INDEX, 0);
 
       // Without a valid object, the designer range of 50 to 21844 stays in effect.
       if (heartBeatObj._bIsValid)

@@ -33,7 +33,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 			{
 				// True whenever the fields differ from 2 and 200, the values FlipFromHBtoNG
 				// writes; it does not read m_Changed.
-				return !(m_LifeTimeFactor.Value == 2 && m_GuardTime.Value == 200);
+				return !(m_LifeTimeFactor.Value == Defines.LIFETIME_FACTOR_DEFAULT && m_GuardTime.Value == Defines.GUARDTIME_DEFAULT);
 			}
 		}
 		public void FlipFromHBtoNG()
@@ -43,8 +43,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 			m_Changed = true;
 			m_Owner.SetDefaultNGSetting();
 			m_NodeGuardInfo  = m_Owner._stNodeGuardInfo;
-			m_NodeGuardInfo.dwGuardTime       = 200;
-			m_NodeGuardInfo.dwLifeTimeFactor  = 2;
+			m_NodeGuardInfo.dwGuardTime       = Defines.GUARDTIME_DEFAULT;
+			m_NodeGuardInfo.dwLifeTimeFactor  = Defines.LIFETIME_FACTOR_DEFAULT;
 
 			try
 			{
@@ -82,13 +82,13 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 			}
 			this.Enabled = true;
 
-			CANObjectWrapper pCanObj = m_Owner.GetCANObject(0x100C, 0x00);
+			CANObjectWrapper pCanObj = m_Owner.GetCANObject(Defines.GUARD_TIME, 0x00);
 			if(pCanObj._bIsValid)
 			{
 				pCanObj.SetNumericUpDownMinMax(m_GuardTime);
 			}
 
-			pCanObj = m_Owner.GetCANObject(0x100D, 0x00);
+			pCanObj = m_Owner.GetCANObject(Defines.LIFETIME_FACTOR, 0x00);
 			if(pCanObj._bIsValid)
 			{
 				pCanObj.SetNumericUpDownMinMax(m_LifeTimeFactor);
