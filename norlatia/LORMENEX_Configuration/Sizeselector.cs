@@ -84,14 +84,6 @@ namespace norlatia.LORMENEX_Configuration
                 m_evtSelectedIndexChanged(this, new System.EventArgs());
             }
         }
-        /// <summary>
-        /// Saves the index the user starts from, so ModeChanged can tell whether the pick really
-        /// changed.
-        /// </summary>
-        private void DropDownStart(object sender, EventArgs e)
-        {
-            m_iPrevIndex = m_cmbSizeMode.SelectedIndex;
-        }
         private void SetSizeModeComboBox(ComboBox cmbCombo)
         {
             m_cmbSizeMode = cmbCombo;
@@ -106,7 +98,6 @@ namespace norlatia.LORMENEX_Configuration
             }
 
             cmbCombo.SelectedIndexChanged += new EventHandler(ModeChanged);
-            cmbCombo.DropDown += new EventHandler(DropDownStart);
         }
 
         public SizeSelector(ComboBox cmbCombo, bool bState)
@@ -152,7 +143,6 @@ namespace norlatia.LORMENEX_Configuration
         }
         private bool m_bIs16bit;
         private ComboBox m_cmbSizeMode;
-        private int m_iPrevIndex = 0;
 
         private EventHandler m_evtSelectedIndexChanged;
         private System.ComponentModel.CancelEventHandler m_evtSelectedIndexChanging;
