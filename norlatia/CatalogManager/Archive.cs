@@ -148,6 +148,7 @@ namespace norlatia.CatalogManager
                                     pGzipWriter.Flush();
                                     // deserialize class archive from memory buffer
                                     BinaryFormatter pArchiveDeserializer = new BinaryFormatter();
+                                    pArchiveDeserializer.Binder = new ArchiveBinder();
                                     pUncompressedMemory.Position = 0;
                                     try
                                     {
@@ -160,6 +161,26 @@ namespace norlatia.CatalogManager
                                 }
                 }
             return reval;
+        }
+
+        /// <summary>
+        /// Lets the reader build only the types that WriteToFile stores; any other type in the
+        /// file stops the read with a SerializationException.
+        /// </summary>
+        private sealed class ArchiveBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private static readonly Type[] ALLOWED_TYPES = {
+                typeof(Archive), typeof(ImageArchive), typeof(ImageArchive.Item),
+                typeof(Dictionary<string, ImageArchive.Item>), typeof(KeyValuePair<string, ImageArchive.Item>),
+                EqualityComparer<string>.Default.GetType(), typeof(MemoryStream) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type pType = Type.GetType(typeName + ", " + assemblyName);
+                if (Array.IndexOf(ALLOWED_TYPES, pType) >= 0)
+                    return pType;
+                throw new System.Runtime.Serialization.SerializationException("Unexpected type in archive: " + typeName);
+            }
         }
 
         private static MemoryStream LoadOldArchive(string strSourcePath)
