@@ -447,87 +447,87 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 				SortedDictionary<ushort, byte> dicCurrentPDOLength = new SortedDictionary<ushort, byte>();		//PDOマップの現在値
 				SortedDictionary<ushort, byte> dicPDOLength = new SortedDictionary<ushort, byte>();		//PDOマップオブジェクトサブインデックス最大値を記憶
 				ObjectIndexEx idx = new ObjectIndexEx();
-				while (true)
-				{
-					// The outer loop runs twice, so each pass covers 0x200 indices and the whole
-					// scan is 1024 steps, matching the progress maximum. With bIsTPDO set,
-					// the first pass reads 0x1A00-0x1BFF (TPDO mapping) and the second
-					// 0x1600-0x17FF (RPDO mapping).
-					for (ushort i = 0; i < 0x200; i++)/* 512 * 2*/
-					{
-						CANObjectWrapper oWrapper;
-						ushort usIdx = (ushort)(i + (bIsTPDO ? 0x1A00 : 0x1600));
-						idx._usMain = usIdx;
-
-						if (m_dicAllObjects.TryGetValue(idx, out oWrapper))
-						{
-							try
-							{
-								// The low byte of sub-index 0 is the count of mapped entries
-								// currently set.
-								byte ucCurrentPDOLength = (byte)((ulong)oWrapper._ulObjValui & 0xFF);
-								// Writable mapping objects are handled in two steps. Their
-								// sub-index 0 is raised to the writable maximum so every mapping
-								// sub-index becomes visible, and the real count is put back in the
-								// finally block below.
-								if (!oWrapper._bReadOnly)/*PDOFormatようのアレゲな構造に対するうめ草*/
-								{
-									// The constraint maximum is clamped to 0xFF before the byte
-									// cast so a larger bound cannot wrap; it is then capped at 8
-									// entries.
-									byte ucMax = (byte)Math.Min(oWrapper.GetConstraint().MaxInDecimal, new decimal((long)(0xff)));/*BOUNDSを短絡するたーめ/*/
-									if (ucMax > 0x08/* 標準仕様*/)/* ildf2.25.0future;ぎりぎりじゃねー*/
-										ucMax = 0x08;
-									oWrapper.SetObjectValueUint32(ucMax);
-									// Only entries added to dicCurrentPDOLength are restored
-									// later, so the Add here must come before anything that can
-									// throw for this index.
-									dicCurrentPDOLength.Add(usIdx, ucCurrentPDOLength);
-									dicPDOLength.Add(usIdx, ucMax);
-								}
-								else
-								{
-									// Read-only mapping objects cannot be widened, so their
-									// present entries are read directly up to the current count.
-									List<ObjectIndexEx> lstIndices = new List<ObjectIndexEx>();
-									dicMapping.Add(usIdx, lstIndices);
-									for (byte uc = 1; uc <= ucCurrentPDOLength; uc++)
-									{
-										idx._ucSub = uc;
-										CANObjectWrapper oWrapper2;
-										if (m_dicAllObjects.TryGetValue(idx, out oWrapper2))
-										{
-											// Each mapping entry packs index and sub-index into 32
-											// bits; an index below 0x1C is a dummy mapping and
-											// aborts the whole scan here.
-											ObjectIndexEx idxReal = new ObjectIndexEx((uint)oWrapper2._ulObjValui);
-											if (idxReal._usMain < 0x1C)
-												throw new Exceptions.ZeroDummyMappingParameter(usIdx);/*0x1c以下はグリッパー*/
-											lstIndices.Add(idxReal);
-										}
-										// idx is shared across iterations, so the sub-index is
-										// reset to 0 before the next main-index lookup.
-										idx._ucSub = 0;
-									}
-								}
-							}
-							catch (System.Runtime.InteropServices.COMException ex)
-							{
-								throw new Exceptions.IllegalMappingParameter(usIdx, ex);
-							}
-						}
-						m_delEventHandler(this, e.Step());	// process the update
-
-					}
-					// The second pass ends the loop; the first pass switches the range and
-					// repeats.
-					if (!bIsTPDO) break;
-					bIsTPDO = false;
-				}
-
 				/*コアエウラが判定を歪さないように、元の値に戻す*/
 				try
 				{
+					while (true)
+					{
+						// The outer loop runs twice, so each pass covers 0x200 indices and the whole
+						// scan is 1024 steps, matching the progress maximum. With bIsTPDO set,
+						// the first pass reads 0x1A00-0x1BFF (TPDO mapping) and the second
+						// 0x1600-0x17FF (RPDO mapping).
+						for (ushort i = 0; i < 0x200; i++)/* 512 * 2*/
+						{
+							CANObjectWrapper oWrapper;
+							ushort usIdx = (ushort)(i + (bIsTPDO ? 0x1A00 : 0x1600));
+							idx._usMain = usIdx;
+
+							if (m_dicAllObjects.TryGetValue(idx, out oWrapper))
+							{
+								try
+								{
+									// The low byte of sub-index 0 is the count of mapped entries
+									// currently set.
+									byte ucCurrentPDOLength = (byte)((ulong)oWrapper._ulObjValui & 0xFF);
+									// Writable mapping objects are handled in two steps. Their
+									// sub-index 0 is raised to the writable maximum so every mapping
+									// sub-index becomes visible, and the real count is put back in the
+									// finally block below.
+									if (!oWrapper._bReadOnly)/*PDOFormatようのアレゲな構造に対するうめ草*/
+									{
+										// The constraint maximum is clamped to 0xFF before the byte
+										// cast so a larger bound cannot wrap; it is then capped at 8
+										// entries.
+										byte ucMax = (byte)Math.Min(oWrapper.GetConstraint().MaxInDecimal, new decimal((long)(0xff)));/*BOUNDSを短絡するたーめ/*/
+										if (ucMax > 0x08/* 標準仕様*/)/* ildf2.25.0future;ぎりぎりじゃねー*/
+											ucMax = 0x08;
+										oWrapper.SetObjectValueUint32(ucMax);
+										// Only entries added to dicCurrentPDOLength are restored
+										// later, so the Add here must come before anything that can
+										// throw for this index.
+										dicCurrentPDOLength.Add(usIdx, ucCurrentPDOLength);
+										dicPDOLength.Add(usIdx, ucMax);
+									}
+									else
+									{
+										// Read-only mapping objects cannot be widened, so their
+										// present entries are read directly up to the current count.
+										List<ObjectIndexEx> lstIndices = new List<ObjectIndexEx>();
+										dicMapping.Add(usIdx, lstIndices);
+										for (byte uc = 1; uc <= ucCurrentPDOLength; uc++)
+										{
+											idx._ucSub = uc;
+											CANObjectWrapper oWrapper2;
+											if (m_dicAllObjects.TryGetValue(idx, out oWrapper2))
+											{
+												// Each mapping entry packs index and sub-index into 32
+												// bits; an index below 0x1C is a dummy mapping and
+												// aborts the whole scan here.
+												ObjectIndexEx idxReal = new ObjectIndexEx((uint)oWrapper2._ulObjValui);
+												if (idxReal._usMain < 0x1C)
+													throw new Exceptions.ZeroDummyMappingParameter(usIdx);/*0x1c以下はグリッパー*/
+												lstIndices.Add(idxReal);
+											}
+											// idx is shared across iterations, so the sub-index is
+											// reset to 0 before the next main-index lookup.
+											idx._ucSub = 0;
+										}
+									}
+								}
+								catch (System.Runtime.InteropServices.COMException ex)
+								{
+									throw new Exceptions.IllegalMappingParameter(usIdx, ex);
+								}
+							}
+							m_delEventHandler(this, e.Step());	// process the update
+
+						}
+						// The second pass ends the loop; the first pass switches the range and
+						// repeats.
+						if (!bIsTPDO) break;
+						bIsTPDO = false;
+					}
+
 					// Progress for this stage counts one step per writable mapping object.
 					e = new DeviceInfoEventArg(DeviceInfoEventArg.State.CollectMappedObjects, dicPDOLength.Count, this.m_delEventHandler);
 
