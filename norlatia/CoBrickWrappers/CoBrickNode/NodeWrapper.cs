@@ -833,9 +833,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 			// variables are captured as strings.
 			m_lstValueList = new List<ObjectValue>();
 			object objInfoValue;
-			// This interface is disposed in the finally block. If batch mode is active, that
-			// disposes the shared batch interface too, so Backup and Revert should not be called
-			// between StartBatchMode and StopBatchMode.
+			// This interface is disposed in the finally block. In batch mode it is the shared
+			// batch interface, which that leaves open until StopBatchMode.
 			IEditDevice pGuarded = GetCoBrickInterface();
 			try
 			{
@@ -1199,10 +1198,11 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 		/// </summary>
 		public void StartBatchMode()
 		{
-			// While batch mode is set, every GetCoBrickInterface call returns this one instance.
-			// StopBatchMode must be called exactly once to release it, because calling it without
-			// a prior start would dereference null.
+			// While batch mode is set, every GetCoBrickInterface call returns this one instance,
+			// which stays open through using blocks. StopBatchMode must be called exactly once to
+			// release it, because calling it without a prior start would dereference null.
 			m_pBatchGuardedNode = GetCoBrickInterface();
+			((GuardedNode)m_pBatchGuardedNode).m_bInBatchMode = true;
 		}
 
 		/// <summary>
@@ -1210,6 +1210,7 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 		/// </summary>
 		public void StopBatchMode()
 		{
+			((GuardedNode)m_pBatchGuardedNode).m_bInBatchMode = false;
 			m_pBatchGuardedNode.Dispose();
 			m_pBatchGuardedNode = null;
 		}
@@ -1219,9 +1220,8 @@ namespace norlatia.CoBrickWrappers.CoBrickNode
 		/// </summary>
 		public IEditDevice GetCoBrickInterface()
 		{
-			// In batch mode the shared instance is returned, but callers wrap it in using blocks.
-			// Those blocks dispose the shared instance as well, so only the forwarding methods
-			// below avoid that by checking the batch field themselves.
+			// In batch mode the shared instance is returned; the using blocks of callers leave it
+			// open, and only StopBatchMode disposes it.
 			if (m_pBatchGuardedNode != null)
 			{
 				return m_pBatchGuardedNode;

@@ -18,6 +18,12 @@ namespace norlatia.CoBrickWrappers.ThreadGuarding
 
         public eEventKind EventKind { get { return m_EventKind; } }
 
+        /// <summary>
+        /// Set while this instance is a node's batch interface; Dispose then leaves the node open,
+        /// so that using blocks in batch mode do not close it before StopBatchMode.
+        /// </summary>
+        internal bool m_bInBatchMode;
+
         public GuardedNode(Node pNode)
         {
             m_Node = pNode;
@@ -54,7 +60,7 @@ namespace norlatia.CoBrickWrappers.ThreadGuarding
 
         public void Dispose()
         {
-            if (m_Node != null)
+            if (m_Node != null && !m_bInBatchMode)
             {
                 // The node is disposed under the same lock as every other call, so disposal cannot
                 // overlap an in-flight operation.
