@@ -82,12 +82,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 
 			RestoreItem hNewItem;
 
-			// Nothing re-enables the combo box here, so once a node without options disables it,
-			// it stays disabled for later nodes.
-			if (uiNumOption == 0)
-			{
-				m_Restore.Enabled = false;
-			}
+			// The combo box is enabled only for a node with restore options.
+			m_Restore.Enabled = uiNumOption != 0;
 			m_Restore.Items.Clear();
 			// The first entry always has index 0, the "no restore" choice, even when the node
 			// lists no sub-indices.
@@ -134,8 +130,9 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
 
 		private void ConfirmRestoreOption()
 		{
-			// SelectedIndex must be valid here. With no selection it is -1, and the indexer
-			// throws.
+			// With no selection (a stored setting that no entry lists) the setting is kept.
+			if (m_Restore.SelectedIndex < 0)
+				return;
 			RestoreItem hItem = m_Restore.Items[m_Restore.SelectedIndex] as RestoreItem;
 			m_CurrentNode._pNodeSetting._pRestoreBehavior._uiRestoreSetting = hItem.m_IndexStr.m_uiIndex;
 		}
