@@ -97,7 +97,8 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
                 {
                     ProgressDlg dlg = null;
                     // Static device info is loaded and the list built inside the progress dialog;
-                    // both handlers are attached before ShowDialog so progress reaches it.
+                    // both handlers are attached before ShowDialog so progress reaches it, and
+                    // detached when it closes.
                     ProgressDlg.ProcessFunc makeObList = delegate()
                     {
                         m_Project._pMaster._pNodeDevice._pDeviceInformation.LoadFromStaticInfo();
@@ -107,6 +108,9 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
                     m_Project._pMaster._pNodeDevice._pDeviceInformation._evtProgressHandler += dlg.DeviceInfoEventHandler;
                     m_ObListPanel._evtObjectListProcEvent += dlg.ObjectListProcEventHandler;
                     dlg.ShowDialog(this);
+                    m_Project._pMaster._pNodeDevice._pDeviceInformation._evtProgressHandler -= dlg.DeviceInfoEventHandler;
+                    m_ObListPanel._evtObjectListProcEvent -= dlg.ObjectListProcEventHandler;
+                    dlg.Dispose();
                 }
                 else
                 {

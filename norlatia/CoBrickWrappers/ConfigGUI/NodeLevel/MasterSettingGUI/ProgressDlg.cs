@@ -58,11 +58,6 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
 
         private void ShowProgress(int iCurrent, int iMax)
         {
-            // The caller never unhooks the handlers, so events of a later run can still reach a
-            // dialog that has closed; only the open dialog shows them.
-            if (!Visible)
-                return;
-
             // A step without a known total (maximum 0) shows a running bar instead of a count.
             if (iMax <= 0)
             {
