@@ -53,6 +53,9 @@ namespace norlatia
 			Assembly thisAsm = Assembly.GetExecutingAssembly();
 			string resourceName = string.Format("{0}.Misc.StringTbl",thisAsm.GetName().Name);
 			m_pRes = new ResourceManager(resourceName, thisAsm);
+			// Each level's name is the string table entry named after its eLevel member.
+			for (int iLevel = 0; iLevel < LVL_COUNT; iLevel++)
+				DRV_LVL_NAME[iLevel] = m_pRes.GetString(((eLevel)iLevel).ToString());
 
 			//== load images
 			m_aryImages = new Image[] {

@@ -31,6 +31,7 @@ namespace norlatia.Tests
                 TestEnvironment.AddSlave(pNetwork.Project, "SlaveIO.eds");
 
                 IOTreeNode pSlave = pDriver.NeedToGetIOTree(1).Children.Single();
+                Assert.Equal(new[] { "Network", "Node", "PDO", "Terminal" }, Enumerable.Range(0, pDriver.LevelCount).Select(pDriver.GetLevelName));
                 Assert.Equal("SlaveIO 8DI/8DO @ID:1 ", pDriver.GetCaption(1, pSlave.ChainOfData, IodManagerBase.CaptionType.CT_NODEID));
                 Assert.Equal(new[] { "TPDO0", "RPDO0" }, pSlave.Children.Select(p => pDriver.GetCaption(2, p.ChainOfData, IodManagerBase.CaptionType.eCaptionName)));
                 IOTreeNode pInput = pSlave.Children[0].Children.Single();
