@@ -9,7 +9,7 @@ namespace Belrilor.BrickInterop.CanOpen
         /// Download the complete CDC including prologue
         /// and epilogue section.
         /// </summary>
-        bdRestoreApp = 3,/*2and1*/
+        bdRestoreAll = 3,/*2and1*/
 
         /// <summary>
         /// Only download the prologue and epilogue sections.
@@ -19,7 +19,7 @@ namespace Belrilor.BrickInterop.CanOpen
         /// <summary>
         /// Only download the main section of the CDC.
         /// </summary>
-        bdRestoreAll = 1,
+        bdRestoreApp = 1,
 
         /// <summary>
         /// Verify only - no download.
