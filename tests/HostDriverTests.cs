@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Belrilor.BrickInterop.CanOpen;
 using ComSystem.IODriver.Library;
 using norlatia.CoBrickWrappers.CoBrickNode;
 using norlatia.CoBrickWrappers.Misc;
+using norlatia.CoBrickWrappers.ThreadGuarding;
 using norlatia.IOWindowItems;
 using norlatia.Misc;
 using Xunit;
@@ -72,6 +75,33 @@ namespace norlatia.Tests
                 Assert.Equal(6, lstSaved.Count);
                 Assert.Equal(lstSaved, Labels(pOpened.Driver, pOpened.Root, 0));
                 Assert.Equal(aryConfig, pOpened.Driver.GetConfigData());
+            }
+        }
+
+        [Fact]
+        public void SlaveWhoseEdsNowMapsADummyInAFixedPdoOpensAsAnEdsErrorWithItsMappingCountsPutBack()
+        {
+            // Saved with a slave whose EDS then makes TPDO 2's mapping read-only with a dummy entry.
+            byte[] aryTree, aryConfig;
+            TestEnvironment.SavedWithDeviceImportedAgain("SlaveDummyMapped", pNode => { },
+                strEds => Regex.Replace(strEds, @"(\[1A01sub[01]\][^\[]*AccessType=)rw", "${1}ro").Replace("DefaultValue=0x64010110", "DefaultValue=0x00050010"), out aryTree, out aryConfig);
+            using (TestNetwork pOpened = new TestNetwork(aryTree, aryConfig))
+            {
+                EmptyNode pSlave = Assert.IsType<EmptyNode>(Assert.Single(pOpened.Project._lstChildren.Cast<NodeWrapper>()));
+                Assert.Equal(EmptyNode.ErrorState.EDSParam, pSlave._eState);
+                // The scan that stopped at the dummy had raised the count of the writable TPDO 1
+                // mapping; the device has its own count again.
+                GuardedNode pEngineNode;
+                pOpened.Project._pGuardedProject.GetNode(1, out pEngineNode);
+                using (pEngineNode)
+                {
+                    ObjectIndex stIndex;
+                    stIndex.dwMainIndex = 0x1A00;
+                    stIndex.dwSubIndex = 0;
+                    string strCount;
+                    pEngineNode.GetObjectValue(stIndex, out strCount);
+                    Assert.Equal("0x1", strCount);
+                }
             }
         }
 

@@ -670,6 +670,28 @@ namespace norlatia.Tests
         }
 
         [Fact]
+        public void RestoreSettingThatTheDeviceNoLongerListsIsKeptWhenAnIdentityCheckIsEdited()
+        {
+            // Saved with restore option 1; the device's EDS now lists option 3 alone.
+            byte[] aryTree, aryConfig;
+            TestEnvironment.SavedWithDeviceImportedAgain("SlaveRestore1", pNode => pNode._pNodeSetting._pRestoreBehavior._uiRestoreSetting = 1,
+                strEds => Regex.Replace(Regex.Replace(strEds, @"\[1011sub[12]\][^\[]*", ""), @"(\[1011\][^\[]*SubNumber=)4", "${1}2"), out aryTree, out aryConfig);
+            using (TestNetwork pOpened = new TestNetwork(aryTree, aryConfig))
+            {
+                NodeWrapper pNode = (NodeWrapper)pOpened.Project._lstChildren[0];
+                // The node's settings page, as the node dialog shows it for the selected node.
+                using (NodeSettingPanel pnlSettings = new NodeSettingPanel())
+                {
+                    pnlSettings._trTreeNode = new TreeNode { Tag = pNode };
+                    pnlSettings.UpdateData();
+                    Find<CheckBox>(pnlSettings, "m_VendorID").Checked = false;
+                }
+                Assert.False(pNode._pNodeSetting._pIdentity.m_aryCheckIdentity[1]);
+                Assert.Equal(1u, pNode._pNodeSetting._pRestoreBehavior._uiRestoreSetting);
+            }
+        }
+
+        [Fact]
         public void ObjectListSetsAValueAndADownloadFlagInTheConfiguration()
         {
             using (Host pHost = new Host("SlaveAnalog.eds"))

@@ -100,6 +100,35 @@ namespace norlatia.Tests
             pProject.UpdateAllIoTree();
         }
 
+        /// <summary>
+        /// Saves a network with one slave of a copy of SlaveAnalog.eds under strKey, set up by
+        /// pSetup, and then imports that device again from the EDS text as pChange changes it, as
+        /// after an update of the device's EDS.
+        /// </summary>
+        public static void SavedWithDeviceImportedAgain(string strKey, Action<NodeWrapper> pSetup, Func<string, string> pChange, out byte[] aryTree, out byte[] aryConfig)
+        {
+            string strEds = Path.Combine(NewFolder(), strKey + ".eds");
+            string strText = File.ReadAllText(DataFile("SlaveAnalog.eds"));
+            File.WriteAllText(strEds, strText);
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                CatalogDevice pDevice = Device(pNetwork.Project, strEds);
+                pNetwork.Project.Backup();
+                pNetwork.Project.Push();
+                pSetup(pNetwork.Project.AddNode(pDevice));
+                Confirm(pNetwork.Project);
+                pNetwork.Save(out aryTree, out aryConfig);
+            }
+
+            using (TestNetwork pNetwork = new TestNetwork())
+            {
+                CatalogManagerMain pCatalog = pNetwork.Project._frmCatManMain;
+                Assert.Equal(CatalogManagerMain.ResultCode.OK, pCatalog.DeleteDevice(pCatalog.GetDevice(strKey), false));
+                File.WriteAllText(strEds, pChange(strText));
+                Device(pNetwork.Project, strEds);
+            }
+        }
+
         /// <summary>A private field of a form or wrapper, as its own code reads it.</summary>
         public static T Field<T>(object pOwner, string strName)
         {
