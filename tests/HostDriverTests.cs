@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Belrilor.BrickInterop.CanOpen;
 using ComSystem.IODriver.Library;
 using norlatia.CoBrickWrappers.CoBrickNode;
+using norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI;
 using norlatia.CoBrickWrappers.Misc;
 using norlatia.CoBrickWrappers.ThreadGuarding;
 using norlatia.IOWindowItems;
@@ -79,7 +80,7 @@ namespace norlatia.Tests
         }
 
         [Fact]
-        public void SlaveWhoseEdsNowMapsADummyInAFixedPdoOpensAsAnEdsErrorWithItsMappingCountsPutBack()
+        public void SlaveWhoseEdsNowMapsADummyInAFixedPdoOpensAsAnEdsErrorWithItsMappingCountsPutBackAndTheMasterDialogOpens()
         {
             // Saved with a slave whose EDS then makes TPDO 2's mapping read-only with a dummy entry.
             byte[] aryTree, aryConfig;
@@ -89,6 +90,9 @@ namespace norlatia.Tests
             {
                 EmptyNode pSlave = Assert.IsType<EmptyNode>(Assert.Single(pOpened.Project._lstChildren.Cast<NodeWrapper>()));
                 Assert.Equal(EmptyNode.ErrorState.EDSParam, pSlave._eState);
+                // The master dialog opens with the slave in the network, as its button opens it.
+                using (MasterConfigForm frmMaster = pOpened.Project._pIodManager.Platform.New_MasterConfigDialog())
+                    frmMaster.Initialize(pOpened.Project._pMaster);
                 // The scan that stopped at the dummy had raised the count of the writable TPDO 1
                 // mapping; the device has its own count again.
                 GuardedNode pEngineNode;

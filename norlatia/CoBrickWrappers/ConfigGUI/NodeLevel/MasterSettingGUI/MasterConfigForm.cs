@@ -60,7 +60,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.MasterSettingGUI
 			// filled.
 			INodeConfigPanel pPanel = m_Panels[m_PropPages.SelectedIndex];
 			foreach (norlatia.CoBrickWrappers.CoBrickNode.NodeWrapper pNodeWrapper in m_Project._lstChildren)
-				pNodeWrapper._pNodeSetting.SetRestoreBehaviorToDCF(m_Project._pMaster);
+				pNodeWrapper.SetRestoreBehaviorToDCF(m_Project._pMaster);
 			pPanel.UpdatePanel();
 			// Records the shown panel so Selecting can tell when the settings tab is being left.
 			m_PrevPanel = pPanel;
