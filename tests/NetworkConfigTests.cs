@@ -607,7 +607,8 @@ namespace norlatia.Tests
                     AddSlaves(frmNetwork, "SlaveStaticIO");
                     Configure(frmNetwork, frmNode =>
                     {
-                        Action<Form> pKept = frmPdo => { Assert.Equal("255", Find<Label>(frmPdo, "m_TTResult").Text); Ok(frmPdo); };
+                        // The focus moves to OK as a click on it moves it.
+                        Action<Form> pKept = frmPdo => { Find<Button>(frmPdo, "m_OK").Select(); Assert.Equal("255", Find<Label>(frmPdo, "m_TTResult").Text); Ok(frmPdo); };
                         SelectInTree(frmNode, "TPDO0");
                         OnDialog<TPDODialog>(pKept, () => Click(frmNode, "m_Setting"));
                         SelectInTree(frmNode, "RPDO0");

@@ -309,11 +309,12 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI {
 				foreach(RadioButton rb in arButtons)
 					rb.CheckedChanged += eh;
 
-				// A static type leaves every button disabled and unchecked and skips the
-				// constraint handling.
+				// A static type leaves every button and the sync cycle disabled and unchecked and
+				// skips the constraint handling.
 				if (m_PDOInfo.bHasStaticTransmissionType) {
 					foreach(RadioButton rb in arButtons)
 						rb.Enabled = false; 
+					m_SyncCycle.Enabled = false;
 					m_TransmissionType = (byte) transmissionTypeValue;
 					m_TTResult.Text = m_TransmissionType.ToString();
 					return;

@@ -166,6 +166,7 @@ namespace norlatia.CoBrickWrappers.ConfigGUI.NodeLevel.NodeSettingGUI
                     {
                         rb.Enabled = false;
                     }
+                    m_SyncCycle.Enabled = false;
                     m_TransmissionType = (byte)cur;
                     m_TTResult.Text = m_TransmissionType.ToString();
                 }
