@@ -84,7 +84,7 @@ namespace norlatia.Tests
         {
             // Saved with a slave whose EDS then makes TPDO 2's mapping read-only with a dummy entry.
             byte[] aryTree, aryConfig;
-            TestEnvironment.SavedWithDeviceImportedAgain("SlaveDummyMapped", pNode => { },
+            TestEnvironment.SavedWithDeviceImportedAgain("SlaveDummyMapped", null,
                 strEds => Regex.Replace(strEds, @"(\[1A01sub[01]\][^\[]*AccessType=)rw", "${1}ro").Replace("DefaultValue=0x64010110", "DefaultValue=0x00050010"), out aryTree, out aryConfig);
             using (TestNetwork pOpened = new TestNetwork(aryTree, aryConfig))
             {

@@ -73,16 +73,18 @@ namespace norlatia.Tests
         }
 
         /// <summary>
-        /// Adds a slave of a catalog device as the network dialog does (backup, add, compile on OK)
+        /// Adds a slave of a catalog device as the network dialog does (backup, add, the settings
+        /// of pSetup, compile on OK)
         /// and lets the host tree follow, as the overview page does after OK.
         /// </summary>
-        public static NodeWrapper AddSlave(ProjectWrapper pProject, string strEds)
+        public static NodeWrapper AddSlave(ProjectWrapper pProject, string strEds, Action<NodeWrapper> pSetup = null)
         {
             CatalogDevice pDevice = Device(pProject, strEds);
             pProject.Backup();
             pProject.Push();
             NodeWrapper pNode = pProject.AddNode(pDevice);
             Assert.NotNull(pNode);
+            pSetup?.Invoke(pNode);
             Confirm(pProject);
             return pNode;
         }
@@ -102,7 +104,7 @@ namespace norlatia.Tests
 
         /// <summary>
         /// Saves a network with one slave of a copy of SlaveAnalog.eds under strKey, set up by
-        /// pSetup, and then imports that device again from the EDS text as pChange changes it, as
+        /// pSetup before the network is confirmed, and then imports that device again from the EDS text as pChange changes it, as
         /// after an update of the device's EDS.
         /// </summary>
         public static void SavedWithDeviceImportedAgain(string strKey, Action<NodeWrapper> pSetup, Func<string, string> pChange, out byte[] aryTree, out byte[] aryConfig)
@@ -112,11 +114,7 @@ namespace norlatia.Tests
             File.WriteAllText(strEds, strText);
             using (TestNetwork pNetwork = new TestNetwork())
             {
-                CatalogDevice pDevice = Device(pNetwork.Project, strEds);
-                pNetwork.Project.Backup();
-                pNetwork.Project.Push();
-                pSetup(pNetwork.Project.AddNode(pDevice));
-                Confirm(pNetwork.Project);
+                AddSlave(pNetwork.Project, strEds, pSetup);
                 pNetwork.Save(out aryTree, out aryConfig);
             }
 
